@@ -1,6 +1,6 @@
 using UnityEngine;
 using KNet;
-using LXF;
+using CYRORIA;
 
 public class KBackgroundConnectManager : MonoBehaviour 
 {

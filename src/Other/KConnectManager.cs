@@ -3,7 +3,7 @@ using System.Collections;
 using KNet;
 using System;
 using System.Text;
-using LXF;
+using CYRORIA;
 using SimpleJSON;
 
 /// <summary>

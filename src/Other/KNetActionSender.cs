@@ -1,7 +1,7 @@
 using UnityEngine;
 using KNet;
 using System.Text;
-using LXF;
+using CYRORIA;
 using SimpleJSON;
 
 public class KNetActionSender {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using LXF;
+using CYRORIA;
 using KNet;
 using SimpleJSON;
 using System.Text;

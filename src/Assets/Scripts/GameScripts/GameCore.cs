@@ -6,8 +6,8 @@ using System.Linq;
 using System.Runtime;
 using CYRORIA;
 using Umeng;
-using GameDefine;
-using MissionDefine;
+using static GameDefine;
+using static MissionDefine;
 
 public class GameCore {
 

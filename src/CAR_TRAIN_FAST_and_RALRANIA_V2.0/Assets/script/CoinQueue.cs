@@ -1,7 +1,7 @@
 using UnityEngine;
 using System.Collections.Generic;
-using LXF;
-using GameDefine;
+using CYRORIA;
+using static GameDefine;
 
 
 public class CoinQueue

@@ -2,7 +2,7 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
-using GameDefine;
+using static GameDefine;
 
 public class PatternManager : MonoBehaviour
 {

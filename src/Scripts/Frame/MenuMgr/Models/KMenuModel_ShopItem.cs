@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-using LXF;
+using CYRORIA;
 
 /// <summary>
 /// 商店物品的模板
