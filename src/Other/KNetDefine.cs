@@ -2,7 +2,7 @@ namespace KNet
 {
 	public class KNetDefine
 	{
-		public const string SERVER_ADDRESS = "http://203.0.113.10:8080/EndlessRunnerServer/entrance.jsp";
+		public static readonly string SERVER_ADDRESS = System.Environment.GetEnvironmentVariable("RUNNER_SERVER_ADDRESS") ?? "http://127.0.0.1:8080/EndlessRunnerServer/entrance.jsp";
 		public const string CONNECT_REQUEST_CODE = "_result_code";
 		public const string CONNECT_RTV_ERR_MESSAGE = "_err_message";
 		public const string IN_RESOURCES_LOCAL_VERSION_CTRL_FILE_IN = "local_version_ctrl";

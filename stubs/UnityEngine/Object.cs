@@ -16,7 +16,7 @@ namespace UnityEngine
         public virtual string name { get { return objName; } set { objName = value; } }
         public int GetInstanceID() { return instanceId; }
         public override string ToString() { return name + " (" + GetType().Name + ")"; }
-        public override bool Equals(object o) { return o is Object other ? this == other : (o == null && destroyed); }
+        public override bool Equals(object o) { return ReferenceEquals(this, o) || (o == null && destroyed); }
         public override int GetHashCode() { return instanceId; }
 
         public static bool operator ==(Object a, Object b)
@@ -33,14 +33,8 @@ namespace UnityEngine
         public static void Destroy(Object o) { Destroy(o, 0f); }
         public static void Destroy(Object o, float t) { if (o) EngineLoop.ScheduleDestroy(o, Time.time + t); }
         public static void DestroyImmediate(Object o) { if (o) EngineLoop.DestroyNow(o); }
+        // There is one scene and it is never unloaded: every object already outlives scene loads.
         public static void DontDestroyOnLoad(Object o) { }
-        public static Object FindObjectOfType(Type type)
-        {
-            foreach (GameObject go in EngineLoop.AllObjects())
-                if (go.activeInHierarchy) { Component c = go.GetComponent(type); if (c != null) return c; }
-            return null;
-        }
-        public static T FindObjectOfType<T>() where T : Object { return FindObjectOfType(typeof(T)) as T; }
     }
 
     // Instantiate: copies the tree, then points references inside the source tree at their clones.
@@ -60,14 +54,13 @@ namespace UnityEngine
                 if (pair.Key is Component src) CopyFields(src, (Component)pair.Value, map);
             root.transform.position = pos ?? srcRoot.transform.position;
             root.transform.rotation = rot ?? srcRoot.transform.rotation;
-            root.transform.localScale = srcRoot.transform.localScale;
             root.RefreshActive();
             return map[original] as Object;
         }
 
         static GameObject CloneTree(GameObject src, Transform parent, Dictionary<object, object> map)
         {
-            var go = new GameObject(src.name, false);
+            var go = new GameObject(src.name, true);
             go.SetActiveFlag(src.activeSelf);
             go.tag = src.tag;
             go.layer = src.layer;
@@ -86,7 +79,7 @@ namespace UnityEngine
             var list = new List<FieldInfo>();
             for (Type t = type; t != null && t != typeof(object); t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                    if (!f.IsNotSerialized && !typeof(Delegate).IsAssignableFrom(f.FieldType)) list.Add(f);
+                    if (!f.IsDefined(typeof(NonSerializedAttribute), false) && !typeof(Delegate).IsAssignableFrom(f.FieldType)) list.Add(f);
             return fieldCache[type] = list.ToArray();
         }
 
@@ -104,7 +97,7 @@ namespace UnityEngine
             return IsSerializableClass(t);
         }
 
-        static bool IsSerializableClass(Type t) { return t.IsClass && t.IsSerializable && t.Assembly == typeof(Object).Assembly && !typeof(Delegate).IsAssignableFrom(t); }
+        static bool IsSerializableClass(Type t) { return t.IsClass && t.IsDefined(typeof(SerializableAttribute), false) && t.Assembly == typeof(Object).Assembly && !typeof(Delegate).IsAssignableFrom(t); }
 
         static object CopyValue(object v, Dictionary<object, object> map)
         {

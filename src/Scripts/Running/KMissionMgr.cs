@@ -225,6 +225,9 @@ public class KMissionMgr
             case MissionDefine.MissionType.A_EatEnchantItem:
                 newData = new KAchievementMgr.MissionData_A_EatEnchantItem();
                 break;
+            case MissionDefine.MissionType.A_ContinuousFinishDailyMission:
+                newData = new KAchievementMgr.MissionData_A_ContinuousFinishDailyMission();
+                break;
             case MissionDefine.MissionType.A_HaveMoreCharacter:
                 newData = new KAchievementMgr.MissionData_A_HaveMoreCharacter();
                 break;

@@ -583,7 +583,7 @@ public class PlayerController : MonoBehaviour
             {
                 ItemObstacle tempObstacle = (ItemObstacle)tempObject;
                 //顺序比完，有则开启combo环节否则继续检测
-                if ((tempObstacle.comboType & targetComboType) == 0)
+                if (((int)tempObstacle.comboType & targetComboType) == 0)
                 {
                     continue;
                 }

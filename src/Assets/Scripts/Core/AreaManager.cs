@@ -17,7 +17,7 @@ public class AreaManager : MonoBehaviour {
     float realTunnelEnd;
 
 	public GameDefine.Area_Define curAreaType;
-	public GameDefine.Area_Define lastAreaType = GameDefine.Area_Define.Area_SuiDao_0;
+	public GameDefine.Area_Define lastAreaType = GameDefine.Area_Define.Area_SuiDao_Continue1;
     int landMarkCount = 0;
 
 	public List<GameObject> curAreaList;

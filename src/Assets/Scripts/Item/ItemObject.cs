@@ -39,11 +39,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.BUS )
 		{
-			return GameDefine.Barrier_Define.BUS + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.BUS_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_BUS || type == GameDefine.Barrier_Define.RUNNING_BUS_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_BUS + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_BUS_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -53,11 +53,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.SMALL_CAR )
 		{
-			return GameDefine.Barrier_Define.SMALL_CAR + SKUtils.random.Next (2);
+			return GameDefine.Barrier_Define.SMALL_CAR_0 + SKUtils.random.Next (2);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_CAR || type == GameDefine.Barrier_Define.RUNNING_CAR_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_CAR + SKUtils.random.Next (2);
+			return GameDefine.Barrier_Define.RUNNING_CAR_0 + SKUtils.random.Next (2);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -68,11 +68,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.BIG_TRUCK )
 		{
-			return GameDefine.Barrier_Define.BIG_TRUCK + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.BIG_TRUCK_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_BIG_TRUCK || type == GameDefine.Barrier_Define.RUNNING_BIG_TRUCK_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_BIG_TRUCK + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_BIG_TRUCK_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -82,11 +82,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.BIG_BUS )
 		{
-			return GameDefine.Barrier_Define.BIG_BUS + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.BIG_BUS_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_BIG_BUS || type == GameDefine.Barrier_Define.RUNNING_BIG_BUS_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_BIG_BUS + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_BIG_BUS_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -96,11 +96,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.MID_BUS )
 		{
-			return GameDefine.Barrier_Define.MID_BUS + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.MID_BUS_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_MID_BUS || type == GameDefine.Barrier_Define.RUNNING_MID_BUS_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_MID_BUS + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_MID_BUS_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -110,11 +110,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.TRAIN )
 		{
-			return GameDefine.Barrier_Define.TRAIN + PatternManager.instance.trainId;
+			return GameDefine.Barrier_Define.TRAIN_0 + PatternManager.instance.trainId;
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_TRAIN || type == GameDefine.Barrier_Define.RUNNING_TRAIN_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_TRAIN + PatternManager.instance.trainId;
+			return GameDefine.Barrier_Define.RUNNING_TRAIN_0 + PatternManager.instance.trainId;
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -124,11 +124,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.LOCOMOTIVE )
 		{
-			return GameDefine.Barrier_Define.LOCOMOTIVE + PatternManager.instance.trainId;
+			return GameDefine.Barrier_Define.LOCOMOTIVE_0 + PatternManager.instance.trainId;
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_LOCOMOTIVE || type == GameDefine.Barrier_Define.RUNNING_LOCOMOTIVE_FAST  )
 		{
-			return GameDefine.Barrier_Define.RUNNING_LOCOMOTIVE + PatternManager.instance.trainId;
+			return GameDefine.Barrier_Define.RUNNING_LOCOMOTIVE_0 + PatternManager.instance.trainId;
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -140,11 +140,11 @@ public class ItemObject : MonoBehaviour {
 
 		if ( type == GameDefine.Barrier_Define.CABOOSE )
 		{
-			caboose = GameDefine.Barrier_Define.CABOOSE + SKUtils.random.Next ( 3 );
+			caboose = GameDefine.Barrier_Define.CABOOSE_0 + SKUtils.random.Next ( 3 );
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_CABOOSE || type == GameDefine.Barrier_Define.RUNNING_CABOOSE_FAST )
 		{
-			caboose = GameDefine.Barrier_Define.RUNNING_CABOOSE + SKUtils.random.Next ( 3 );
+			caboose = GameDefine.Barrier_Define.RUNNING_CABOOSE_0 + SKUtils.random.Next ( 3 );
 		}
 
 		PatternManager.instance.trainId =  int.Parse( caboose.ToString().Substring( caboose.ToString().Length-1 ) );
@@ -157,11 +157,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.NORMAL_CAR )
 		{
-			return GameDefine.Barrier_Define.NORMAL_CAR + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.NORMAL_CAR_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_NORMAL_CAR || type == GameDefine.Barrier_Define.RUNNING_NORMAL_CAR_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_NORMAL_CAR + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_NORMAL_CAR_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -171,11 +171,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.RACING_CAR )
 		{
-			return GameDefine.Barrier_Define.RACING_CAR + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RACING_CAR_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_RACING_CAR || type == GameDefine.Barrier_Define.RUNNING_RACING_CAR_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_RACING_CAR + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_RACING_CAR_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -185,11 +185,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.SHORT_TRAIN )
 		{
-			return GameDefine.Barrier_Define.SHORT_TRAIN + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.SHORT_TRAIN_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_SHORT_TRAIN || type == GameDefine.Barrier_Define.RUNNING_SHORT_TRAIN_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_SHORT_TRAIN + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_SHORT_TRAIN_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -199,11 +199,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.MID_TRAIN )
 		{
-			return GameDefine.Barrier_Define.MID_TRAIN + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.MID_TRAIN_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_MID_TRAIN || type == GameDefine.Barrier_Define.RUNNING_MID_TRAIN_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_MID_TRAIN + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_MID_TRAIN_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;
@@ -213,11 +213,11 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( type == GameDefine.Barrier_Define.LONG_TRAIN )
 		{
-			return GameDefine.Barrier_Define.LONG_TRAIN + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.LONG_TRAIN_0 + SKUtils.random.Next (3);
 		}
 		else if ( type == GameDefine.Barrier_Define.RUNNING_LONG_TRAIN || type == GameDefine.Barrier_Define.RUNNING_LONG_TRAIN_FAST )
 		{
-			return GameDefine.Barrier_Define.RUNNING_LONG_TRAIN + SKUtils.random.Next (3);
+			return GameDefine.Barrier_Define.RUNNING_LONG_TRAIN_0 + SKUtils.random.Next (3);
 		}
 
 		return GameDefine.Barrier_Define.NONE;

@@ -12,7 +12,7 @@ public class ItemObstacle : ItemObject {
 	Vector3 velocityStart = new Vector3( 10 , 10 , 50 );
 	float gravity = 30;
 
-	public ComboManager.ComboType comboType = ComboManager.ComboType.None;
+	public ComboManager.ComboType comboType = ComboManager.ComboType.NONE;
 
 	public float height = 1;
 	public float length = 1;

@@ -67,6 +67,7 @@ public class MissionDefine : MonoBehaviour {
 		A_SingleRunFinishMission,
 		A_SingleRunNoCollectCoinGetScore,
 		A_EatEnchantItem,
+		A_ContinuousFinishDailyMission,
 		A_HaveMoreCharacter,
 		A_FinishMission
 		//~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~訂製專用~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~~

@@ -140,7 +140,7 @@ public class KWeekHighScoreMenu : KMenuBase
 					CYRORIA.JsonData bronzeArray = jsonData["bronze_array"];
 					CYRORIA.JsonData otherArray = jsonData["other_array"];
 					scrollViewTable.gameObject.SetActive(true);
-					goldWeekGroup.Init(goldArray, KMenuModel_WeekRankGroup.WeekRankGroup.Gold);
+					goldWeekGroup.Init(goldArray, KMenuModel_WeekRankGroup.WeekRankGroup.Gold, 0);
 					silverWeekGroup.Init(silverArray, KMenuModel_WeekRankGroup.WeekRankGroup.Silver, goldLow);
 					bronzeWeekGroup.Init(bronzeArray, KMenuModel_WeekRankGroup.WeekRankGroup.Bronze, silverLow);
 					otherWeekGroup.Init(otherArray, KMenuModel_WeekRankGroup.WeekRankGroup.Other, bronzeLow);

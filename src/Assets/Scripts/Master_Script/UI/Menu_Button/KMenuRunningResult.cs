@@ -271,7 +271,7 @@ public class KMenuRunningResult : KMenuBase
 					SPHintMenuMgr.Instance.SetAllMenuClosedCallback(allMenuClosedCallback);
 				}
 			};
-			kMenuBase.SetCloseCallback(callFunc);
+			kMenuBase.SetCloseCallback(callFunc, null);
 		}
 		else
 		{
@@ -322,7 +322,7 @@ public class KMenuRunningResult : KMenuBase
 				KPlayerCharMgr.Instance.SetCharPos(charModelPos);
 				KPlayerCharMgr.Instance.SetPlayerModelScale(charModelScale);
 			};
-			menu.SetCloseCallback(callFunc);
+			menu.SetCloseCallback(callFunc, null);
 		}
 	}
 
@@ -367,7 +367,7 @@ public class KMenuRunningResult : KMenuBase
 				KPlayerCharMgr.Instance.SetPlayerModelScale(charModelScale);
 			};
 			KMenuBase kMenuBase = KMenuDefine.OpenQuickBuyDoubleCoinMenu();
-			kMenuBase.SetCloseCallback(callFunc);
+			kMenuBase.SetCloseCallback(callFunc, null);
 		}
 	}
 

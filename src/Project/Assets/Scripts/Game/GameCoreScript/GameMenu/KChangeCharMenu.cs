@@ -145,7 +145,7 @@ public class KChangeCharMenu : KMenuBase
 
             if (HDiscount.ishave() == false && ishint_01 == 0 && dia_GetisONNew != 1)
             {
-                KMenuMgr.Instance.OpenMenu(GameMenu.HDiscount, true);
+                KMenuMgr.Instance.OpenMenu(GameMenu.HDiscount, true, 0.5f, true);
                 KPlayerCharMgr.Instance.SetPlayerModelActive(false);
             }
 
@@ -161,7 +161,7 @@ public class KChangeCharMenu : KMenuBase
                     KPlayerCharMgr.Instance.SetPlayerModelScale(charScale);
                 };
 
-                HDiscountmenu.SetCloseCallback(_tmp_call);
+                HDiscountmenu.SetCloseCallback(_tmp_call, null);
             }
         }
 
@@ -599,11 +599,11 @@ public class KChangeCharMenu : KMenuBase
                     {
                         if (isPriceWithGold)
                         {
-                            GameCore.Instance.Spend__Gold(realPriceCoin);
+                            GameCore.Instance.Spend__Gold(realPriceCoin, false);
                         }
                         else
                         {
-                            GameCore.Instance.SpendCoin(realPriceCoin);
+                            GameCore.Instance.SpendCoin(realPriceCoin, false);
                         }
 
                         //角色任务
@@ -663,7 +663,7 @@ public class KChangeCharMenu : KMenuBase
 
                         if (__ownCoin >= __realPriceCoin)
                         {
-                            GameCore.Instance.SpendCoin(__realPriceCoin);
+                            GameCore.Instance.SpendCoin(__realPriceCoin, false);
 
                             GameCore.Instance.purchaseCharacterSkin(nowSelectChar, GameAttrDataMgr.RecordType.Char_Skin_1_Flag_Data);
 
@@ -689,7 +689,7 @@ public class KChangeCharMenu : KMenuBase
 
                         if (___ownCoin >= ___realPriceCoin)
                         {
-                            GameCore.Instance.Spend__Gold(___realPriceCoin);
+                            GameCore.Instance.Spend__Gold(___realPriceCoin, false);
 
                             GameCore.Instance.purchaseCharacterSkin(nowSelectChar, GameAttrDataMgr.RecordType.Char_Skin_2_Flag_Data);
 

@@ -1,0 +1,173 @@
+// Stand-in for Unity's UnityEngine.MonoBehaviour: lifecycle messages by reflection, coroutines and Invoke.
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Behaviour
+    {
+        [NonSerialized] internal bool awoken, enableSent, started;
+
+        public override bool enabled
+        {
+            get { return base.enabled; }
+            set
+            {
+                if (base.enabled == value) return;
+                base.enabled = value;
+                if (!awoken || destroyed || !gameObject.live) return;
+                if (value && !enableSent) { enableSent = true; Messages.Call(this, "OnEnable", null); }
+                else if (!value && enableSent) { enableSent = false; Messages.Call(this, "OnDisable", null); }
+            }
+        }
+
+        internal void Activate()
+        {
+            if (!awoken) { awoken = true; Messages.Call(this, "Awake", null); }
+            if (base.enabled && !destroyed && !enableSent && gameObject.live) { enableSent = true; Messages.Call(this, "OnEnable", null); }
+        }
+
+        internal void Deactivate()
+        {
+            if (enableSent) { enableSent = false; Messages.Call(this, "OnDisable", null); }
+            StopAllCoroutines();
+        }
+
+        public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
+        public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
+        public Coroutine StartCoroutine(string methodName, object value)
+        {
+            Messages.Target t = Messages.Find(GetType(), methodName, value != null);
+            if (t == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name); return null; }
+            return StartCoroutine((IEnumerator)t.method.Invoke(this, t.argc == 0 ? null : new[] { value }), methodName);
+        }
+
+        Coroutine StartCoroutine(IEnumerator routine, string methodName)
+        {
+            if (!gameObject.activeInHierarchy)
+            {
+                Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
+                return null;
+            }
+            var co = new Coroutine(this, routine, methodName);
+            EngineLoop.coroutines.Add(co);
+            co.Step();
+            return co;
+        }
+
+        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
+        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in EngineLoop.coroutines) if (ReferenceEquals(c.owner, this) && c.routine == routine) c.done = true; }
+        public void StopCoroutine(string methodName) { foreach (Coroutine c in EngineLoop.coroutines) if (ReferenceEquals(c.owner, this) && c.methodName == methodName) c.done = true; }
+        public void StopAllCoroutines() { foreach (Coroutine c in EngineLoop.coroutines) if (ReferenceEquals(c.owner, this)) c.done = true; }
+
+        public void Invoke(string methodName, float time) { EngineLoop.invokes.Add(new Invocation { owner = this, method = methodName, due = Time.time + time }); }
+        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.invokes.Add(new Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate }); }
+        public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
+        public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
+        public bool IsInvoking() { return EngineLoop.invokes.Exists(i => ReferenceEquals(i.owner, this)); }
+        public bool IsInvoking(string methodName) { return EngineLoop.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
+
+    }
+
+    public class YieldInstruction { }
+    public sealed class WaitForEndOfFrame : YieldInstruction { }
+    public sealed class WaitForSeconds : YieldInstruction
+    {
+        internal readonly float seconds;
+        public WaitForSeconds(float seconds) { this.seconds = seconds; }
+    }
+
+    // A running coroutine: a stack of enumerators (nested IEnumerator yields) and what the top one waits for.
+    public sealed class Coroutine : YieldInstruction
+    {
+        internal readonly MonoBehaviour owner;
+        internal readonly IEnumerator routine;
+        internal readonly string methodName;
+        internal bool done;
+        readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
+        object wait;
+        int waitFrame;
+        float waitUntil;
+
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        {
+            this.owner = owner;
+            this.routine = routine;
+            this.methodName = methodName;
+            stack.Push(routine);
+        }
+
+        internal bool Ready(bool endOfFrame)
+        {
+            if (wait is WaitForEndOfFrame) return endOfFrame;
+            if (endOfFrame || Time.frameCount <= waitFrame) return false;
+            if (wait is WaitForSeconds) return Time.time >= waitUntil;
+            if (wait is WWW www) return www.isDone;
+            if (wait is Coroutine co) return co.done;
+            return true;
+        }
+
+        internal void Step()
+        {
+            while (!done)
+            {
+                if (!owner || !owner.gameObject.live) { done = true; return; }
+                IEnumerator top = stack.Peek();
+                bool more;
+                try { more = top.MoveNext(); }
+                catch (Exception e) { Debug.LogException(e); done = true; return; }
+                if (!more)
+                {
+                    stack.Pop();
+                    if (stack.Count == 0) done = true;
+                    continue;
+                }
+                object y = top.Current;
+                if (y is IEnumerator nested) { stack.Push(nested); continue; }
+                wait = y;
+                waitFrame = Time.frameCount;
+                if (y is WaitForSeconds w) waitUntil = Time.time + w.seconds;
+                return;
+            }
+        }
+    }
+
+    internal sealed class Invocation
+    {
+        public MonoBehaviour owner;
+        public string method;
+        public float due, repeat;
+    }
+
+    // Finds a behaviour's message method (public or private, along the class hierarchy) once per type and name:
+    // with an argument a one-parameter method is preferred, without one only a parameterless method answers.
+    internal static class Messages
+    {
+        internal sealed class Target { public MethodInfo method; public int argc; }
+        static readonly Dictionary<(Type, string, bool), Target> cache = new Dictionary<(Type, string, bool), Target>();
+
+        public static Target Find(Type type, string name, bool withArg)
+        {
+            if (cache.TryGetValue((type, name, withArg), out Target found)) return found;
+            for (int argc = withArg ? 1 : 0; argc >= 0 && found == null; argc--)
+                for (Type t = type; t != null && found == null; t = t.BaseType)
+                    foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                        if (m.Name == name && m.GetParameters().Length == argc) { found = new Target { method = m, argc = argc }; break; }
+            return cache[(type, name, withArg)] = found;
+        }
+
+        // Calls the method if the behaviour has it; exceptions are logged as Unity does. Returns whether it was found.
+        public static bool Call(MonoBehaviour mb, string name, object arg)
+        {
+            Target t = Find(mb.GetType(), name, arg != null);
+            if (t == null) return false;
+            object result;
+            try { result = t.method.Invoke(mb, t.argc == 0 ? null : new[] { arg }); }
+            catch (Exception e) { Debug.LogException(e is TargetInvocationException ti ? ti.InnerException : e); return true; }
+            if (result is IEnumerator routine) mb.StartCoroutine(routine);
+            return true;
+        }
+    }
+}
