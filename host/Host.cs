@@ -25,6 +25,7 @@ public static class Host
 		EngineLoop.Reset();
 		new GameObject("GameStartScene").AddComponent<GameStartScene>();
 		EngineLoop.Frame();
+		EngineLoop.Frame();
 		string line;
 		while (!EngineLoop.QuitRequested && (line = input.ReadLine()) != null)
 		{

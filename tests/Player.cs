@@ -39,7 +39,7 @@ public class Player : IDisposable
 	public string Pref(string key)
 	{
 		var prefs = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(PrefsDir, "prefs.json")));
-		return prefs.RootElement.TryGetProperty(key, out var value) ? value.ToString() : null;
+		return prefs.RootElement.GetProperty("strings").TryGetProperty(key, out var value) ? value.GetString() : null;
 	}
 
 	public void Dispose()

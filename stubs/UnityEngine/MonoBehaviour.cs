@@ -39,7 +39,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
-            Messages.Target t = Messages.Find(GetType(), methodName, value != null);
+            Messages.Target t = Messages.Find(GetType(), methodName, value?.GetType());
             if (t == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name); return null; }
             return StartCoroutine((IEnumerator)t.method.Invoke(this, t.argc == 0 ? null : new[] { value }), methodName);
         }
@@ -104,7 +104,7 @@ namespace UnityEngine
             if (wait is WaitForEndOfFrame) return endOfFrame;
             if (endOfFrame || Time.frameCount <= waitFrame) return false;
             if (wait is WaitForSeconds) return Time.time >= waitUntil;
-            if (wait is WWW www) return www.isDone;
+            if (wait is WWW www) return www.WaitDone();
             if (wait is Coroutine co) return co.done;
             return true;
         }
@@ -146,22 +146,24 @@ namespace UnityEngine
     internal static class Messages
     {
         internal sealed class Target { public MethodInfo method; public int argc; }
-        static readonly Dictionary<(Type, string, bool), Target> cache = new Dictionary<(Type, string, bool), Target>();
+        static readonly Dictionary<(Type, string, Type), Target> cache = new Dictionary<(Type, string, Type), Target>();
 
-        public static Target Find(Type type, string name, bool withArg)
+        // The method of that name taking the argument's type (or no argument), as Unity's SendMessage picks it.
+        public static Target Find(Type type, string name, Type argType)
         {
-            if (cache.TryGetValue((type, name, withArg), out Target found)) return found;
-            for (int argc = withArg ? 1 : 0; argc >= 0 && found == null; argc--)
+            if (cache.TryGetValue((type, name, argType), out Target found)) return found;
+            for (int argc = argType != null ? 1 : 0; argc >= 0 && found == null; argc--)
                 for (Type t = type; t != null && found == null; t = t.BaseType)
                     foreach (MethodInfo m in t.GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
-                        if (m.Name == name && m.GetParameters().Length == argc) { found = new Target { method = m, argc = argc }; break; }
-            return cache[(type, name, withArg)] = found;
+                        if (m.Name == name && m.GetParameters().Length == argc && (argc == 0 || m.GetParameters()[0].ParameterType.IsAssignableFrom(argType)))
+                        { found = new Target { method = m, argc = argc }; break; }
+            return cache[(type, name, argType)] = found;
         }
 
         // Calls the method if the behaviour has it; exceptions are logged as Unity does. Returns whether it was found.
         public static bool Call(MonoBehaviour mb, string name, object arg)
         {
-            Target t = Find(mb.GetType(), name, arg != null);
+            Target t = Find(mb.GetType(), name, arg?.GetType());
             if (t == null) return false;
             object result;
             try { result = t.method.Invoke(mb, t.argc == 0 ? null : new[] { arg }); }

@@ -69,6 +69,9 @@ namespace UnityEngine
         public string text { get { return Encoding.UTF8.GetString(bytes); } }
         public void Dispose() { }
 
+        // A coroutine that yields it resumes once the reply is in: the frame waits for it, so runs don't race the network.
+        internal bool WaitDone() { request.Wait(TimeSpan.FromSeconds(15)); return request.IsCompleted; }
+
         // Reading a result before it is done blocks until it is, as WWW did.
         (byte[] bytes, string error) Wait() { return request.GetAwaiter().GetResult(); }
     }

@@ -66,6 +66,7 @@ public class PlayerAnimation : MonoBehaviour
         curState = state;
         playCount = count;
         string name = GetName(state);
+        animation[name].wrapMode = count == 1 ? WrapMode.Once : WrapMode.Loop;
         animation.Play(name);
         animation[name].speed = isPause ? 0 : 1;
     }
