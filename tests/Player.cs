@@ -2,6 +2,9 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Text.Json.Nodes;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -36,6 +39,15 @@ public class Player : IDisposable
 		return output + error.Result;
 	}
 
+	// Sets saved records before a start, as an earlier game would have left them.
+	public void SetPrefs(params string[] keyValues)
+	{
+		string file = Path.Combine(PrefsDir, "prefs.json");
+		var prefs = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject { ["ints"] = new JsonObject(), ["floats"] = new JsonObject(), ["strings"] = new JsonObject() };
+		for (int i = 0; i < keyValues.Length; i += 2) prefs["strings"][keyValues[i]] = keyValues[i + 1];
+		File.WriteAllText(file, prefs.ToJsonString());
+	}
+
 	public string Pref(string key)
 	{
 		var prefs = System.Text.Json.JsonDocument.Parse(File.ReadAllText(Path.Combine(PrefsDir, "prefs.json")));
@@ -45,5 +57,31 @@ public class Player : IDisposable
 	public void Dispose()
 	{
 		Directory.Delete(PrefsDir, true);
+	}
+}
+
+// The game server stand-in (stubs/Server), started on a free port of this machine for one test.
+public class GameServer : IDisposable
+{
+	readonly Process server;
+	public readonly string Address;
+
+	public GameServer()
+	{
+		var probe = new TcpListener(IPAddress.Loopback, 0);
+		probe.Start();
+		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+		probe.Stop();
+		Address = "http://127.0.0.1:" + port + "/EndlessRunnerServer/entrance.jsp";
+		string configuration = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+		string dll = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Server/bin", configuration, "net10.0/Server.dll"));
+		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + Address) { RedirectStandardOutput = true, UseShellExecute = false });
+		Assert.StartsWith("listening on", server.StandardOutput.ReadLine());
+	}
+
+	public void Dispose()
+	{
+		server.Kill();
+		server.WaitForExit();
 	}
 }
