@@ -2,6 +2,7 @@
 using System;
 using System.Diagnostics;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text.Json.Nodes;
@@ -37,6 +38,12 @@ public class Player : IDisposable
 		string output = host.StandardOutput.ReadToEnd();
 		Assert.True(host.WaitForExit(300000), "the host did not end");
 		return output + error.Result;
+	}
+
+	// What each `screen` line of the output printed, in order.
+	public static string[] Screens(string output)
+	{
+		return output.Split("> screen\n").Skip(1).Select(part => part.Split("\n> ")[0]).ToArray();
 	}
 
 	// Sets saved records before a start, as an earlier game would have left them.
