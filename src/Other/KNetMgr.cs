@@ -210,7 +210,10 @@ public class KNetMgr {
 
 	public void LoadUserInfoInServer()
 	{
-		KHighScoreMenu.tempSelfRankData = JsonMapper.ToObject(GameAttrDataMgr.Instance.GetRecordAttrString(GameAttrDataMgr.RecordType.TempSelfRankData));
+		string tempRankData = GameAttrDataMgr.Instance.GetRecordAttrString(GameAttrDataMgr.RecordType.TempSelfRankData);
+		if(!tempRankData.Equals("0")){
+			KHighScoreMenu.tempSelfRankData = JsonMapper.ToObject(tempRankData);
+		}
 
 		JSONClass connectData = new JSONClass();
 

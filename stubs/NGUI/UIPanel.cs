@@ -1,4 +1,4 @@
-// Stand-in for NGUI's panels and layout (UIPanel, UIScrollView, UIDragScrollView, UITable, UIGrid, UICenterOnChild, NGUITools): positions from the widgets' sizes, nothing clipped or drawn.
+// Stand-in for NGUI's panels and layout (UIPanel, UIScrollView, UIDragScrollView, UITable, UIGrid, UICenterOnChild, UICenterOnClick, NGUITools): positions from the widgets' sizes, nothing clipped or drawn.
 using System;
 using System.Collections.Generic;
 using UnityEngine;
@@ -138,6 +138,16 @@ public class UICenterOnChild : MonoBehaviour
     {
         Vector3 p = sv.transform.InverseTransformPoint(t.position);
         return new Vector2(p.x, p.y) - sv.panel.GetViewCenter();
+    }
+}
+
+// A carousel item: a click centres the carousel on it.
+public class UICenterOnClick : MonoBehaviour
+{
+    void OnClick()
+    {
+        UICenterOnChild center = GetComponentInParent<UICenterOnChild>();
+        if (center != null) center.CenterOn(transform);
     }
 }
 

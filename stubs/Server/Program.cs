@@ -1,6 +1,6 @@
 // Stand-in for the game server (EndlessRunnerServer/entrance.jsp), which is not rebuilt: a plain HTTP server that takes the
 // form field "d" as KNetMgr.sEncodeServerNetData writes it and answers each KNet.NetAction (Store.cs) as KNetMgr decodes it.
-// Everything it keeps is in memory and lost on exit.
+// Everything it keeps is in memory and lost on exit. A request with ?week_offset=N moves its week on by N to try a new week.
 // Usage: Server [address]   (default KNetDefine.SERVER_ADDRESS: RUNNER_SERVER_ADDRESS, else http://127.0.0.1:8080/...)
 using System;
 using System.IO;
@@ -29,6 +29,10 @@ public static class Program
 		while (true)
 		{
 			HttpListenerContext context = listener.GetContext();
+			if (context.Request.QueryString["week_offset"] != null)
+			{
+				store.weekOffset = int.Parse(context.Request.QueryString["week_offset"]);
+			}
 			string form = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
 			byte[] reply = Encoding.UTF8.GetBytes(Answer(store, HttpUtility.ParseQueryString(form)["d"]));
 			context.Response.ContentType = "text/plain; charset=utf-8";

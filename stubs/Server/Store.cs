@@ -30,14 +30,15 @@ public class FriendAward
 
 public class Store
 {
-	// Week 1 begins on this Monday; RUNNER_SERVER_WEEK_OFFSET (read at each request) shifts the week to try its roll-over.
+	// Week 1 begins on this Monday; weekOffset (set by a request to the address with ?week_offset=N, see Program) shifts the
+	// week to try its roll-over.
 	static readonly DateTime WEEK_EPOCH = new DateTime(2015, 1, 5);
 	List<User> users = new List<User>();
+	public int weekOffset;
 
-	public static int Week()
+	public int Week()
 	{
-		string offset = Environment.GetEnvironmentVariable("RUNNER_SERVER_WEEK_OFFSET");
-		return (DateTime.Now.Date - WEEK_EPOCH).Days / 7 + 1 + (offset == null ? 0 : int.Parse(offset));
+		return (DateTime.Now.Date - WEEK_EPOCH).Days / 7 + 1 + weekOffset;
 	}
 
 	public static int Int(JsonElement obj, string key)
@@ -138,6 +139,7 @@ public class Store
 				break;
 			}
 			u = new User { uid = users.Count + 1, deviceId = deviceId, name = Str(data, "name"), charId = Int(data, "char_id"), highScore = Int(data, "high_score") };
+			u.weekScores[week] = u.highScore; // the run that asked for the name counts on this week's board (KMenuRunningResult reloads it)
 			users.Add(u);
 			reply["create_uid"] = u.uid;
 			reply["name"] = u.name;
@@ -146,6 +148,7 @@ public class Store
 		case NetAction.UpdateHighScore:
 			u = ByUid(Int(data, "uid"));
 			u.highScore = Math.Max(u.highScore, Int(data, "high_score"));
+			u.weekScores[week] = Math.Max(WeekScore(u, week), Int(data, "high_score")); // a new high score is not sent again as a week score (GameAttrDataMgr)
 			u.name = Str(data, "name");
 			u.charId = Int(data, "char_id");
 			reply["high_score"] = u.highScore;

@@ -87,7 +87,7 @@ public class KShopMenu : KMenuBase
 		rmbShopButton.normalSprite = "btn_lv";
 		KMenuMgr.Instance.CloseMenu(GameMenu.ItemLevelUpShop);
 		KMenuMgr.Instance.CloseMenu(GameMenu.UseItemShop);
-		KMenuMgr.Instance.OpenMenu(GameMenu.RMBShop);
+		KMenuMgr.Instance.OpenMenu(GameMenu.RMBShop, true);
 		KRMBShopMenu kRMBShopMenu = (KRMBShopMenu)KMenuMgr.Instance.GetMenu(GameMenu.RMBShop);
 		kRMBShopMenu.AsInnerMenu();
 	}
@@ -100,7 +100,7 @@ public class KShopMenu : KMenuBase
 		bootsShopButton.normalSprite = "btn_lv";
 		KMenuMgr.Instance.CloseMenu(GameMenu.ItemLevelUpShop);
 		KMenuMgr.Instance.CloseMenu(GameMenu.RMBShop);
-		KMenuMgr.Instance.OpenMenu(GameMenu.UseItemShop);
+		KMenuMgr.Instance.OpenMenu(GameMenu.UseItemShop, true);
 		KUseItemShop kUseItemShop = (KUseItemShop)KMenuMgr.Instance.GetMenu(GameMenu.UseItemShop);
 		kUseItemShop.AsInnerMenu();
 	}
@@ -113,7 +113,7 @@ public class KShopMenu : KMenuBase
 		itemLevelUpButton.normalSprite = "btn_lv";
 		KMenuMgr.Instance.CloseMenu(GameMenu.UseItemShop);
 		KMenuMgr.Instance.CloseMenu(GameMenu.RMBShop);
-		KMenuMgr.Instance.OpenMenu(GameMenu.ItemLevelUpShop);
+		KMenuMgr.Instance.OpenMenu(GameMenu.ItemLevelUpShop, true);
 		KUseItemShop kUseItemShop = (KUseItemShop)KMenuMgr.Instance.GetMenu(GameMenu.ItemLevelUpShop);
 		kUseItemShop.AsInnerMenu();
 	}

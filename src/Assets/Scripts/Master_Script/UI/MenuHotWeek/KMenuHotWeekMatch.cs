@@ -45,7 +45,7 @@ public class KMenuHotWeekMatch : KMenuBase
 		weekMissionButton.normalSprite = "btn_hui";
 		weekRankButton.normalSprite = "btn_lv";
 		KMenuMgr.Instance.CloseMenu(GameMenu.WeekMission);
-		KWeekHighScoreMenu kWeekHighScoreMenu = (KWeekHighScoreMenu)KMenuMgr.Instance.OpenMenu(GameMenu.WeekHighScore);
+		KWeekHighScoreMenu kWeekHighScoreMenu = (KWeekHighScoreMenu)KMenuMgr.Instance.OpenMenu(GameMenu.WeekHighScore, true, 0f);
 		if (kWeekHighScoreMenu != null)
 		{
 			kWeekHighScoreMenu.AsInnerMenu();
@@ -58,6 +58,6 @@ public class KMenuHotWeekMatch : KMenuBase
 		weekRankButton.normalSprite = "btn_hui";
 		weekMissionButton.normalSprite = "btn_lv";
 		KMenuMgr.Instance.CloseMenu(GameMenu.WeekHighScore);
-		KMenuMgr.Instance.OpenMenu(GameMenu.WeekMission);
+		KMenuMgr.Instance.OpenMenu(GameMenu.WeekMission, true, 0f);
 	}
 }

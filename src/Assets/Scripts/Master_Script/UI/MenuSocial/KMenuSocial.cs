@@ -46,7 +46,7 @@ public class KMenuSocial : KMenuBase
 		totalRankButton.normalSprite = "btn_lv";
 		KMenuMgr.Instance.CloseMenu(GameMenu.HAddFriend);
 		KMenuMgr.Instance.CloseMenu(GameMenu.HFriend);
-		KHighScoreMenu kHighScoreMenu = (KHighScoreMenu)KMenuMgr.Instance.OpenMenu(GameMenu.HighScore);
+		KHighScoreMenu kHighScoreMenu = (KHighScoreMenu)KMenuMgr.Instance.OpenMenu(GameMenu.HighScore, true, 0f);
 		if (kHighScoreMenu != null)
 		{
 			kHighScoreMenu.AsInnerMenu();
@@ -60,7 +60,7 @@ public class KMenuSocial : KMenuBase
 		friendButton.normalSprite = "btn_lv";
 		KMenuMgr.Instance.CloseMenu(GameMenu.HAddFriend);
 		KMenuMgr.Instance.CloseMenu(GameMenu.HighScore);
-		HFriend hFriend = (HFriend)KMenuMgr.Instance.OpenMenu(GameMenu.HFriend);
+		HFriend hFriend = (HFriend)KMenuMgr.Instance.OpenMenu(GameMenu.HFriend, true, 0f);
 		if (hFriend != null)
 		{
 			hFriend.AsInnerMenu();

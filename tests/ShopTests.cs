@@ -1,0 +1,85 @@
+using System.Linq;
+using Xunit;
+
+public class ShopTests
+{
+	static string After(string output, string line)
+	{
+		return output.Substring(output.LastIndexOf("> " + line));
+	}
+
+	static Player NewPlayer(string coins)
+	{
+		var player = new Player();
+		player.SetPrefs("TutorialFlag", "1", "OwnCoin", coins);
+		return player;
+	}
+
+	[Fact]
+	public void ProtectBoughtWithCoinsFromTheMainMenu()
+	{
+		using var player = NewPlayer("5000");
+		string output = player.Play("wait 4", "tap ProtectGroup/QuickBuyProtect", "tap Content/Buy", "screen", "tap Content/Close", "screen");
+		Assert.Contains("Menu-QuickBuyItem(Clone)/Anchor_Center/Offset/Content/Num  \"2\"", output);
+		Assert.Contains("Menu-QuickBuyItem(Clone)/Anchor_Center/Offset/CurrencyPos/MenuModel-CurrencyBar(Clone)/CoinLabel  \"2000\"", output);
+		string menu = After(output, "screen");
+		Assert.Contains("ProtectGroup/QuickBuyProtect/Num  \"2\"", menu);
+		Assert.DoesNotContain("Menu-QuickBuyItem", menu);
+		Assert.Equal("2000", player.Pref("OwnCoin"));
+		Assert.Equal("2", player.Pref("UseItem_ProtectItem"));
+	}
+
+	[Fact]
+	public void MagnetLevelsUpInTheShop()
+	{
+		using var player = NewPlayer("5000");
+		string output = player.Play("wait 4", "tap Bottom/Shop", "wait 1", "tap Content/Close", "tap Tabs/ItemLevelUp", "wait 1",
+			"tap MenuModel_ShopItem_ItemLevelUp(Clone)/Buy#4", "screen");
+		string shop = After(output, "screen");
+		Assert.Contains("\"每次使用磁铁的持续时间延长到11.8秒\"", shop);
+		Assert.Contains("Buy/Price  \"1500\"", shop);
+		Assert.Contains("MenuModel_ShopItem_ItemLevelUp(Clone)/Levels/1  [icon_star]", shop);
+		Assert.Equal("1", player.Pref("ItemLevel_Magnet"));
+		Assert.Equal("4500", player.Pref("OwnCoin"));
+	}
+
+	[Fact]
+	public void MysteryBoxOpensAChestAndGivesItsAward()
+	{
+		using var player = NewPlayer("5000");
+		string output = player.Play("wait 4", "tap Bottom/Shop", "wait 1", "tap Content/Close",
+			"tap MenuModel_ShopItem_CoinBuy(Clone)/Buy#8", "wait 1", "screen", "swipe up", "wait 2", "screen", "wait 1", "swipe up", "wait 1", "screen");
+		Assert.Contains("Box/ClickOpen  \"点击打开宝箱\"", output);
+		Assert.Contains("Award/Detail  \"获得", After(output, "wait 2"));
+		Assert.DoesNotContain("Menu-SPHintMenu_AwardChest", After(output, "screen"));
+		int award = int.Parse(player.Pref("OwnCoin")) - 4000 - 1 + new[] { "OwnGold", "UseItem_ProtectItem", "UseItem_RocketStart",
+			"UseItem_DeathRun", "UseItem_ScoreBooster" }.Sum(record => int.Parse(player.Pref(record)));
+		Assert.True(award > 0);
+	}
+
+	[Fact]
+	public void BuyingWithoutEnoughCoinsShowsTheHintThatLeadsToTheRMBShop()
+	{
+		using var player = NewPlayer("100");
+		string output = player.Play("wait 4", "tap ProtectGroup/QuickBuyProtect", "tap Content/Buy", "screen", "tap Content/Confirm", "wait 1", "screen");
+		Assert.Contains("Menu-HintMenu(Clone)/Anchor_Center/Offset/Content/Detail  \"金币不足！\"", output);
+		Assert.Contains("Content/Confirm/Label  \"前往购买\"", output);
+		Assert.Contains("Menu-RMBShop(Clone)/Anchor_Center/Offset/Content/List/Table/MenuModel_ShopCurrency(Clone)/Title  \"小金钱包\"", After(output, "screen"));
+		Assert.Equal("100", player.Pref("OwnCoin"));
+		Assert.Equal("1", player.Pref("UseItem_ProtectItem"));
+	}
+
+	[Fact]
+	public void RealMoneyItemsGiveNothingWithoutPayment()
+	{
+		using var player = NewPlayer("5000");
+		string output = player.Play("wait 4", "tap Bottom/Shop", "wait 1", "tap Content/Buy", "tap Tabs/RMB", "wait 1",
+			"tap MenuModel_ShopCurrency(Clone)", "wait 1", "screen");
+		string shop = After(output, "screen");
+		Assert.Contains("Menu-QuickBuyDeluxPackage(Clone)/Anchor_Center/Offset/Content/Buy/Price  \"￥15\"", shop);
+		Assert.Contains("Menu-Shop(Clone)/Anchor_Center/Offset/CurrencyPos/MenuModel-CurrencyBar(Clone)/GoldLabel  \"0\"", shop);
+		Assert.Equal("0", player.Pref("DeluxPackage_BuyFlag"));
+		Assert.Equal("0", player.Pref("OwnGold"));
+		Assert.Equal("5000", player.Pref("OwnCoin"));
+	}
+}
