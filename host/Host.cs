@@ -52,7 +52,11 @@ public static class Host
 		switch (word[0])
 		{
 			case "tap":
-				Find(arg).SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
+				GameObject tapped = Find(arg);
+				Input.HostMouse(new Vector3(640, 360, 0), true);
+				EngineLoop.Frame();
+				Input.HostMouse(new Vector3(640, 360, 0), false);
+				tapped.SendMessage("OnClick", SendMessageOptions.DontRequireReceiver);
 				EngineLoop.Frame();
 				break;
 			case "key":
@@ -108,14 +112,23 @@ public static class Host
 		return t.parent == null ? t.name : PathOf(t.parent) + "/" + t.name;
 	}
 
-	// An active object whose path ends with the given path; where several match, the one on the top-most panel.
+	// An active object whose path ends with the given path; where several match, the one on the top-most panel;
+	// `path#n` takes the n-th of the objects with the same path (rows of a list), in the order `screen` prints them.
 	public static GameObject Find(string path)
 	{
+		int nth = 1, at = path.LastIndexOf('#');
+		if (at > 0)
+		{
+			nth = int.Parse(path.Substring(at + 1));
+			path = path.Substring(0, at);
+		}
 		var found = EngineLoop.AllObjects()
 			.Where(go => go.activeInHierarchy && ("/" + PathOf(go.transform)).EndsWith("/" + path))
 			.OrderByDescending(go => PanelDepth(go.transform)).ToList();
 		if (found.Count == 0) throw new ArgumentException("nothing on screen is called " + path);
-		return found[0];
+		var same = found.Where(go => PathOf(go.transform) == PathOf(found[0].transform)).ToList();
+		if (nth > same.Count) throw new ArgumentException("there are only " + same.Count + " of " + path);
+		return same[nth - 1];
 	}
 
 	static int PanelDepth(Transform t)

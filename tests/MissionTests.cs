@@ -24,7 +24,7 @@ public class MissionTests
 	{
 		using var player = new Player();
 		player.SetPrefs("TutorialFlag", "1", "MissionData_A_RunningGetGold_1", "10");
-		string output = player.Play("wait 4", "tap Bottom/Challenge", "tap Tabs/Achievement", "wait 1", "screen", "tap Take", "swipe up", "wait 2", "screen");
+		string output = player.Play("wait 4", "tap Bottom/Challenge", "tap Tabs/Achievement", "wait 1", "screen", "tap Take", "wait 1", "swipe up", "wait 2", "screen");
 		string[] screens = Player.Screens(output);
 		Assert.Contains("MenuModel_Achievement(Clone)/Take  [btn_lingqu] (tap)", screens[0]);
 		Assert.Contains("Award/Detail  \"跑酷中累计获得10个钻石\n获得物品:钻石5个\"", screens[1]);

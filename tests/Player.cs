@@ -80,7 +80,7 @@ public class GameServer : IDisposable
 		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
 		probe.Stop();
 		Address = "http://127.0.0.1:" + port + "/EndlessRunnerServer/entrance.jsp";
-		string configuration = new DirectoryInfo(AppContext.BaseDirectory).Parent.Parent.Name;
+		string configuration = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar)).Parent.Name;
 		string dll = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Server/bin", configuration, "net10.0/Server.dll"));
 		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + Address) { RedirectStandardOutput = true, UseShellExecute = false });
 		Assert.StartsWith("listening on", server.StandardOutput.ReadLine());

@@ -47,7 +47,8 @@ public class ShopTests
 	public void MysteryBoxOpensAChestAndGivesItsAward()
 	{
 		using var player = NewPlayer("5000");
-		string output = player.Play("wait 4", "tap Bottom/Shop", "wait 1", "tap Content/Close",
+		// the unpaid lucky gift (row 2) must leave no chests of its own behind the box's one
+		string output = player.Play("wait 4", "tap Bottom/Shop", "wait 1", "tap Content/Close", "tap MenuModel_ShopItem_CoinBuy(Clone)/Buy#2",
 			"tap MenuModel_ShopItem_CoinBuy(Clone)/Buy#8", "wait 1", "screen", "swipe up", "wait 2", "screen", "wait 1", "swipe up", "wait 1", "screen");
 		Assert.Contains("Box/ClickOpen  \"点击打开宝箱\"", output);
 		Assert.Contains("Award/Detail  \"获得", After(output, "wait 2"));

@@ -391,10 +391,6 @@ public class GameCore {
 				GameDataMgr.ShopItemData_Once luckyGift = (GameDataMgr.ShopItemData_Once) shopItemData;
 				if (!luckyGift.CheckBought())
 				{
-					for (int i = 0; i < 10; i++)
-					{
-						EatAwardBox(AwardChestType.NormalBox);
-					}
 					payByAnySDK(shopItemData.shopType, kmenuBaseSysObj);
 				}
 				break;

@@ -145,6 +145,10 @@ public class PurchaseMgr : MonoBehaviour{
 		case GameDefine.ShopItemType.LuckyGift_BuyFlag:
 			GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.LuckyGift_BuyFlag, 1);
 			GameCore.Instance.addCoin( 10 * 10000);
+			for (int i = 0; i < 10; i++)
+			{
+				GameCore.Instance.EatAwardBox(GameDefine.AwardChestType.NormalBox);
+			}
             SPHintMenuMgr.Instance.Show();
 			break;
 		case GameDefine.ShopItemType.ValuableGift_BuyFlag:
