@@ -147,7 +147,8 @@ public static class Host
 		return (collider != null && collider.enabled) || go.GetComponent<UIEventListener>() != null;
 	}
 
-	// The active UI (what NGUI panels draw): each label with its text, each sprite with its name (and fill), and what can be tapped.
+	// The active UI (what NGUI panels draw): each label with its text, each sprite with its name (and fill), and what can be tapped;
+	// then the runner in the world.
 	public static string Screen()
 	{
 		var text = new StringBuilder();
@@ -162,6 +163,14 @@ public static class Host
 				parts.Add("[" + sprite.spriteName + (sprite.fillAmount < 1f ? " " + sprite.fillAmount.ToString("0.00") : "") + "]");
 			if (Tappable(go)) parts.Add("(tap)");
 			if (parts.Count > 0) text.AppendLine(PathOf(go.transform) + "  " + string.Join(" ", parts));
+		}
+		// and in the world, the runner: its character model and where it is
+		foreach (GameObject go in EngineLoop.AllObjects().Where(o => o.activeInHierarchy && o.GetComponent<PlayerController>() != null))
+		{
+			PlayerAnimation model = go.GetComponentInChildren<PlayerAnimation>();
+			Vector3 at = go.transform.position;
+			text.AppendLine(string.Format(System.Globalization.CultureInfo.InvariantCulture, "runner  {0} at ({1:0.0}, {2:0.0}, {3:0.0})",
+				model != null ? model.name : "-", at.x, at.y, at.z));
 		}
 		return text.ToString();
 	}

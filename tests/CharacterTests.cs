@@ -30,9 +30,8 @@ public class CharacterTests
 		Assert.Contains("SelectOrBuy/Label  \"已选\"", screens[1]);
 		Assert.Contains("CoinLabel  \"0\"", screens[1]);
 		Assert.Contains(Grid + "char_0/Have  [icon_have]", screens[1]);
-		// the run: Thursday's activity character (0 here) runs at 5 more points of rate
 		Assert.Contains("Menu-Running", screens[2]);
-		Assert.Contains("Score/Rate  \"x" + (DateTime.Now.DayOfWeek == DayOfWeek.Thursday ? 6 : 1) + "\"", screens[2]);
+		Assert.Contains("runner  Player_0(Clone)", screens[2]);
 		Assert.DoesNotContain("Error", output);
 		Assert.Equal("0", player.Pref("OwnCoin"));
 		Assert.Equal("9", player.Pref("Char_Available_Flag_Data"));
