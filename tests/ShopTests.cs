@@ -83,4 +83,31 @@ public class ShopTests
 		Assert.Equal("0", player.Pref("OwnGold"));
 		Assert.Equal("5000", player.Pref("OwnCoin"));
 	}
+
+	// The one run inside the test process (the game's singletons live as long as the process): the test itself switches
+	// the billing stand-in to paid, so the SDK delivers the purchase to PurchaseMgr.RMBCharge.
+	[Fact]
+	public void PaidDeluxPackageIsGrantedAndItsDialogCloses()
+	{
+		using var player = NewPlayer("5000");
+		System.Environment.SetEnvironmentVariable("RUNNER_PREFS_DIR", player.PrefsDir);
+		System.Environment.SetEnvironmentVariable("RUNNER_SERVER_ADDRESS", player.ServerAddress);
+		var output = new System.IO.StringWriter();
+		AnySdkPay.TestPaid = true;
+		try
+		{
+			Host.Run(new System.IO.StringReader("wait 4\ntap Bottom/Shop\nwait 1\nscreen\ntap Content/Buy\nwait 1\nscreen\n"), output);
+		}
+		finally
+		{
+			AnySdkPay.TestPaid = false;
+		}
+		string[] screens = Player.Screens(output.ToString());
+		Assert.Contains("Menu-QuickBuyDeluxPackage", screens[0]);
+		Assert.DoesNotContain("Menu-QuickBuyDeluxPackage", screens[1]);
+		Assert.Contains("GoldLabel  \"20\"", screens[1]);
+		Assert.Equal("1", player.Pref("DeluxPackage_BuyFlag"));
+		Assert.Equal("20", player.Pref("OwnGold"));
+		Assert.Equal("35000", player.Pref("OwnCoin"));
+	}
 }
