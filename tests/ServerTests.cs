@@ -35,8 +35,7 @@ public class ServerTests
 		Assert.DoesNotContain("Menu-RegisterMenu", screens[2]);
 		Assert.Equal("小明", player.Pref("RegisterName"));
 		Assert.Equal("1", player.Pref("RegisterSuccess"));
-		output = player.Play("wait 4", "tap Bottom/Friends", "wait 1", "screen");
-		Assert.Contains("MenuModel_HighScoreRank(Clone)/Name  \"小明\"", output);
+		Assert.Contains("MenuModel_WeekHighScoreRank(Clone)/Name  \"小明\"", screens[2]);
 	}
 
 	[Fact]
@@ -58,21 +57,26 @@ public class ServerTests
 	}
 
 	[Fact]
-	public void AFriendIsAddedByIdShownInTheListThenRemoved()
+	public void AFriendIsAddedByIdItsLevelAwardTakenThenItIsRemoved()
 	{
 		using var server = new GameServer();
-		using var first = Known(server, "甲", "500");
+		using var first = Known(server, "甲", "900000");
 		using var second = Known(server, "乙", "800");
+		first.SetPrefs("MissionPart", "15");
+		first.Play(Run);
 		string output = second.Play("wait 4", "tap Bottom/Friends", "tap Tabs/Friend", "wait 1", "tap NoFriend/AddFriend", "type Content/FriendId 100001",
-			"tap Search", "wait 1", "screen", "tap GetInfo/Invite", "tap btn_yes", "wait 1", "screen",
-			"tap HasFriend/DelFriend", "tap MenuModel_FriendScoreRank(Clone)/Del", "tap btn_yes", "wait 1", "screen");
+			"tap Search", "wait 1", "screen", "tap GetInfo/Invite", "tap btn_yes", "wait 1", "screen", "tap HasFriend/ChangeList", "tap Lead", "wait 1", "screen",
+			"tap HasFriend/DelFriend", "tap MenuModel_FriendAwardRank(Clone)/Del", "tap btn_yes", "wait 1", "screen");
 		string[] screens = Player.Screens(output);
 		Assert.Contains("MyId/Id  \"100002\"", screens[0]);
 		Assert.Contains("GetInfo/Name  \"甲\"", screens[0]);
 		Assert.Contains("ScoreView/Table/MenuModel_FriendScoreRank(Clone)/Name  \"甲\"", screens[1]);
-		Assert.Contains("ScoreView/Table/MenuModel_FriendScoreRank(Clone)/Score  \"500\"", screens[1]);
-		Assert.Contains("NoFriend/Label", screens[2]);
-		Assert.DoesNotContain("\"甲\"", screens[2]);
+		Assert.Contains("ScoreView/Table/MenuModel_FriendScoreRank(Clone)/Score  \"900000\"", screens[1]);
+		Assert.Contains("GoldLabel  \"3\"", screens[2]);
+		Assert.Contains("MenuModel_FriendAwardRank(Clone)/Award1/Label  \"x5\"", screens[2]);
+		Assert.Contains("NoFriend/Label", screens[3]);
+		Assert.DoesNotContain("\"甲\"", screens[3]);
+		Assert.Equal("3", second.Pref("OwnGold"));
 		Assert.Equal("0", second.Pref("FriendCount"));
 	}
 

@@ -134,6 +134,7 @@ public class KMenuModel_FriendAwardRank : MonoBehaviour {
                 }
 
                 GameAttrDataMgr.Instance.LazyForceSaveData();
+                KMenuModel_CurrencyBar.UpdateAllCurrencyBar();
 
                 btn_lead.gameObject.SetActive(false);
                 proObj.SetActive(true);
