@@ -1,17 +1,57 @@
+using System;
+using System.Linq;
+using System.Text.RegularExpressions;
 using Xunit;
 
 public class MissionTests
 {
+	static int Rate(string screen)
+	{
+		return int.Parse(Regex.Match(screen, "TopRight/Score/Rate  \"x(\\d+)\"").Groups[1].Value);
+	}
+
+	// Letters and week items lie in random lanes of the patterns: runs (rocket start, then on) are played until one is picked up.
+	static string RunUntil(Player player, string record, string value, params string[] seeds)
+	{
+		string[] lines = new[] { "wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 0.5", "tap RocketStart" }
+			.Concat(Enumerable.Repeat(new[] { "wait 2", "screen" }, 25).SelectMany(l => l)).ToArray();
+		string output;
+		int run = 0;
+		do
+		{
+			player.SetPrefs(new[] { "TutorialFlag", "1", "RegisterName", "甲", "UseItem_RocketStart", "1", "OwnCoin", "0" }.Concat(seeds).ToArray());
+			output = player.Play(lines);
+		} while (player.Pref(record) != value && ++run < 20);
+		Assert.Equal(value, player.Pref(record));
+		return output;
+	}
+
+	[Fact]
+	public void CoinsCollectedInARunAdvanceTheCollectCoinsMission()
+	{
+		using var player = new Player();
+		player.SetPrefs("TutorialFlag", "1", "RegisterName", "甲", "UseItem_RocketStart", "1");
+		string output = player.Play("wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 0.5", "tap RocketStart", "wait 12",
+			"tap TopLeft/Pause", "wait 0.5", "screen", "tap Content/Home", "wait 2", "tap Buttons/Home", "wait 2",
+			"tap Bottom/Challenge", "tap Tabs/Mission", "wait 1", "screen");
+		string[] screens = Player.Screens(output);
+		int coins = int.Parse(Regex.Match(screens[0], "TopRight/Coin/Label  \"(\\d+)\"").Groups[1].Value);
+		Assert.True(coins > 0);
+		string progress = "MenuModel_NowMissionList(Clone)/mission_0/Label_Description  \"累计收集100个金币, 还剩下" + (100 - coins) + "个\"";
+		Assert.Contains("Menu-Pause(Clone)/Anchor_Center/Offset/Content/MissionState/NowMissionPos/" + progress, screens[0]);
+		Assert.Contains("Menu-Mission(Clone)/Anchor_Center/Offset/Content/NowMissionPos/" + progress, screens[1]);
+	}
+
 	[Fact]
 	public void FinishingTheLevelsThreeMissionsRaisesTheLevelAndTheRate()
 	{
 		using var player = new Player();
 		player.SetPrefs("TutorialFlag", "1", "Now_Mission_1_Count", "100", "Now_Mission_2_Count", "10", "Now_Mission_3_Count", "9");
-		string output = player.Play("wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 3", "key S", "wait 4", "screen", "wait 3", "screen");
+		string output = player.Play("wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 3", "screen", "key S", "wait 4", "screen", "wait 3", "screen");
 		string[] screens = Player.Screens(output);
-		Assert.Contains("TopHint-MissionFinish(Clone)/Anchor_Center/Offset/Banner/Label  \"累计翻滚10次\n完成\"", screens[0]);
-		Assert.Contains("Banner/Label  \"任务等级提升到 2 级\"", screens[1]);
-		Assert.Contains("TopRight/Score/Rate  \"x2\"", screens[1]);
+		Assert.Contains("TopHint-MissionFinish(Clone)/Anchor_Center/Offset/Banner/Label  \"累计翻滚10次\n完成\"", screens[1]);
+		Assert.Contains("Banner/Label  \"任务等级提升到 2 级\"", screens[2]);
+		Assert.Equal(Rate(screens[0]) + 1, Rate(screens[2]));
 		Assert.Equal("1", player.Pref("MissionPart"));
 		Assert.Equal("0", player.Pref("Now_Mission_3_Count"));
 		string menu = player.Play("wait 4", "tap Bottom/Challenge", "tap Tabs/Mission", "wait 1", "screen");
@@ -32,5 +72,17 @@ public class MissionTests
 		Assert.DoesNotContain("/Take  ", screens[1]);
 		Assert.Equal("5", player.Pref("OwnGold"));
 		Assert.Equal("1", player.Pref("MissionData_A_RunningGetGold_FinishCount"));
+	}
+
+	[Fact]
+	public void ACollectedLetterAdvancesTheDailyQuestAndItsBannerShows()
+	{
+		using var player = new Player();
+		string output = RunUntil(player, "DailyQuest_TodayEatCharCount", "4", "DailyQuest_TodayWord", "jump", "DailyQuest_TodayEatCharCount", "3",
+			"DailyQuest_TodayIsSuccess", "0", "DailyQuest_ContinuousFinish", "0", "DailyQuest_RecordTimestamp", "" + DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+		Assert.Contains("TopHint-DailyMissionWordGet(Clone)/Anchor_Center/Offset/Banner/Label  \"每日挑战 获得字母 P\nJUMP  4/4\"", output);
+		Assert.Contains("TopHint-ItemIconLabelWithText(Clone)/Anchor_Center/Offset/Banner/Label  \"每日挑战完成\n获得金币1000个\"", output);
+		Assert.Equal("1", player.Pref("DailyQuest_TodayIsSuccess"));
+		Assert.True(int.Parse(player.Pref("OwnCoin")) >= 1000);
 	}
 }

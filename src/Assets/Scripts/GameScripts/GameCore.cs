@@ -219,8 +219,8 @@ public class GameCore {
 	{
         PlayerController.instance.isPlayBasketball = false;
         inRunning = false;
-		KMenuMgr.Instance.OpenMenu(GameMenu.RunningResult, false, 0.5f);
 		bool isNewRecord = GameAttrDataMgr.Instance.BalanceRunningResult ();
+		KMenuMgr.Instance.OpenMenu(GameMenu.RunningResult, false, 0.5f);
 
 
 		if (isNewRecord == false)
