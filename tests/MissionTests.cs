@@ -10,19 +10,21 @@ public class MissionTests
 		return int.Parse(Regex.Match(screen, "TopRight/Score/Rate  \"x(\\d+)\"").Groups[1].Value);
 	}
 
-	// Letters and week items lie in random lanes of the patterns: runs (rocket start, then on) are played until one is picked up.
-	static string RunUntil(Player player, string record, string value, params string[] seeds)
+	// Letters and week items lie in random lanes of the patterns: long runs (rocket start, screens, revives) are played until one is picked up.
+	static string RunUntil(Player player, Func<string, bool> done, params string[] seeds)
 	{
+		string[] life = Enumerable.Repeat(new[] { "wait 2", "screen" }, 10).SelectMany(l => l)
+			.Concat(new[] { "tap Menu-QuickBuyRelieveSkill(Clone)/Anchor_Center/Offset/Content/Close", "tap DeadChoice/Revive" }).ToArray();
 		string[] lines = new[] { "wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 0.5", "tap RocketStart" }
-			.Concat(Enumerable.Repeat(new[] { "wait 2", "screen" }, 25).SelectMany(l => l)).ToArray();
+			.Concat(Enumerable.Repeat(life, 6).SelectMany(l => l)).ToArray();
 		string output;
 		int run = 0;
 		do
 		{
-			player.SetPrefs(new[] { "TutorialFlag", "1", "RegisterName", "甲", "UseItem_RocketStart", "1", "OwnCoin", "0" }.Concat(seeds).ToArray());
+			player.SetPrefs(new[] { "TutorialFlag", "1", "RegisterName", "甲", "UseItem_RocketStart", "1", "OwnCoin", "0", "OwnGold", "100" }.Concat(seeds).ToArray());
 			output = player.Play(lines);
-		} while (player.Pref(record) != value && ++run < 20);
-		Assert.Equal(value, player.Pref(record));
+		} while (!done(output) && ++run < 10);
+		Assert.True(done(output), "nothing was picked up in 10 runs");
 		return output;
 	}
 
@@ -75,14 +77,44 @@ public class MissionTests
 	}
 
 	[Fact]
+	public void SingleRunAchievementProgressEndsWithTheRun()
+	{
+		using var player = new Player();
+		player.SetPrefs("TutorialFlag", "1", "RegisterName", "甲");
+		player.Play("wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 5", "tap TopLeft/Pause", "tap Content/Home", "wait 3");
+		Assert.NotEqual("0", player.Pref("SelfHistoryHighScore"));
+		Assert.Equal("0", player.Pref("MissionData_A_SingleRunNoRollNoJumpGetScore_1"));
+	}
+
+	[Fact]
 	public void ACollectedLetterAdvancesTheDailyQuestAndItsBannerShows()
 	{
 		using var player = new Player();
-		string output = RunUntil(player, "DailyQuest_TodayEatCharCount", "4", "DailyQuest_TodayWord", "jump", "DailyQuest_TodayEatCharCount", "3",
+		string coinBanner = "TopHint-ItemIconLabelWithText(Clone)/Anchor_Center/Offset/Banner/Label  \"每日挑战完成\n获得金币1000个\"";
+		string output = RunUntil(player, o => o.Contains(coinBanner), "DailyQuest_TodayWord", "jump", "DailyQuest_TodayEatCharCount", "3",
 			"DailyQuest_TodayIsSuccess", "0", "DailyQuest_ContinuousFinish", "0", "DailyQuest_RecordTimestamp", "" + DateTimeOffset.UtcNow.ToUnixTimeSeconds());
 		Assert.Contains("TopHint-DailyMissionWordGet(Clone)/Anchor_Center/Offset/Banner/Label  \"每日挑战 获得字母 P\nJUMP  4/4\"", output);
-		Assert.Contains("TopHint-ItemIconLabelWithText(Clone)/Anchor_Center/Offset/Banner/Label  \"每日挑战完成\n获得金币1000个\"", output);
+		Assert.Equal("4", player.Pref("DailyQuest_TodayEatCharCount"));
 		Assert.Equal("1", player.Pref("DailyQuest_TodayIsSuccess"));
 		Assert.True(int.Parse(player.Pref("OwnCoin")) >= 1000);
+	}
+
+	[Fact]
+	public void ACollectedWeekItemAdvancesTheWeekStage()
+	{
+		using var player = new Player();
+		string week = "" + (DateTime.Today - new DateTime(2000, 1, 3)).Days / 7;
+		RunUntil(player, o => player.Pref("WeekMission_PassWeek") == "1", "WeekMission_RecordWeekOfDay", week,
+			"WeekMission_Award_Part_Index", "0", "WeekMission_PassWeek", "0", "WeekMission_Week_1_CollectItemNum", "9", "WeekMission_Week_2_CollectItemNum", "0",
+			"DailyQuest_TodayWord", "JUMP", "DailyQuest_TodayEatCharCount", "4", "DailyQuest_RecordTimestamp", "" + DateTimeOffset.UtcNow.ToUnixTimeSeconds());
+		Assert.Equal("10", player.Pref("WeekMission_Week_1_CollectItemNum"));
+		Assert.True(int.Parse(player.Pref("OwnCoin")) >= 2000);
+		string stage2 = player.Pref("WeekMission_Week_2_CollectItemNum") + "/30";
+		string[] screens = Player.Screens(player.Play("wait 4", "screen", "tap WeekGroup/HotWeekMatch", "tap Tabs/WeekMission", "wait 1", "screen"));
+		Assert.Contains("WeekGroup/WeekItem/Label  \"" + stage2 + "\"", screens[0]);
+		Assert.Contains("Table/Week1/Progress  \"10/10\"", screens[1]);
+		Assert.Contains("Table/Week1/AwardBG  [yuan_04]", screens[1]);
+		Assert.Contains("Table/Week2/NowSelect  [kuang_select]", screens[1]);
+		Assert.Contains("Table/Week2/Progress  \"" + stage2 + "\"", screens[1]);
 	}
 }

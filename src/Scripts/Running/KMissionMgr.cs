@@ -92,6 +92,10 @@ public class KMissionMgr
         {
             nowMissionList[i].SingleRunOverTryResetDoCount();
         }
+        for (int i = 0; i < KAchievementMgr.Instance.allAchievementList.Count; i++)
+        {
+            KAchievementMgr.Instance.allAchievementList[i].GetNowMission().SingleRunOverTryResetDoCount();
+        }
     }
 
 
