@@ -149,7 +149,7 @@ public class RunTests
 	{
 		using var player = new Player();
 		player.SetPrefs("TutorialFlag", "1", "RegisterName", "甲", "DoubleCoin_BuyFlag", "1", "OwnCoin", "100");
-		string[] screens = Play(player, "wait 4", Start, "wait 80", "screen", CloseReliveOffer, "screen", "wait 3.6", "screen",
+		string[] screens = Play(player, "wait 4", Start, "wait 200", "screen", CloseReliveOffer, "screen", "wait 3.6", "screen",
 			"wait 2.5", "tap Menu-SPHintMenu_NewHighScore(Clone)/Anchor_Center/Offset/Score", "wait 2", "screen", "tap Buttons/Replay", "wait 1", "screen");
 		int score = Number(screens[0], "TopRight/Score/Label"), coins = Number(screens[0], "TopRight/Coin/Label");
 		Assert.Contains("Menu-QuickBuyRelieveSkill", screens[0]);
@@ -172,8 +172,8 @@ public class RunTests
 	{
 		using var player = new Player();
 		player.SetPrefs("TutorialFlag", "1", "RegisterName", "甲", "OwnGold", "10", "UseItem_DeathRun", "1");
-		string[] screens = Play(player, "wait 4", Start, "wait 80", CloseReliveOffer, "screen", "tap DeadChoice/Revive", "wait 1", "screen",
-			"wait 80", CloseReliveOffer, "screen", "tap DeadChoice/Revive", "wait 80", CloseReliveOffer, "screen", "tap DeadChoice/DeathRun", "wait 1", "screen");
+		string[] screens = Play(player, "wait 4", Start, "wait 200", CloseReliveOffer, "screen", "tap DeadChoice/Revive", "wait 1", "screen",
+			"wait 200", CloseReliveOffer, "screen", "tap DeadChoice/Revive", "wait 200", CloseReliveOffer, "screen", "tap DeadChoice/DeathRun", "wait 1", "screen");
 		Assert.Equal(new[] { "1", "2", "4" }, new[] { screens[0], screens[2], screens[3] }.Select(s => Label(s, "DeadChoice/Revive/Gold")));
 		Assert.Equal(new[] { "10", "9", "7" }, new[] { screens[0], screens[2], screens[3] }.Select(s => Label(s, "DeadChoice/OwnGold")));
 		Assert.DoesNotContain("DeadChoice", screens[1]);

@@ -4,7 +4,7 @@ using Xunit;
 // The game server jobs, played against the server stand-in: register, ranks, week trophy, friends, uploads after a run.
 public class ServerTests
 {
-	static readonly string[] Run = { "wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 3", "screen", "wait 80",
+	static readonly string[] Run = { "wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 3", "screen", "wait 200",
 		"tap Menu-QuickBuyRelieveSkill(Clone)/Anchor_Center/Offset/Content/Close", "wait 10" };
 
 	// A player the server doesn't know yet: the first start registers the saved name and high score.
