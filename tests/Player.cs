@@ -82,8 +82,12 @@ public class GameServer : IDisposable
 		Address = "http://127.0.0.1:" + port + "/EndlessRunnerServer/entrance.jsp";
 		string configuration = new DirectoryInfo(AppContext.BaseDirectory.TrimEnd(Path.DirectorySeparatorChar)).Parent.Name;
 		string dll = Path.GetFullPath(Path.Combine(AppContext.BaseDirectory, "../../../../stubs/Server/bin", configuration, "net10.0/Server.dll"));
-		server = Process.Start(new ProcessStartInfo("dotnet", "\"" + dll + "\" " + Address) { RedirectStandardOutput = true, UseShellExecute = false });
-		Assert.StartsWith("listening on", server.StandardOutput.ReadLine());
+		server = new Process { StartInfo = new ProcessStartInfo("dotnet", "\"" + dll + "\" " + Address) { RedirectStandardOutput = true, UseShellExecute = false } };
+		var listening = new System.Threading.ManualResetEventSlim();
+		server.OutputDataReceived += (sender, line) => { if (line.Data != null && line.Data.StartsWith("listening on")) listening.Set(); };
+		server.Start();
+		server.BeginOutputReadLine();
+		Assert.True(listening.Wait(60000), "the server stand-in did not start");
 	}
 
 	public void Dispose()
