@@ -96,4 +96,17 @@ public class CharacterTests
 			Assert.Contains("Content/Weekday  \"星期" + "一二三四五"[(int)day - 1] + "\"", screens[0]);
 		Assert.DoesNotContain("Activity(Clone)", screens[1]);
 	}
+
+	[Fact]
+	public void AStartOnANewDayCountsALoginDayOnceAndTheSeventhUnlocksCharacterFoursSkin()
+	{
+		DateTime yesterday = DateTime.Now.AddDays(-1);
+		using var player = NewPlayer("DailyActivityYear", "" + yesterday.Year, "DailyActivityMonth", "" + yesterday.Month, "DailyActivityDay", "" + yesterday.Day,
+			"CharUnlock_Count_Girl", "6");
+		player.Play("wait 4");
+		Assert.Equal("7", player.Pref("CharUnlock_Count_Girl"));
+		Assert.Equal("16", player.Pref("Char_Skin_1_Unlock_Flag_Data"));
+		player.Play("wait 4");
+		Assert.Equal("7", player.Pref("CharUnlock_Count_Girl"));
+	}
 }

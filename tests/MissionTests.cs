@@ -62,7 +62,7 @@ public class MissionTests
 	}
 
 	[Fact]
-	public void AReachedAchievementIsClaimedForGold()
+	public void AReachedAchievementIsClaimedForGoldAndItsNextTierStartsAtZero()
 	{
 		using var player = new Player();
 		player.SetPrefs("TutorialFlag", "1", "MissionData_A_RunningGetGold_1", "10");
@@ -72,6 +72,9 @@ public class MissionTests
 		Assert.Contains("Award/Detail  \"跑酷中累计获得10个钻石\n获得物品:钻石5个\"", screens[1]);
 		Assert.Contains("Award/TrophyBronze  [icon_trophy_bronze]", screens[1]);
 		Assert.DoesNotContain("/Take  ", screens[1]);
+		// the first row, now at its next tier, starts from nothing
+		Assert.Equal("跑酷中累计获得50个钻石", Regex.Match(screens[1], "MenuModel_Achievement\\(Clone\\)/Detail  \"(.*)\"").Groups[1].Value);
+		Assert.Equal("0%", Regex.Match(screens[1], "MenuModel_Achievement\\(Clone\\)/ProgressBar/Label  \"(.*)\"").Groups[1].Value);
 		Assert.Equal("5", player.Pref("OwnGold"));
 		Assert.Equal("1", player.Pref("MissionData_A_RunningGetGold_FinishCount"));
 	}

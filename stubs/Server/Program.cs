@@ -31,7 +31,7 @@ public static class Program
 			HttpListenerContext context = listener.GetContext();
 			if (context.Request.QueryString["week_offset"] != null)
 			{
-				store.weekOffset = int.Parse(context.Request.QueryString["week_offset"]);
+				store.weekOffset += int.Parse(context.Request.QueryString["week_offset"]);
 			}
 			string form = new StreamReader(context.Request.InputStream, Encoding.UTF8).ReadToEnd();
 			byte[] reply = Encoding.UTF8.GetBytes(Answer(store, HttpUtility.ParseQueryString(form)["d"]));

@@ -958,6 +958,7 @@ public class GameCore {
             GameAttrDataMgr.Instance.SetRecordAttrInt(recordType, newValue);
         }
         GameAttrDataMgr.Instance.LazyForceSaveData();
+        KMenuModel_CurrencyBar.UpdateAllCurrencyBar();
     }
 
     public void AddGold(int num = 1)

@@ -195,6 +195,7 @@ public class KAchievementMgr
                 nowMissionData.missionType != MissionDefine.MissionType.A_FinishMission)
             {
                 nowMissionData.doCount = 0;
+                data.GetNowMission().doCount = 0;
             }
         }
         //成就任务的完成

@@ -103,14 +103,6 @@ public class KMainMenu : KMenuBase {
             quickyBuyProtectBtn.transform.parent.gameObject.SetActive(true);
 			
 			UpdataMeBtn();
-			if(showactivity && KMenuMgr.Instance.TopMenu == GameMenu.None){
-				if(DateTime.Now.DayOfWeek == DayOfWeek.Sunday||DateTime.Now.DayOfWeek == DayOfWeek.Saturday)
-					KMenuMgr.Instance.OpenMenu(GameMenu.HWeekEndActivity, true);
-				else
-					KMenuMgr.Instance.OpenMenu(GameMenu.HDailyActivity, true);
-				showactivity = false;
-			}
-
             if(HDailyActivity.isNextDay())
             {
                 int cc = GameAttrDataMgr.Instance.GetRecordAttrInt( GameAttrDataMgr.RecordType.CharUnlock_Count_Girl);
@@ -122,6 +114,14 @@ public class KMainMenu : KMenuBase {
                     KPlayerCharMgr.Instance.UnlockSkin1(4);
 
             }
+
+			if(showactivity && KMenuMgr.Instance.TopMenu == GameMenu.None){
+				if(DateTime.Now.DayOfWeek == DayOfWeek.Sunday||DateTime.Now.DayOfWeek == DayOfWeek.Saturday)
+					KMenuMgr.Instance.OpenMenu(GameMenu.HWeekEndActivity, true);
+				else
+					KMenuMgr.Instance.OpenMenu(GameMenu.HDailyActivity, true);
+				showactivity = false;
+			}
         }
 
         PlayerController.instance.playerAnimation.basketball.SetActive (false);

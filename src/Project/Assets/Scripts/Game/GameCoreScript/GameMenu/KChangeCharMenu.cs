@@ -145,7 +145,7 @@ public class KChangeCharMenu : KMenuBase
 
             if (HDiscount.ishave() == false && ishint_01 == 0 && dia_GetisONNew != 1)
             {
-                KMenuMgr.Instance.OpenMenu(GameMenu.HDiscount, true, 0.5f, true);
+                KMenuMgr.Instance.OpenMenu(GameMenu.HDiscount, true, 0.5f, false);
                 KPlayerCharMgr.Instance.SetPlayerModelActive(false);
             }
 
