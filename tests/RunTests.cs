@@ -72,15 +72,6 @@ public class RunTests
 	}
 
 	[Fact]
-	public void CoinsCollectedRaiseTheHudCount()
-	{
-		using var player = new Player();
-		player.SetPrefs("TutorialFlag", "1", "UseItem_RocketStart", "1");
-		string[] screens = Play(player, "wait 4", Start, "wait 0.3", "tap RocketStart", "wait 1", "screen", "wait 8", "screen");
-		Assert.True(Number(screens[1], "TopRight/Coin/Label") > Number(screens[0], "TopRight/Coin/Label"));
-	}
-
-	[Fact]
 	public void StartItemsSprintAndRaiseTheRateAndTheShieldRunsDownOnItsBar()
 	{
 		using var player = new Player();

@@ -85,7 +85,6 @@ public class UITable : MonoBehaviour
 public class UIGrid : MonoBehaviour
 {
     public float cellWidth = 200f;
-    public float cellHeight = 200f;
 
     void Start() { Reposition(); }
 

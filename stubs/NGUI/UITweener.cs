@@ -15,7 +15,6 @@ public abstract class UITweener : MonoBehaviour
     [NonSerialized] float mWait;
     [NonSerialized] float mFactor;
 
-    public float tweenFactor { get { return mFactor; } set { mFactor = Mathf.Clamp01(value); Sample(mFactor); } }
 
     void Update()
     {
@@ -54,7 +53,6 @@ public abstract class UITweener : MonoBehaviour
 
     public void PlayForward() { Play(true); }
 
-    public void PlayReverse() { Play(false); }
 
     protected abstract void Sample(float factor);
 }

@@ -38,7 +38,6 @@ namespace UnityEngine
     {
         [NonSerialized] readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
         public AnimationClip clip { get; set; }
-        public bool playAutomatically { get; set; } = true;
         public WrapMode wrapMode { get; set; }
 
         public AnimationState this[string name]
@@ -59,8 +58,6 @@ namespace UnityEngine
             if (!s.playing) { s.time = 0f; s.playing = true; }
             return true;
         }
-        public void CrossFade(string name) { Play(name); }
-        public void CrossFade(string name, float fadeLength) { Play(name); }
         public void Stop() { foreach (AnimationState s in states.Values) { s.playing = false; s.time = 0f; } }
         public void Stop(string name) { AnimationState s = this[name]; s.playing = false; s.time = 0f; }
         public bool IsPlaying(string name) { return states.TryGetValue(name, out AnimationState s) && s.playing; }

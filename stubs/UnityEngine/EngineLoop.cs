@@ -77,7 +77,7 @@ namespace UnityEngine
             foreach (Invocation inv in invokes.ToArray())
             {
                 if (!invokes.Contains(inv) || Time.time < inv.due) continue;
-                if (inv.repeat > 0) inv.due += inv.repeat; else invokes.Remove(inv);
+                invokes.Remove(inv);
                 if (!inv.owner) { invokes.Remove(inv); continue; }
                 if (!Messages.Call(inv.owner, inv.method, null))
                     Debug.LogError("Trying to Invoke method: " + inv.owner.GetType().Name + "." + inv.method + " couldn't be called.");

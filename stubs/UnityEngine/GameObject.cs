@@ -30,7 +30,6 @@ namespace UnityEngine
         public int layer { get; set; }
         public bool activeSelf { get { return selfActive; } }
         public bool activeInHierarchy { get { return inScene ? live : ActiveChain(); } }
-        public bool CompareTag(string t) { return tag == t; }
 
         bool ActiveChain() { return selfActive && (tr.parent == null || tr.parent.gameObject.ActiveChain()); }
         internal void SetActiveFlag(bool value) { selfActive = value; }

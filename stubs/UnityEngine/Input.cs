@@ -14,20 +14,17 @@ namespace UnityEngine
 
     public static class Input
     {
-        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>(), up = new HashSet<KeyCode>();
+        static readonly HashSet<KeyCode> held = new HashSet<KeyCode>(), down = new HashSet<KeyCode>();
         static bool mouseHeld, mouseDown, mouseUp;
 
         public static Vector3 mousePosition { get; private set; }
-        public static int touchCount { get { return 0; } }
         public static bool GetKeyDown(KeyCode k) { return down.Contains(k); }
-        public static bool GetKey(KeyCode k) { return held.Contains(k); }
-        public static bool GetKeyUp(KeyCode k) { return up.Contains(k); }
         public static bool GetMouseButtonDown(int button) { return button == 0 && mouseDown; }
         public static bool GetMouseButton(int button) { return button == 0 && mouseHeld; }
         public static bool GetMouseButtonUp(int button) { return button == 0 && mouseUp; }
 
         public static void HostKeyDown(KeyCode k) { if (held.Add(k)) down.Add(k); }
-        public static void HostKeyUp(KeyCode k) { if (held.Remove(k)) up.Add(k); }
+        public static void HostKeyUp(KeyCode k) { held.Remove(k); }
         public static void HostMouse(Vector3 pos, bool pressed)
         {
             mousePosition = pos;
@@ -36,7 +33,7 @@ namespace UnityEngine
             mouseHeld = pressed;
         }
 
-        internal static void EndFrame() { down.Clear(); up.Clear(); mouseDown = mouseUp = false; }
+        internal static void EndFrame() { down.Clear(); mouseDown = mouseUp = false; }
         internal static void Reset() { EndFrame(); held.Clear(); mouseHeld = false; mousePosition = Vector3.zero; }
     }
 }

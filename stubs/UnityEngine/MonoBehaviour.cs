@@ -32,43 +32,31 @@ namespace UnityEngine
         internal void Deactivate()
         {
             if (enableSent) { enableSent = false; Messages.Call(this, "OnDisable", null); }
-            StopAllCoroutines();
+            foreach (Coroutine c in EngineLoop.coroutines) if (ReferenceEquals(c.owner, this)) c.done = true;
         }
 
-        public Coroutine StartCoroutine(IEnumerator routine) { return StartCoroutine(routine, null); }
         public Coroutine StartCoroutine(string methodName) { return StartCoroutine(methodName, null); }
         public Coroutine StartCoroutine(string methodName, object value)
         {
             Messages.Target t = Messages.Find(GetType(), methodName, value?.GetType());
             if (t == null) { Debug.LogError("Coroutine '" + methodName + "' couldn't be started: no such method on " + GetType().Name); return null; }
-            return StartCoroutine((IEnumerator)t.method.Invoke(this, t.argc == 0 ? null : new[] { value }), methodName);
+            return StartCoroutine((IEnumerator)t.method.Invoke(this, t.argc == 0 ? null : new[] { value }));
         }
 
-        Coroutine StartCoroutine(IEnumerator routine, string methodName)
+        public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (!gameObject.activeInHierarchy)
             {
                 Debug.LogError("Coroutine couldn't be started because the the game object '" + name + "' is inactive!");
                 return null;
             }
-            var co = new Coroutine(this, routine, methodName);
+            var co = new Coroutine(this, routine);
             EngineLoop.coroutines.Add(co);
             co.Step();
             return co;
         }
 
-        public void StopCoroutine(Coroutine routine) { if (routine != null) routine.done = true; }
-        public void StopCoroutine(IEnumerator routine) { foreach (Coroutine c in EngineLoop.coroutines) if (ReferenceEquals(c.owner, this) && c.routine == routine) c.done = true; }
-        public void StopCoroutine(string methodName) { foreach (Coroutine c in EngineLoop.coroutines) if (ReferenceEquals(c.owner, this) && c.methodName == methodName) c.done = true; }
-        public void StopAllCoroutines() { foreach (Coroutine c in EngineLoop.coroutines) if (ReferenceEquals(c.owner, this)) c.done = true; }
-
         public void Invoke(string methodName, float time) { EngineLoop.invokes.Add(new Invocation { owner = this, method = methodName, due = Time.time + time }); }
-        public void InvokeRepeating(string methodName, float time, float repeatRate) { EngineLoop.invokes.Add(new Invocation { owner = this, method = methodName, due = Time.time + time, repeat = repeatRate }); }
-        public void CancelInvoke() { EngineLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this)); }
-        public void CancelInvoke(string methodName) { EngineLoop.invokes.RemoveAll(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
-        public bool IsInvoking() { return EngineLoop.invokes.Exists(i => ReferenceEquals(i.owner, this)); }
-        public bool IsInvoking(string methodName) { return EngineLoop.invokes.Exists(i => ReferenceEquals(i.owner, this) && i.method == methodName); }
-
     }
 
     public class YieldInstruction { }
@@ -83,19 +71,15 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour owner;
-        internal readonly IEnumerator routine;
-        internal readonly string methodName;
         internal bool done;
         readonly Stack<IEnumerator> stack = new Stack<IEnumerator>();
         object wait;
         int waitFrame;
         float waitUntil;
 
-        internal Coroutine(MonoBehaviour owner, IEnumerator routine, string methodName)
+        internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             this.owner = owner;
-            this.routine = routine;
-            this.methodName = methodName;
             stack.Push(routine);
         }
 
@@ -138,7 +122,7 @@ namespace UnityEngine
     {
         public MonoBehaviour owner;
         public string method;
-        public float due, repeat;
+        public float due;
     }
 
     // Finds a behaviour's message method (public or private, along the class hierarchy) once per type and name:

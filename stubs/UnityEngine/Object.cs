@@ -32,7 +32,6 @@ namespace UnityEngine
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) { return Cloner.Clone(original, position, rotation); }
         public static void Destroy(Object o) { Destroy(o, 0f); }
         public static void Destroy(Object o, float t) { if (o) EngineLoop.ScheduleDestroy(o, Time.time + t); }
-        public static void DestroyImmediate(Object o) { if (o) EngineLoop.DestroyNow(o); }
         // There is one scene and it is never unloaded: every object already outlives scene loads.
         public static void DontDestroyOnLoad(Object o) { }
     }

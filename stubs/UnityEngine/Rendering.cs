@@ -16,10 +16,7 @@ namespace UnityEngine
         internal Texture2D() { }
     }
 
-    public class Sprite : Object
-    {
-        public Texture2D texture { get; set; }
-    }
+    public class Sprite : Object { }
 
     public class Mesh : Object { }
 
@@ -30,11 +27,8 @@ namespace UnityEngine
         internal Material() { }
         public int renderQueue { get; set; } = 2000;
         public Color color { get { return GetColor("_Color"); } set { SetColor("_Color", value); } }
-        public Texture mainTexture { get { return GetTexture("_MainTex"); } set { SetTexture("_MainTex", value); } }
         public void SetColor(string name, Color value) { props[name] = value; }
         public Color GetColor(string name) { return props.TryGetValue(name, out object v) ? (Color)v : Color.white; }
-        public void SetTexture(string name, Texture value) { props[name] = value; }
-        public Texture GetTexture(string name) { return props.TryGetValue(name, out object v) ? (Texture)v : null; }
     }
 
     public class Renderer : Component
@@ -88,20 +82,8 @@ namespace UnityEngine
         public bool orthographic { get; set; }
         public float orthographicSize { get; set; } = 5f;
         public float depth { get; set; }
-        public int cullingMask { get; set; } = -1;
         public float[] layerCullDistances { get; set; } = new float[32];
         public float aspect { get { return (float)Screen.width / Screen.height; } }
-
-        // The enabled camera tagged MainCamera on an active object.
-        public static Camera main
-        {
-            get
-            {
-                foreach (GameObject go in EngineLoop.scene)
-                    if (go.live && go.tag == "MainCamera") { Camera c = go.GetComponent<Camera>(); if (c != null && c.enabled) return c; }
-                return null;
-            }
-        }
 
         // Screen: (0,0) bottom-left to (width,height) top-right; z = distance along the camera's forward axis.
         public Vector3 WorldToScreenPoint(Vector3 p)
