@@ -142,12 +142,13 @@ public class RunTests
 		player.SetPrefs("TutorialFlag", "1", "RegisterName", "甲", "DoubleCoin_BuyFlag", "1", "OwnCoin", "100");
 		string[] screens = Play(player, "wait 4", Start, "wait 200", "screen", CloseReliveOffer, "screen", "wait 3.6", "screen",
 			"wait 2.5", "tap Menu-SPHintMenu_NewHighScore(Clone)/Anchor_Center/Offset/Score", "wait 2", "screen", "tap Buttons/Replay", "wait 1", "screen");
-		int score = Number(screens[0], "TopRight/Score/Label"), coins = Number(screens[0], "TopRight/Coin/Label");
+		// the score the game records, which the HUD showed at death up to a frame's run
+		int score = Number(screens[2], "Menu-SPHintMenu_NewHighScore(Clone)/Anchor_Center/Offset/Score"), coins = Number(screens[0], "TopRight/Coin/Label");
+		Assert.InRange(score - Number(screens[0], "TopRight/Score/Label"), 0, int.Parse(Label(screens[0], "Score/Rate").Substring(1)));
 		Assert.Contains("Menu-QuickBuyRelieveSkill", screens[0]);
 		Assert.Equal("1", Label(screens[1], "DeadChoice/Revive/Gold"));
 		Assert.Contains("DeadChoice/ToResult  (tap)", screens[1]);
 		Assert.DoesNotContain("DeadChoice", screens[2]);
-		Assert.Equal(score, Number(screens[2], "Menu-SPHintMenu_NewHighScore(Clone)/Anchor_Center/Offset/Score"));
 		Assert.Equal(score, Number(screens[3], Result + "Score"));
 		Assert.Equal(coins, Number(screens[3], Result + "Coin"));
 		Assert.Equal("额外获得:" + coins, Label(screens[3], Result + "DoubleCoin/Label"));
@@ -162,16 +163,18 @@ public class RunTests
 	public void RevivesTakeOneTwoThenFourGoldAndTheDeathSprintRunsOn()
 	{
 		using var player = new Player();
-		player.SetPrefs("TutorialFlag", "1", "RegisterName", "甲", "OwnGold", "10", "UseItem_DeathRun", "1");
+		// the diamond achievement at its last tier counts every diamond picked up on the way
+		player.SetPrefs("TutorialFlag", "1", "RegisterName", "甲", "OwnGold", "10", "UseItem_DeathRun", "1", "MissionData_A_RunningGetGold_FinishCount", "2");
 		string[] screens = Play(player, "wait 4", Start, "wait 200", CloseReliveOffer, "screen", "tap DeadChoice/Revive", "wait 1", "screen",
 			"wait 200", CloseReliveOffer, "screen", "tap DeadChoice/Revive", "wait 200", CloseReliveOffer, "screen", "tap DeadChoice/DeathRun", "wait 1", "screen");
 		Assert.Equal(new[] { "1", "2", "4" }, new[] { screens[0], screens[2], screens[3] }.Select(s => Label(s, "DeadChoice/Revive/Gold")));
-		Assert.Equal(new[] { "10", "9", "7" }, new[] { screens[0], screens[2], screens[3] }.Select(s => Label(s, "DeadChoice/OwnGold")));
+		int[] own = new[] { screens[0], screens[2], screens[3] }.Select(s => Number(s, "DeadChoice/OwnGold")).Append(int.Parse(player.Pref("OwnGold"))).ToArray();
+		Assert.True(own[1] >= own[0] - 1 && own[2] >= own[1] - 2 && own[3] >= own[2], string.Join(", ", own));
+		Assert.Equal(10 + int.Parse(player.Pref("MissionData_A_RunningGetGold_1")) - 1 - 2, own[3]);
 		Assert.DoesNotContain("DeadChoice", screens[1]);
 		Assert.Equal(4, LifeBars(screens[1]));
 		Assert.Contains("DeathRunHint/Bar", screens[4]);
 		Assert.True(Runner(screens[4])[2] > Runner(screens[3])[2] + 20, "the death sprint runs on");
-		Assert.Equal("7", player.Pref("OwnGold"));
 		Assert.Equal("0", player.Pref("UseItem_DeathRun"));
 	}
 
