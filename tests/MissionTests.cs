@@ -11,7 +11,7 @@ public class MissionTests
 	}
 
 	// Letters and week items lie in random lanes of the patterns: long runs (rocket start, screens, revives) are played until one is picked up.
-	static string RunUntil(Player player, Func<string, bool> done, params string[] seeds)
+	internal static string RunUntil(Player player, Func<string, bool> done, params string[] seeds)
 	{
 		string[] life = Enumerable.Repeat(new[] { "wait 2", "screen" }, 10).SelectMany(l => l)
 			.Concat(new[] { "tap Menu-QuickBuyRelieveSkill(Clone)/Anchor_Center/Offset/Content/Close", "tap DeadChoice/Revive" }).ToArray();

@@ -90,6 +90,20 @@ public class RunTests
 		Assert.Equal("1", player.Pref("UseItem_ProtectItem"));
 	}
 
+	// Double scores lie at random in the patterns: runs are replayed until one is picked up between two screens.
+	[Fact]
+	public void APickedUpDoubleScoreShowsItsIconOnTheHudAndDoublesTheRate()
+	{
+		const string bread = "ItemBarTable/MenuModel_ItemUseBar(Clone)/Comp/Icon  [icon_bread]";
+		int Picked(string[] s) => Enumerable.Range(1, s.Length - 1).FirstOrDefault(i => s[i].Contains(bread) && !s[i - 1].Contains(bread));
+		using var player = new Player();
+		string output = MissionTests.RunUntil(player, o => Picked(Player.Screens(o)) > 0);
+		Assert.DoesNotContain("Exception", output);
+		string[] screens = Player.Screens(output);
+		int got = Picked(screens);
+		Assert.Equal(2 * int.Parse(Label(screens[got - 1], "Score/Rate").Substring(1)), int.Parse(Label(screens[got], "Score/Rate").Substring(1)));
+	}
+
 	[Fact]
 	public void AnObstacleHitLowersTheLifeBar()
 	{
@@ -197,5 +211,21 @@ public class RunTests
 		Assert.Equal("向在投篮区域内向上滑动屏幕投篮", Label(screens[5], "Guide/Info"));
 		Assert.Contains("TopLeft/Pause  [btn_pause] (tap)", screens[6]);
 		Assert.Equal("1", player.Pref("TutorialFlag"));
+	}
+
+	// The run goes on at random after the tutorial: it is paused there, or, where it died first, the dead choice leads on;
+	// three swipes close the pop-ups before the result (the new record, an award chest from a mail picked up on the way).
+	[Fact]
+	public void TheTutorialsBasketScoresAShotOrADunkAndTheResultCountsIt()
+	{
+		using var player = new Player();
+		player.SetPrefs("RegisterName", "甲");
+		string[] screens = Play(player, new[] { "wait 4", Start, "wait 5.5", "key W", "wait 2", "key W", "wait 2", "key S", "wait 2.4", "key S", "wait 9",
+			"swipe right", "wait 8", "key A", "wait 3", "swipe up", "wait 0.3", "screen", "wait 7", "tap TopLeft/Pause", "tap Content/Home", CloseReliveOffer, "wait 6" }
+			.Concat(Enumerable.Repeat(new[] { "swipe up", "wait 2.5" }, 3).SelectMany(l => l)).Append("screen").ToArray());
+		int shots = Number(screens[1], Result + "Shot"), dunks = Number(screens[1], Result + "Dunk"), basket = Number(screens[1], Result + "BasketScore");
+		Assert.Equal(1, shots + dunks);
+		Assert.Contains("MenuModel_MiniScore(Clone)  \"+" + basket + "\"", screens[0]);
+		Assert.Equal(0, basket % (450 * shots + 300 * dunks));
 	}
 }

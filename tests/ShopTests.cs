@@ -71,6 +71,25 @@ public class ShopTests
 	}
 
 	[Fact]
+	public void SkippingAMissionCostsFifteenHundredAndFiveHundredAMissionLevelAndFinishesItButWithoutEnoughCoinsOnlyHints()
+	{
+		using var player = NewPlayer("4000");
+		player.SetPrefs("MissionPart", "2", "Now_Mission_2_Count", "7");
+		// a skipped mission's row leaves the list: row 9 is the first mission's, then the second's
+		string output = player.Play("wait 4", "tap Bottom/Shop", "wait 1", "tap Content/Close", "screen", "tap MenuModel_ShopItem_CoinBuy(Clone)/Buy#9", "screen",
+			"tap MenuModel_ShopItem_CoinBuy(Clone)/Buy#9", "screen");
+		string[] screens = Player.Screens(output);
+		int left = 4000 - (1500 + 500 * 2);
+		Assert.Contains("MenuModel_ShopItem_CoinBuy(Clone)/Detail  \"累计收集500个金币\"", screens[0]);
+		Assert.DoesNotContain("累计收集500个金币", screens[1]);
+		Assert.Contains("Menu-Shop(Clone)/Anchor_Center/Offset/CurrencyPos/MenuModel-CurrencyBar(Clone)/CoinLabel  \"" + left + "\"", screens[1]);
+		Assert.Contains("Menu-HintMenu(Clone)/Anchor_Center/Offset/Content/Detail  \"金币不足！\"", screens[2]);
+		Assert.Equal("500", player.Pref("Now_Mission_1_Count"));
+		Assert.Equal("7", player.Pref("Now_Mission_2_Count"));
+		Assert.Equal("" + left, player.Pref("OwnCoin"));
+	}
+
+	[Fact]
 	public void RealMoneyItemsGiveNothingWithoutPayment()
 	{
 		using var player = NewPlayer("5000");
