@@ -50,7 +50,7 @@ public class Player : IDisposable
 	public void SetPrefs(params string[] keyValues)
 	{
 		string file = Path.Combine(PrefsDir, "prefs.json");
-		var prefs = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject { ["ints"] = new JsonObject(), ["floats"] = new JsonObject(), ["strings"] = new JsonObject() };
+		var prefs = File.Exists(file) ? JsonNode.Parse(File.ReadAllText(file)) : new JsonObject { ["ints"] = new JsonObject(), ["strings"] = new JsonObject() };
 		for (int i = 0; i < keyValues.Length; i += 2) prefs["strings"][keyValues[i]] = keyValues[i + 1];
 		File.WriteAllText(file, prefs.ToJsonString());
 	}

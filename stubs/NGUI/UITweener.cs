@@ -15,7 +15,6 @@ public abstract class UITweener : MonoBehaviour
     [NonSerialized] float mWait;
     [NonSerialized] float mFactor;
 
-
     void Update()
     {
         float dt = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
@@ -52,7 +51,6 @@ public abstract class UITweener : MonoBehaviour
     }
 
     public void PlayForward() { Play(true); }
-
 
     protected abstract void Sample(float factor);
 }

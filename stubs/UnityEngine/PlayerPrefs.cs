@@ -1,4 +1,4 @@
-// Stand-in for Unity's UnityEngine.PlayerPrefs: ints, floats and strings kept as JSON in <RUNNER_PREFS_DIR>/prefs.json.
+// Stand-in for Unity's UnityEngine.PlayerPrefs: ints and strings kept as JSON in <RUNNER_PREFS_DIR>/prefs.json.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -11,7 +11,6 @@ namespace UnityEngine
         sealed class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
         static Store store;
@@ -38,7 +37,7 @@ namespace UnityEngine
 
         internal static void Drop() { store = null; }
 
-        static void Remove(string key) { Data.ints.Remove(key); Data.floats.Remove(key); Data.strings.Remove(key); }
+        static void Remove(string key) { Data.ints.Remove(key); Data.strings.Remove(key); }
 
         public static void SetInt(string key, int value) { Remove(key); Data.ints[key] = value; }
         public static void SetString(string key, string value) { Remove(key); Data.strings[key] = value; }
