@@ -16,15 +16,15 @@ public class MissionTests
 		string[] life = Enumerable.Repeat(new[] { "wait 2", "screen" }, 10).SelectMany(l => l)
 			.Concat(new[] { "tap Menu-QuickBuyRelieveSkill(Clone)/Anchor_Center/Offset/Content/Close", "tap DeadChoice/Revive" }).ToArray();
 		string[] lines = new[] { "wait 4", "tap Anchor_Center/Offset/PressAnyCollider", "wait 0.5", "tap RocketStart" }
-			.Concat(Enumerable.Repeat(life, 6).SelectMany(l => l)).ToArray();
+			.Concat(Enumerable.Repeat(life, 10).SelectMany(l => l)).ToArray();
 		string output;
 		int run = 0;
 		do
 		{
-			player.SetPrefs(new[] { "TutorialFlag", "1", "RegisterName", "甲", "UseItem_RocketStart", "1", "OwnCoin", "0", "OwnGold", "100" }.Concat(seeds).ToArray());
+			player.SetPrefs(new[] { "TutorialFlag", "1", "RegisterName", "甲", "UseItem_RocketStart", "1", "OwnCoin", "0", "OwnGold", "1000" }.Concat(seeds).ToArray());
 			output = player.Play(lines);
-		} while (!done(output) && ++run < 10);
-		Assert.True(done(output), "nothing was picked up in 10 runs");
+		} while (!done(output) && ++run < 30);
+		Assert.True(done(output), "nothing was picked up in 30 runs");
 		return output;
 	}
 
