@@ -154,21 +154,25 @@ public class RunTests
 	{
 		using var player = new Player();
 		player.SetPrefs("TutorialFlag", "1", "RegisterName", "甲", "DoubleCoin_BuyFlag", "1", "OwnCoin", "100");
-		string[] screens = Play(player, "wait 4", Start, "wait 200", "screen", CloseReliveOffer, "screen", "wait 3.6", "screen",
-			"wait 2.5", "tap Menu-SPHintMenu_NewHighScore(Clone)/Anchor_Center/Offset/Score", "wait 2", "screen", "tap Buttons/Replay", "wait 1", "screen");
+		// a swipe closes each pop-up before the result: the new record, and the award chest of a mail picked up on the way (open, close)
+		string[] screens = Play(player, new[] { "wait 4", Start, "wait 200", "screen", CloseReliveOffer, "screen", "wait 3.6", "screen" }
+			.Concat(Enumerable.Repeat(new[] { "wait 2.5", "screen", "swipe up" }, 3).SelectMany(l => l))
+			.Concat(new[] { "wait 2", "screen", "tap Buttons/Replay", "wait 1", "screen" }).ToArray());
+		const string record = "Menu-SPHintMenu_NewHighScore(Clone)/Anchor_Center/Offset/Score";
 		// the score the game records, which the HUD showed at death up to a frame's run
-		int score = Number(screens[2], "Menu-SPHintMenu_NewHighScore(Clone)/Anchor_Center/Offset/Score"), coins = Number(screens[0], "TopRight/Coin/Label");
+		int score = Number(screens.First(s => s.Contains(record)), record), coins = Number(screens[0], "TopRight/Coin/Label");
+		int chestCoins = screens.Sum(s => Regex.Matches(s, "Award/Detail  \"获得金币 (\\d+)个\"").Sum(m => int.Parse(m.Groups[1].Value)));
 		Assert.InRange(score - Number(screens[0], "TopRight/Score/Label"), 0, int.Parse(Label(screens[0], "Score/Rate").Substring(1)));
 		Assert.Contains("Menu-QuickBuyRelieveSkill", screens[0]);
 		Assert.Equal("1", Label(screens[1], "DeadChoice/Revive/Gold"));
 		Assert.Contains("DeadChoice/ToResult  (tap)", screens[1]);
 		Assert.DoesNotContain("DeadChoice", screens[2]);
-		Assert.Equal(score, Number(screens[3], Result + "Score"));
-		Assert.Equal(coins, Number(screens[3], Result + "Coin"));
-		Assert.Equal("额外获得:" + coins, Label(screens[3], Result + "DoubleCoin/Label"));
-		Assert.Contains("Menu-Running", screens[4]);
-		Assert.True(Runner(screens[4])[2] < 15);
-		Assert.Equal("" + (100 + 2 * coins), player.Pref("OwnCoin"));
+		Assert.Equal(score, Number(screens[6], Result + "Score"));
+		Assert.Equal(coins, Number(screens[6], Result + "Coin"));
+		Assert.Equal("额外获得:" + coins, Label(screens[6], Result + "DoubleCoin/Label"));
+		Assert.Contains("Menu-Running", screens[7]);
+		Assert.True(Runner(screens[7])[2] < 15);
+		Assert.Equal("" + (100 + 2 * coins + chestCoins), player.Pref("OwnCoin"));
 		Assert.Equal("" + score, player.Pref("SelfHistoryHighScore"));
 		Assert.Equal("" + score, player.Pref("SelfWeekHighScore"));
 	}

@@ -1,3 +1,4 @@
+using System.Linq;
 using System.Net.Http;
 using Xunit;
 
@@ -63,7 +64,8 @@ public class ServerTests
 		using var first = Known(server, "甲", "900000");
 		using var second = Known(server, "乙", "800");
 		first.SetPrefs("MissionPart", "15");
-		first.Play(Run);
+		// a swipe opens and another closes the award chest of a mail picked up on the way, which holds back the result that sends the level
+		first.Play(Run.Concat(Enumerable.Repeat(new[] { "swipe up", "wait 2.5" }, 4).SelectMany(l => l)).ToArray());
 		string output = second.Play("wait 4", "tap Bottom/Friends", "tap Tabs/Friend", "wait 1", "tap NoFriend/AddFriend", "type Content/FriendId 100001",
 			"tap Search", "wait 1", "screen", "tap GetInfo/Invite", "tap btn_yes", "wait 1", "screen", "tap HasFriend/ChangeList", "tap Lead", "wait 1", "screen",
 			"tap HasFriend/DelFriend", "tap MenuModel_FriendAwardRank(Clone)/Del", "tap btn_yes", "wait 1", "screen");
