@@ -36,7 +36,7 @@ public static class Host
 			{
 				if (!Do(line, output)) break;
 			}
-			catch (ArgumentException e)
+			catch (Exception e) when (e is ArgumentException || e is FormatException)
 			{
 				output.WriteLine("! " + e.Message);
 			}
@@ -70,7 +70,9 @@ public static class Host
 				Swipe(arg);
 				break;
 			case "type":
-				Find(word[1]).GetComponent<UIInput>().value = word.Length > 2 ? word[2] : "";
+				UIInput field = word.Length > 1 ? Find(word[1]).GetComponent<UIInput>() : null;
+				if (field == null) throw new ArgumentException("type <input path> <text>: no input field there");
+				field.value = word.Length > 2 ? word[2] : "";
 				EngineLoop.Frame();
 				break;
 			case "wait":

@@ -95,6 +95,10 @@ public class CharacterTests
 		else
 			Assert.Contains("Content/Weekday  \"星期" + "一二三四五"[(int)day - 1] + "\"", screens[0]);
 		Assert.DoesNotContain("Activity(Clone)", screens[1]);
+		// a week already drawn whose order of characters was not kept draws one and keeps it
+		using var unkept = NewPlayer("WeekEndIDList", "");
+		Assert.Contains("Menu-MainMenu", unkept.Play("wait 4", "screen"));
+		Assert.Equal(7, unkept.Pref("WeekEndIDList").Length);
 	}
 
 	[Fact]

@@ -100,6 +100,10 @@ public class MissionTests
 		Assert.Equal("4", player.Pref("DailyQuest_TodayEatCharCount"));
 		Assert.Equal("1", player.Pref("DailyQuest_TodayIsSuccess"));
 		Assert.True(int.Parse(player.Pref("OwnCoin")) >= 1000);
+		// a finished day counts towards the streak only when the next start is the day after it
+		player.SetPrefs("DailyQuest_ContinuousFinish", "2", "DailyQuest_RecordTimestamp", "" + DateTimeOffset.UtcNow.AddDays(-2).ToUnixTimeSeconds());
+		player.Play("wait 4");
+		Assert.Equal("0", player.Pref("DailyQuest_ContinuousFinish"));
 	}
 
 	[Fact]

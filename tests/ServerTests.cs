@@ -55,6 +55,10 @@ public class ServerTests
 			Assert.Contains("01_gold/Table/MenuModel_WeekHighScoreRank(Clone)/Name  \"乙\"", screens[1]);
 			Assert.Contains("03_bronze/Table/MenuModel_WeekHighScoreRank(Clone)/Name  \"甲\"", screens[1]);
 		}
+		// a best kept on this device above the server's is what a lower run sends as the high score
+		first.SetPrefs("SelfHistoryHighScore", "900000");
+		first.Play(Run[0], Run[1], "wait 2", "tap TopLeft/Pause", "tap Content/Home", "wait 2");
+		Assert.Contains("HighScoreRank(Clone)/Score  \"900000\"", second.Play("wait 4", "tap Bottom/Friends", "wait 1", "screen"));
 	}
 
 	[Fact]

@@ -46,6 +46,16 @@ public class StartTests
 	}
 
 	[Fact]
+	public void TheHostReportsALineItCannotDoAndGoesOn()
+	{
+		using var player = new Player();
+		player.SetPrefs("TutorialFlag", "1");
+		string output = player.Play("wait 4", "type", "type Sound 1", "wait x", "tap Sound#x", "screen");
+		Assert.Equal(4, output.Split("\n! ").Length - 1);
+		Assert.Contains("Menu-MainMenu", After(output, "screen"));
+	}
+
+	[Fact]
 	public void EscapeOnAndroidAsksBeforeQuittingAndQuittingSavesTheRecords()
 	{
 		using var player = new Player { Platform = "Android" };

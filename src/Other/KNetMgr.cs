@@ -256,13 +256,13 @@ public class KNetMgr {
 				}
 				
 				GameAttrDataMgr.Instance.LazyForceSaveData();
-				getNetDataFailed = true;
+				getNetDataFailed = false;
 			}
 			
 		};
 
 		CommCallbackWithSysObj failedCallback = (sysObj)=>{
-			getNetDataFailed = false;
+			getNetDataFailed = true;
 			JsonData jd = (JsonData)sysObj;
 			string errorMessage = jd[KNetDefine.CONNECT_RTV_ERR_MESSAGE].GetString();
 			if(errorMessage.Contains("not find user ")){

@@ -36,7 +36,7 @@ public class KDailyQuestMgr {
         if (days != 0) {
             bool todayIsSuccess = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_TodayIsSuccess) == 1;
             int ContinuousSuccessCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_ContinuousFinish);
-            if (todayIsSuccess) {
+            if (todayIsSuccess && days == 1) {
                 ContinuousSuccessCount ++;
                 if (ContinuousSuccessCount >= 4) {
                     ContinuousSuccessCount = 4;

@@ -106,7 +106,7 @@ public class HDailyActivity : KMenuBase {
 			btn_getNow.gameObject.SetActive(true);
 		}
 		SaveDate();
-		if(KPlayerCharMgr.Instance.GetCharAvailableFlag()[charid]) {
+		if((DateTime.Now.DayOfWeek == DayOfWeek.Wednesday || DateTime.Now.DayOfWeek == DayOfWeek.Thursday) && KPlayerCharMgr.Instance.GetCharAvailableFlag()[charid]) {
 			Close();
 		}
 	}

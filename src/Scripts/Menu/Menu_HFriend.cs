@@ -122,6 +122,7 @@ public class HFriend : KMenuBase {
 		}
 		GetFriendList();
 		changelistlab.text = FRI_1;
+		friliststate = 0;
 		delbtnlab.text = DEL_1;
 		showdel = true;
 	}

@@ -270,6 +270,7 @@ public class HWeekEndActivity : KMenuBase
 		if(str.Length != charnum)
 		{
 			num = RamdonCharid();
+			charid = num;
 			SaveCharid ();
 		}
 		else 

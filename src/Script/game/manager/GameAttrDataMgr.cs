@@ -505,7 +505,7 @@ public class GameAttrDataMgr {
         }
 
         if ( hisHighScore > KNetMgr.Instance.GetServerHithScore()) {
-            KNetMgr.Instance.UpdateServerHighScore(dataScore);
+            KNetMgr.Instance.UpdateServerHighScore(hisHighScore);
         }
 
         type = RecordType.SelfWeekHighScore;

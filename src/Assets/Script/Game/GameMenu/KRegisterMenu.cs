@@ -106,6 +106,7 @@ public class KRegisterMenu : KMenuBase
                 GameAttrDataMgr.Instance.LazyForceSaveData();
                 Close();
                 Debug.LogWarning("cannot connect server, save name!");
+                inConnect = false;
                 GameCore.Instance.connectingModel.Close();
             });
             Debug.Log("Submit Name to Register");

@@ -3,6 +3,7 @@ public class HConfirmQuit : KMenuBase
     public UnityEngine.GameObject btn_yes;
     public UnityEngine.GameObject btn_no;
     public TweenScale openfx;
+    bool chestHidden, modelHidden;
 
 
     public override void Init()
@@ -49,11 +50,13 @@ public class HConfirmQuit : KMenuBase
         if (cm != null && cm.gameObject.activeSelf)
         {
             KSPHintMenu_AwardChest ac= (KSPHintMenu_AwardChest)cm;
-            if (ac.nowChest != null && ac.nowChest.activeSelf)
+            chestHidden = ac.nowChest != null && ac.nowChest.activeSelf;
+            if (chestHidden)
             {
                 ac.nowChest.gameObject.SetActive(false);
             }
-            if (ac.nowModel != null && ac.nowModel.activeSelf)
+            modelHidden = ac.nowModel != null && ac.nowModel.activeSelf;
+            if (modelHidden)
             {
                 ac.nowModel.gameObject.SetActive(false);
             }
@@ -85,11 +88,11 @@ public class HConfirmQuit : KMenuBase
         if (cm != null && cm.gameObject.activeSelf)
         {
             KSPHintMenu_AwardChest ac = (KSPHintMenu_AwardChest)cm;
-            if (ac.nowChest != null)
+            if (ac.nowChest != null && chestHidden)
             {
                 ac.nowChest.gameObject.SetActive(true);
             }
-            if (ac.nowModel != null)
+            if (ac.nowModel != null && modelHidden)
             {
                 ac.nowModel.gameObject.SetActive(true);
             }

@@ -109,7 +109,7 @@ public class KMenuMgr {
         Debug.Log("Open menu :"+menuName);
         if (menuMap.ContainsKey(menuName)) {
             temp = menuMap[menuName];
-            overrideMap[temp] = overlay;
+            if (!temp.gameObject.activeSelf) overrideMap[temp] = overlay;
 
         } else {
             UnityEngine.Object obj = Resources.Load("Prefab/Menu/" + menuName);

@@ -93,6 +93,11 @@ public class KMenuModel_CurrencyBar : MonoBehaviour
             allCurrencyBar.Add(this);
     }
 
+    void OnDestroy()
+    {
+        allCurrencyBar.Remove(this);
+    }
+
     public static void UpdateAllCurrencyBar()
     {
         for (int i = 0; i < allCurrencyBar.Count; i++)

@@ -126,9 +126,9 @@ public class KMenuRunningResult : KMenuBase
 			{
 				growCoinTempValue = growCoinMax;
 			}
-			growShotTempValue = (int)Mathf.Clamp(growShotTempValue, 0f, growShotMax);
-			growDunkTempValue = (int)Mathf.Clamp(growDunkTempValue, 0f, growDunkMax);
-			growBasketScoreTempValue = (int)Mathf.Clamp(growBasketScoreTempValue, 0f, growBasketScoreMax);
+			growShotTempValue = Mathf.Clamp(growShotTempValue, 0f, growShotMax);
+			growDunkTempValue = Mathf.Clamp(growDunkTempValue, 0f, growDunkMax);
+			growBasketScoreTempValue = Mathf.Clamp(growBasketScoreTempValue, 0f, growBasketScoreMax);
 			getScoreLabel.text = string.Empty + (int)growScoreTempValue;
 			getCoinLabel.text = string.Empty + (int)growCoinTempValue;
 			getShotLabel.text = string.Empty + (int)growShotTempValue;

@@ -76,8 +76,7 @@ public class KHighScoreMenu : KMenuBase {
 		
 		HideAll();
 		listState=0;
-		if(scrollView.gameObject.activeSelf)
-		changeListButton.GetComponentInChildren<UILabel>().text = "切换前10名大神";
+		changeListButton.GetComponentInChildren<UILabel>(true).text = "切换前10名大神";
 
 		if(inConnect == false&& sysObj==null)
 		{
