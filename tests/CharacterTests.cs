@@ -46,7 +46,8 @@ public class CharacterTests
 	public void BuySkinTwoWithGold()
 	{
 		using var player = NewPlayer("OwnGold", "15");
-		string output = player.Play("wait 4", "tap Bottom/Me", "tap Skin_2", "screen", "tap SelectOrBuy", "tap SelectOrBuy", "screen");
+		// the carousel centred again on the same character keeps the skin shown
+		string output = player.Play("wait 4", "tap Bottom/Me", "tap Skin_2", "tap " + Grid + "char_3", "screen", "tap SelectOrBuy", "tap SelectOrBuy", "screen");
 		string[] screens = Player.Screens(output);
 		Assert.Contains("SelectOrBuy/Label  \"15\"", screens[0]);
 		Assert.Contains("Price/Currency  [icon_money06]", screens[0]);

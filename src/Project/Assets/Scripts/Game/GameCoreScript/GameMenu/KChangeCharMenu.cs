@@ -837,10 +837,9 @@ public class KChangeCharMenu : KMenuBase
 
         int realSelectID = int.Parse(go.name.Substring(5));
 
-        nowSelectSkinID = KPlayerCharMgr.Instance.GetNowSelectCharSkinID(realSelectID);
-
         if (realSelectID != nowSelectChar)
         {
+            nowSelectSkinID = KPlayerCharMgr.Instance.GetNowSelectCharSkinID(realSelectID);
             PreviewCharacter(realSelectID, nowSelectSkinID);
         }
 
