@@ -205,7 +205,7 @@ public class PatternManager : MonoBehaviour
 			
 		if (itemObj is ItemObstacleMove) 
 		{
-			if (type == Barrier_Define.RUNNING_BUS_FAST || originalType == Barrier_Define.RUNNING_CAR_FAST || type == Barrier_Define.RUNNING_LOCOMOTIVE_FAST || type == Barrier_Define.RUNNING_CABOOSE_FAST)
+			if (originalType.ToString().EndsWith("_FAST"))
 				((ItemObstacleMove)itemObj).SetSpeedDistance(true);
 			else 
 				((ItemObstacleMove)itemObj).SetSpeedDistance(false);
