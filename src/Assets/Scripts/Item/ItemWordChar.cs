@@ -11,7 +11,6 @@ public class ItemWordChar : ItemWithFX {
 
 	public void Init( char text , bool isEvent = false)
 	{
-		text = '语';
 		word = text;
 		isEventWord = isEvent;
 
