@@ -39,7 +39,7 @@ public class SkyBoxFollow : MonoBehaviour {
     public void SetRain(bool active)
     {
         
-        if (isRaining == active) return;
+        if (isRaining == active && rain.gameObject.activeSelf == active) return;
         isRaining = active;
         rain.gameObject.SetActive(active);
     }
