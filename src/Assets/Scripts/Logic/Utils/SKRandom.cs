@@ -38,9 +38,9 @@ public class SKRandom {
 			num = -num;
 		}
 
-		if(end < start)
+		if(end <= start)
 		{
-			end = start;
+			return start;
 		}
 		
 		return num % (end - start) + start;
