@@ -44,7 +44,7 @@ public class ItemRandomSpawn {
 		for ( index = 0 ; index < itemWeight.Length ; index ++ )
 		{
 			num -= itemWeight[ index ];
-			if ( num <= 0 ) break;
+			if ( num < 0 ) break;
 		}
 
 		return itemArr [index];
