@@ -29,6 +29,7 @@ public class KMenuModel_NowMissionList : MonoBehaviour
             {
                 KMissionMgr.MissionData md = list[i];
                 Transform parent = arr[i];
+                parent.gameObject.SetActive(true);
                 UISprite checkSpr = parent.FindChild("CheckSpr").GetComponent<UISprite>();
                 UILabel desLabel = parent.FindChild("Label_Description").GetComponent<UILabel>();
                 if(md.IsFinished() == true)
