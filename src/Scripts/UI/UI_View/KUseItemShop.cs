@@ -21,7 +21,6 @@ public class KUseItemShop : KMenuBase
 	public void SetResetTableFlag(bool flag)
 	{
 		resetTableFlag = flag;
-		startIndex = 0;
 	}
 
 	public override void Init()
