@@ -236,7 +236,7 @@ public class PlayerController : MonoBehaviour
         this.movePosZ += posZ;
 
         //在记录系统中，为了方便计数，不使用浮点，因此每跑过一米再计数
-        if (movePosZ > 1)
+        while (movePosZ > 1)
         {
             movePosZ -= 1;
             GameAttrDataMgr.Instance.AddRunningGetScore(1);
