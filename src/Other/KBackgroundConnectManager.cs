@@ -1,6 +1,6 @@
 using UnityEngine;
 using KNet;
-using CYRORIA;
+using LitJson;
 
 public class KBackgroundConnectManager : MonoBehaviour 
 {

@@ -3,7 +3,7 @@ using System.Collections;
 using KNet;
 using System;
 using System.Text;
-using CYRORIA;
+using LitJson;
 using SimpleJSON;
 
 /// <summary>

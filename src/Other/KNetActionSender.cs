@@ -1,7 +1,7 @@
 using UnityEngine;
 using KNet;
 using System.Text;
-using CYRORIA;
+using LitJson;
 using SimpleJSON;
 
 public class KNetActionSender {

@@ -1,5 +1,5 @@
 using UnityEngine;
-using CYRORIA;
+using LitJson;
 using KNet;
 using SimpleJSON;
 using System.Text;

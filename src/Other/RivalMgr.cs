@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using CYRORIA;
+using LitJson;
 
 //跑酷中要超越的对手，按分数从低到高，rivalList[0] 为下一个
 public class RivalMgr

@@ -7,7 +7,7 @@ public class KDailyQuestMgr {
 
     private static KDailyQuestMgr _this = null;
 
-    private CYRORIA.JsonData dailyQuestWordLibraryJson;
+    private LitJson.JsonData dailyQuestWordLibraryJson;
 
     private int continuousDailyQuest;
     private int recordTimestamp;

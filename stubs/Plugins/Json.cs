@@ -1,4 +1,4 @@
-// Stand-in for the game's two JSON libraries: CYRORIA's LitJson-style reader (JsonData, JsonMapper; parsing by System.Text.Json) and SimpleJSON's writer (JSONClass, JSONArray).
+// Stand-in for the game's two JSON libraries: LitJson's reader (JsonData, JsonMapper; parsing by System.Text.Json) and SimpleJSON's writer (JSONClass, JSONArray).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -6,7 +6,7 @@ using System.Text;
 using System.Text.Encodings.Web;
 using System.Text.Json;
 
-namespace CYRORIA
+namespace LitJson
 {
     // One node of a parsed JSON text: object, array, string, number or bool (a JSON null is a null reference).
     public class JsonData
@@ -177,7 +177,7 @@ namespace SimpleJSON
             foreach (var pair in members)
             {
                 if (sb.Length > 1) sb.Append(',');
-                sb.Append(CYRORIA.JsonMapper.Quote(pair.Key)).Append(':').Append(pair.Value._ToJsonString(true));
+                sb.Append(LitJson.JsonMapper.Quote(pair.Key)).Append(':').Append(pair.Value._ToJsonString(true));
             }
             return close ? sb.Append('}').ToString() : sb.ToString();
         }
@@ -214,7 +214,7 @@ namespace SimpleJSON
 
         public override string _ToJsonString(bool close)
         {
-            return text == null ? "null" : number ? text : CYRORIA.JsonMapper.Quote(text);
+            return text == null ? "null" : number ? text : LitJson.JsonMapper.Quote(text);
         }
     }
 

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using UnityEngine;
-using CYRORIA;
+using LitJson;
 using static GameDefine;
 
 /**

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using CYRORIA;
+using LitJson;
 using SimpleJSON;
  
 public class HFriend : KMenuBase {

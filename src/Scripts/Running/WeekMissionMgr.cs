@@ -1,5 +1,5 @@
 using System;
-using CYRORIA;
+using LitJson;
 using UnityEngine;
 
 //周任务：每周三个阶段，收集周道具推进阶段，完成一个阶段发奖励

@@ -4,7 +4,7 @@ using System.Text;
 using System.Collections.Generic;
 using System.Linq;
 using System.Runtime;
-using CYRORIA;
+using LitJson;
 using Umeng;
 using static GameDefine;
 using static MissionDefine;
@@ -896,7 +896,7 @@ public class GameCore {
         }
 
         List<int> weightList = new List<int>();
-        CYRORIA.JsonData data = GameDataMgr.Instance.commJsonData[dataPath];
+        LitJson.JsonData data = GameDataMgr.Instance.commJsonData[dataPath];
         for (int i = 0; i < data.Count; i++)
         {
             weightList.Add(data[i]["award_weight"].toInt());
@@ -904,7 +904,7 @@ public class GameCore {
 
         int[] weightArray = weightList.ToArray();
         int result = CommTools.Gambling_NoSort(weightArray);
-        CYRORIA.JsonData rewardList = data[result];
+        LitJson.JsonData rewardList = data[result];
         AwardItemType dataType = (AwardItemType)System.Enum.Parse(typeof(AwardItemType), rewardList["item_name"].GetString());
         targetData.type = dataType;
         targetData.num = rewardList["award_item_num"].toInt();

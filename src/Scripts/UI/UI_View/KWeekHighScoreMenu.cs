@@ -95,7 +95,7 @@ public class KWeekHighScoreMenu : KMenuBase
 				menuExists = ((!innerWeekInfo) ? (KMenuMgr.Instance.GetMenu(GameMenu.WeekHighScore) != null) : (KMenuMgr.Instance.GetMenu(GameMenu.WeekHighScoreResult) != null));
 				if (menuExists)
 				{
-					CYRORIA.JsonData jsonData = (CYRORIA.JsonData)sysObj;
+					LitJson.JsonData jsonData = (LitJson.JsonData)sysObj;
 					int goldLow = jsonData["gold_low"].toInt();
 					int silverLow = jsonData["silver_low"].toInt();
 					int bronzeLow = jsonData["bronze_low"].toInt();
@@ -135,10 +135,10 @@ public class KWeekHighScoreMenu : KMenuBase
 							}
 						}
 					}
-					CYRORIA.JsonData goldArray = jsonData["gold_array"];
-					CYRORIA.JsonData silverArray = jsonData["silver_array"];
-					CYRORIA.JsonData bronzeArray = jsonData["bronze_array"];
-					CYRORIA.JsonData otherArray = jsonData["other_array"];
+					LitJson.JsonData goldArray = jsonData["gold_array"];
+					LitJson.JsonData silverArray = jsonData["silver_array"];
+					LitJson.JsonData bronzeArray = jsonData["bronze_array"];
+					LitJson.JsonData otherArray = jsonData["other_array"];
 					scrollViewTable.gameObject.SetActive(true);
 					goldWeekGroup.Init(goldArray, KMenuModel_WeekRankGroup.WeekRankGroup.Gold, 0);
 					silverWeekGroup.Init(silverArray, KMenuModel_WeekRankGroup.WeekRankGroup.Silver, goldLow);

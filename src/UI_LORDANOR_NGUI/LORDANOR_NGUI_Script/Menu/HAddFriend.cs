@@ -1,5 +1,5 @@
 using UnityEngine;
-using CYRORIA;
+using LitJson;
 using SimpleJSON;
 
 public class HAddFriend : KMenuBase {
@@ -100,7 +100,7 @@ public class HAddFriend : KMenuBase {
 		JSONClass param = new JSONClass();
 		param["uid"].AsInt = f_uid;
 		CommCallbackWithSysObj callback = new CommCallbackWithSysObj((object sysObj)=>{
-			resultJson = (CYRORIA.JsonData)sysObj;
+			resultJson = (LitJson.JsonData)sysObj;
 						
 			string name = resultJson["friend_name"].GetString();
 			int charid = resultJson["char_id"].toInt();

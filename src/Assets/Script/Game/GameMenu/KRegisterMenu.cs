@@ -61,7 +61,7 @@ public class KRegisterMenu : KMenuBase
 			CommCallbackWithSysObj successCommcallback = new CommCallbackWithSysObj(delegate(System.Object sysObj)
             {
                 
-                CYRORIA.JsonData regiseterRestultJsonData = (CYRORIA.JsonData)sysObj;
+                LitJson.JsonData regiseterRestultJsonData = (LitJson.JsonData)sysObj;
                 int uid = regiseterRestultJsonData["create_uid"].toInt();
                 if (uid > 0)
                 {

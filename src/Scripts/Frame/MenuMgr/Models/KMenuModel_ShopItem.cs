@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-using CYRORIA;
+using LitJson;
 
 /// <summary>
 /// 商店物品的模板

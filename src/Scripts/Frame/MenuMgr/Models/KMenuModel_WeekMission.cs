@@ -28,7 +28,7 @@ public class KMenuModel_WeekMission : MonoBehaviour
 			passWeekIndex = 2;
 		}
 
-		CYRORIA.JsonData jsonData = WeekMissionMgr.Instance.GetThisWeekJsonData()[weekIndex];
+		LitJson.JsonData jsonData = WeekMissionMgr.Instance.GetThisWeekJsonData()[weekIndex];
 		GameDefine.AwardItemType awardType =
 			(GameDefine.AwardItemType)System.Enum.Parse(typeof(GameDefine.AwardItemType),jsonData["item_name"].GetString());
 		int index = (int)awardType;

@@ -33,7 +33,7 @@ public class KMenuModel_WeekRankGroup : MonoBehaviour {
 		rankList.Clear();
 	}
 	//rankGroupEnum 是排名组的信息 是属于 金组，银组，铜组，其他组
-	public void Init(CYRORIA.JsonData jsonData,WeekRankGroup weekGroup,int upLayerHighLowScore)
+	public void Init(LitJson.JsonData jsonData,WeekRankGroup weekGroup,int upLayerHighLowScore)
 	{
 		Color bgColor = Color.blue;//默认蓝色，下面会按组覆盖
 		

@@ -3,4 +3,4 @@ public delegate void CommCallback();
 public delegate void CommCallbackWithSysObj(object sysObj);
 public delegate void CommCallbackWithTwoSysObj(object sysObj, object sysObj2);
 public delegate float CommCallbackReturnFloat();
-public delegate void ConnectedCallBack(CYRORIA.JsonData jsonData);
+public delegate void ConnectedCallBack(LitJson.JsonData jsonData);

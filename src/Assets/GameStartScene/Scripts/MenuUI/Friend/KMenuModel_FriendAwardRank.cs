@@ -15,7 +15,7 @@ public class KMenuModel_FriendAwardRank : MonoBehaviour {
     public UIButton btn_del;
 
      
-    CYRORIA.JsonData data;
+    LitJson.JsonData data;
     int last_level;
     int level;
     int last_match;
@@ -26,7 +26,7 @@ public class KMenuModel_FriendAwardRank : MonoBehaviour {
 
 
 
-    public void Init(CYRORIA.JsonData data,int index) {
+    public void Init(LitJson.JsonData data,int index) {
 
         btn_lead.gameObject.SetActive(false);
         proObj.SetActive(true);
@@ -95,7 +95,7 @@ public class KMenuModel_FriendAwardRank : MonoBehaviour {
 
         CommCallbackWithSysObj callback = new CommCallbackWithSysObj(delegate(object sysObj)
         {
-            CYRORIA.JsonData jsonData = (CYRORIA.JsonData)sysObj;
+            LitJson.JsonData jsonData = (LitJson.JsonData)sysObj;
             int getCodeResult = jsonData["result_code"].toInt();
 
             int ownGold = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.OwnGold);

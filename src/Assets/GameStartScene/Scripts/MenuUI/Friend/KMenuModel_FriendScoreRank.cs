@@ -13,7 +13,7 @@ public class KMenuModel_FriendScoreRank : MonoBehaviour
     public TweenPosition twp;
     Vector3 twpto;
     Vector3 twpfrom;
-    CYRORIA.JsonData data;
+    LitJson.JsonData data;
     [HideInInspector]
     public bool isme = false;
 
@@ -31,7 +31,7 @@ public class KMenuModel_FriendScoreRank : MonoBehaviour
             KMenuMgr.Instance.OpenMenu(GameMenu.HConfirmDel, true, 0.5f, data);
         };
     }
-    public void Init(CYRORIA.JsonData data, int index)
+    public void Init(LitJson.JsonData data, int index)
     {
         isme = false;
         this.data = data;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using System.Collections.Generic;
-using CYRORIA;
+using LitJson;
 
 public class KHighScoreMenu : KMenuBase {
     public bool innerChangeListButton;
@@ -94,7 +94,7 @@ public class KHighScoreMenu : KMenuBase {
 		CommCallbackWithSysObj normalCallback = 
 			new CommCallbackWithSysObj( (object sysObj)=>
 			                        {
-				CYRORIA.JsonData jsonData = sysObj as CYRORIA.JsonData;
+				LitJson.JsonData jsonData = sysObj as LitJson.JsonData;
 				
 				inConnect=false;
 								
