@@ -96,11 +96,11 @@ public class PlayerController : MonoBehaviour
     private Vector3 moveDir;
     private Vector2 currentPos;
     private Vector3 direction;
-    private Vector3 currectPosCharacter;
+    private Vector3 currentPosCharacter;
 
     private bool checkSideCollision = false;
 
-    private float countDeleyInput;
+    private float countDelayInput;
 
     private float doubleClickTime = 0;
     private float inputUpTime = 0;
@@ -382,15 +382,15 @@ public class PlayerController : MonoBehaviour
         }
         KMissionMgr.Instance.NotifyMissionEvent(MissionEventDefine.SlipItem, 1, null);
 
-        int addLife = 25;//默认25
+        int lifeLoss = 25;//默认25
 
         if( isHitAmbulance )
         {
-            addLife = 0;
+            lifeLoss = 0;
             isHitAmbulance = false;
         }
 
-        if ( !comboStage && GameCore.Instance.ReduceLifePoint(addLife))
+        if ( !comboStage && GameCore.Instance.ReduceLifePoint(lifeLoss))
         {
             KMissionMgr.Instance.NotifyMissionEvent(MissionEventDefine.CrashDead, 1, null);
             KMissionMgr.Instance.NotifyMissionEvent(MissionEventDefine.UnderArrest, 1, null);
@@ -683,7 +683,7 @@ public class PlayerController : MonoBehaviour
         shadowObj.SetActive(false);
     }
 
-    void JumpSeccond()
+    void JumpSecond()
     {
         SoundManager.instance.PlaySE("Jump");
         playerAnimation.Stop();
@@ -897,7 +897,7 @@ public class PlayerController : MonoBehaviour
                         }
                         else if (!(playerAnimation.IsPlaying(PlayerAnimation.State.ShootBall) || playerAnimation.IsPlaying(PlayerAnimation.State.DunkBall)))
                         {
-                            JumpSeccond();
+                            JumpSecond();
                             InputUpClear();
                         }
                     }
@@ -1506,7 +1506,7 @@ public class PlayerController : MonoBehaviour
     public GameObject basketball;
 	
 	public Vector3 shootTargetPos;
-	public float ballFlyTIme;
+	public float ballFlyTime;
 	public float ballFlyHeight;
 	public bool isShoot;
 	public bool inDunkArea;					//是否在铁片内
@@ -1535,7 +1535,7 @@ public class PlayerController : MonoBehaviour
 		//生成篮球
 		GameObject tempBall = Instantiate(Resources.Load("Item/Basketball")) as GameObject;
 		tempBall.transform.position = playerAnimation.handRight.transform.position + new Vector3(0, 0, 1);
-		tempBall.GetComponent<Basketball>().Shoot(shootTargetPos, ballFlyTIme, ballFlyHeight);
+		tempBall.GetComponent<Basketball>().Shoot(shootTargetPos, ballFlyTime, ballFlyHeight);
 		isShoot = true;
 		yield return new WaitForSeconds (0.1f);
 		ChangeGameSpeed (0.4f);
@@ -1582,9 +1582,9 @@ public class PlayerController : MonoBehaviour
 		GameObject tempBall = Instantiate(Resources.Load("Item/Basketball")) as GameObject;
 		tempBall.transform.position = shootTargetPos;
 
-        GameObject temp2 = Instantiate(Resources.Load("FX/FX_Dunk")) as GameObject;
-        temp2.transform.position = shootTargetPos;
-        Destroy(temp2, 2);
+        GameObject dunkFx = Instantiate(Resources.Load("FX/FX_Dunk")) as GameObject;
+        dunkFx.transform.position = shootTargetPos;
+        Destroy(dunkFx, 2);
 
         Destroy(tempBall, 2);
 	}

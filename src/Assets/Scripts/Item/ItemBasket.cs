@@ -63,7 +63,7 @@ public class ItemBasket : ItemObstacle
 			PlayerController.instance.inDunkArea = false;
 			PlayerController.instance.shootTargetPos = basket.transform.position;			
 			
-			PlayerController.instance.ballFlyTIme = distance / 30.0f * 1.5f;
+			PlayerController.instance.ballFlyTime = distance / 30.0f * 1.5f;
 			PlayerController.instance.ballFlyHeight = distance / 30.0f * 5.0f	;
 			
 			if (distance < threeScoreDis && distance > twoScoreDis)
