@@ -360,7 +360,7 @@ public class GameManager : MonoBehaviour {
 
         float posZ = playerController.GetPosZ();
 
-        float absoPosZ = posZ - 50;
+        float absoPosZ = posZ - PatternManager.START_POS;
         if (guidePosIndex == 4 || guidePosIndex == 5)
         {
             // 被ダメージ時のポーズとポース後にアニメーション停止する挙動の再現
@@ -389,7 +389,7 @@ public class GameManager : MonoBehaviour {
         if (guidePosIndex < GameSetting.guidePos.Length)
         {
             float deltaZ = absoPosZ - GameSetting.guidePos[guidePosIndex];
-            if (!guideShowArrow && (deltaZ + 13) > 0 &&
+            if (!guideShowArrow && (deltaZ + GameSetting.guideShowPos) > 0 &&
 				guidePosIndex < GameSetting.guideArrow.Length && !guideShowArrow && guidePosIndex != 4)
             {
                 GameGuide.instance.ShowArrow(GameSetting.guideArrow[guidePosIndex]);
@@ -409,7 +409,7 @@ public class GameManager : MonoBehaviour {
                 guideShowArrow = false;
             }
         }
-        else if (absoPosZ > 240)
+        else if (absoPosZ > GameSetting.guideLastInfo)
         {
             GameGuide.instance.SetLabel(3);
             GameCore.Instance.SetTutorialDone();
@@ -423,7 +423,7 @@ public class GameManager : MonoBehaviour {
     }
 	private void showDamageGuide(float playerPos)
 	{
-		if (playerPos < 70)
+		if (playerPos < GameGuide.kDamageCarPos)
 		{
 			if(!_showingDamageGuide)
 			{
@@ -450,7 +450,7 @@ public class GameManager : MonoBehaviour {
 		GameGuide.instance.ShowHealDescription();
 		CameraFollow.instance.InactiveShake();
 	
-		float ratio = 1 - (playerPos - 70) / 17;
+		float ratio = 1 - (playerPos - GameGuide.kDamageCarPos) / 17;
 		Time.timeScale = Mathf.Max(ratio,0);
 		if(ratio < 0.1f && !guideShowArrow){
 			GameGuide.instance.ShowArrow(GameSetting.guideArrow[4]);
@@ -485,9 +485,9 @@ public class GameManager : MonoBehaviour {
 
 	private void hideHealGuide(float playerPos)
 	{
-		float HEAL_IN_INTERVAL = (GameSetting.guidePos[5] + 84) / 2;
+		float HEAL_IN_INTERVAL = (GameSetting.guidePos[5] + GameGuide.kMedicalCarPos) / 2;
 		if(playerPos < HEAL_IN_INTERVAL){
-			float ratio = (HEAL_IN_INTERVAL - playerPos) / (HEAL_IN_INTERVAL - 84);
+			float ratio = (HEAL_IN_INTERVAL - playerPos) / (HEAL_IN_INTERVAL - GameGuide.kMedicalCarPos);
 			Time.timeScale = Mathf.Max(ratio,0.1f);
 		}else{
 			float ratio = Time.timeScale + 0.05f;
@@ -532,7 +532,7 @@ public class GameManager : MonoBehaviour {
             }
             pos.x = GameSetting.guidePosSavedPlace[guidePosIndex];
             pos.y = 0;
-            pos.z = 50 + GameSetting.guidePos[guidePosIndex] - 13 - 3;
+            pos.z = PatternManager.START_POS + GameSetting.guidePos[guidePosIndex] - 13 - 3;
             playerController.SetPosition(pos);
 
             if(pos.x < 0)

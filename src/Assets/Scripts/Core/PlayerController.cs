@@ -674,7 +674,7 @@ public class PlayerController : MonoBehaviour
         isJump = true;
         if (buffSuperJump)
         {
-            moveDir.y += jumpValue * 1.3f;
+            moveDir.y += jumpValue * GameSetting.SUPER_JUMP_MULTI;
         }
         else
         {
@@ -982,7 +982,7 @@ public class PlayerController : MonoBehaviour
         }
         if (Input.GetMouseButtonDown(0))
         {
-            if (Time.time - doubleClickTime < 0.3f)
+            if (Time.time - doubleClickTime < GameSetting.DOUBLE_CLICK_TIME_INTERVAL)
             {
                 UseItemProtect();
             }
@@ -1388,7 +1388,7 @@ public class PlayerController : MonoBehaviour
     {
         float jumpV = jumpValue;
         float totalTime = 2 * jumpV / gravity;
-        float timeGap = 1.5f / speed;
+        float timeGap = GameSetting.COIN_POS_Z_JUMP / speed;
         int num = (int)(totalTime / timeGap) + 1;
         float[] beginHeightArr = new float[num];
         //计算各个时刻初速度的高度

@@ -62,7 +62,7 @@ public class ItemCoin : ItemObject {
 			}
 
 			Vector3 tempEuler = selfTransform.localEulerAngles;
-			tempEuler .y += deltaTime*150;
+			tempEuler .y += deltaTime*GameSetting.COIN_ROTATE_SPEED;
 			selfTransform.localEulerAngles = tempEuler;
 		}
 	}

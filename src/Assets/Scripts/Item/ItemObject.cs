@@ -226,8 +226,8 @@ public class ItemObject : MonoBehaviour {
 	public static Vector3 ConvertToRealPos( int x , int y )
 	{
 		float posX = 0;
-		if ( x == 0 ) posX = -2;
-		else if ( x == 2 ) posX = 2;
+		if ( x == 0 ) posX = GameSetting.POS_LEFT;
+		else if ( x == 2 ) posX = GameSetting.POS_RIGHT;
 		float posY = 0;
 		return new Vector3 ( posX , posY , y * 1f );
 	}
@@ -296,7 +296,7 @@ public class ItemObject : MonoBehaviour {
 	{
 		if ( isActive )
 		{
-			if ( selfTransform.position.z < PlayerController.instance.GetPosZ() + 60 )
+			if ( selfTransform.position.z < PlayerController.instance.GetPosZ() + GameSetting.RELIVE_CLEAR_DISTANCE )
 			{
 				return true;
 			}

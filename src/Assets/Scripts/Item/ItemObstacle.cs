@@ -46,15 +46,15 @@ public class ItemObstacle : ItemObject {
 
 			Vector3 barrierPos = transform.position;
 			Vector3 playerPos = PlayerController.instance.selfTransform.position;
-			if( playerPos.x < barrierPos.x - 0.4f )
+			if( playerPos.x < barrierPos.x - GameSetting.PLAYER_BLOCK_HORIZONTAL )
 			{
 				PlayerController.instance.Blocked( Vector3.left , selfTransform.position.x);
 			}
-			else if( playerPos.x >  barrierPos.x + 0.4f )
+			else if( playerPos.x >  barrierPos.x + GameSetting.PLAYER_BLOCK_HORIZONTAL )
 			{
 				PlayerController.instance.Blocked( Vector3.right , selfTransform.position.x);
 			}
-			else if( playerPos.y > topY - 0.3f)
+			else if( playerPos.y > topY - GameSetting.PLAYER_BLOCK_VERTICAL)
 			{
 				PlayerController.instance.Blocked( Vector3.up , selfTransform.position.x);
 			}

@@ -16,7 +16,7 @@ public class ItemObstacleMove : ItemObstacle {
 	public string soundName;
 
 
-	public void SetSpeedDistance( bool isDouble = false, float distance  = 60 )
+	public void SetSpeedDistance( bool isDouble = false, float distance  = GameSetting.RUNNING_BUS_DISTANCE )
 	{
 		isDoubleSpeed = isDouble;
 		startMoveDistance = distance;

@@ -78,11 +78,11 @@ public class CoinQueue
 	{
 		float posX = 0;
 		if (x == 0)
-			posX = -2;
+			posX = GameSetting.POS_LEFT;
 		else if (x == 2)
-			posX = 2;
+			posX = GameSetting.POS_RIGHT;
 			
-		return new Vector3(posX, layer == 0 ? 0f : 2.5f, y * 1f);
+		return new Vector3(posX, layer == 0 ? 0f : GameSetting.COIN_LAYER_2_POS_Y, y * 1f);
 	}
 
 	public virtual List<Vector3> GetCoinPosition()
@@ -91,7 +91,7 @@ public class CoinQueue
 		
 		List<Vector3> coinList = new List<Vector3>();
 		for (int i = 0; i < num; i++)
-			coinList.Add(position + new Vector3(0, 0, i*2));
+			coinList.Add(position + new Vector3(0, 0, i*GameSetting.COIN_POS_Z));
 		
 		return coinList;
 	}
@@ -110,13 +110,13 @@ public class CoinQueueJump : CoinQueue
 	public override List<Vector3> GetCoinPosition()
 	{
 		float[] jumpHeightArr = PlayerController.instance.GetCurJumpHeightArr();
-		float jumpMidTime = 1.5f * (jumpHeightArr.Length - 1) / 2;
+		float jumpMidTime = GameSetting.COIN_POS_Z_JUMP * (jumpHeightArr.Length - 1) / 2;
 		
 		Vector3 position = GetStartPosition() -  new Vector3(0f, 0f, jumpMidTime);
 		
 		List<Vector3> coinList = new List<Vector3>();
 		for (int i = 0; i < jumpHeightArr.Length; i++)
-			coinList.Add(position + new Vector3(0, jumpHeightArr[i], i*1.5f));
+			coinList.Add(position + new Vector3(0, jumpHeightArr[i], i*GameSetting.COIN_POS_Z_JUMP));
 		
 		return coinList;
 	}
@@ -141,7 +141,7 @@ public class CoinQueueZ : CoinQueue
 		for (int i = 0; i < num; i++)
 		{
 			float posX = isLeft ? posXArr[i] : posXArr[i] * -1;
-			coinList.Add(position + new Vector3(posX, 0, i*2));
+			coinList.Add(position + new Vector3(posX, 0, i*GameSetting.COIN_POS_Z));
 		}
 		return coinList;
 	}
@@ -162,7 +162,7 @@ public class CoinQueueLeft : CoinQueue
 		
 		List<Vector3> coinList = new List<Vector3>();
 		for (int i = 0; i < num; i++)
-			coinList.Add(position + new Vector3(posXArr[i], 0, i*2));
+			coinList.Add(position + new Vector3(posXArr[i], 0, i*GameSetting.COIN_POS_Z));
 		
 		return coinList;
 	}
@@ -183,7 +183,7 @@ public class CoinQueueRight : CoinQueue
 		
 		List<Vector3> coinList = new List<Vector3>();
 		for (int i = 0; i < num; i++)
-			coinList.Add(position + new Vector3(posXArr[i], 0, i*2));
+			coinList.Add(position + new Vector3(posXArr[i], 0, i*GameSetting.COIN_POS_Z));
 		
 		return coinList;
 	}
