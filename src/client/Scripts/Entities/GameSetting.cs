@@ -10,8 +10,8 @@ public class GameSetting : MonoBehaviour
     public const float POS_RIGHT = 2;
     public const int ITEM_CAR_COUNT = 2;
     public const int ITEM_BUS_COUNT = 3;
-    public const int ITEM_BUS_LENGHT = 5;
-    public const int ITEM_TRAIN_LENGHT = 5;
+    public const int ITEM_BUS_LENGTH = 5;
+    public const int ITEM_TRAIN_LENGTH = 5;
     public const int ITEM_AUTO_COUNT = 3;
     public const float RUNNING_BUS_SPEED = 10;
     public const float RUNNING_BUS_SPEED_FAST = 20;
@@ -46,7 +46,7 @@ public class GameSetting : MonoBehaviour
     public const float PLAYER_GRAVITY = 20;
     public const float PLAYER_BLOCK_HORIZONTAL = 0.4f;
     public const float PLAYER_BLOCK_VERTICAL = 0.3f;
-    public const int PLYAER_CHAR_COUNT = 7;
+    public const int PLAYER_CHAR_COUNT = 7;
 
     //rankpage
     public const int RELIVE_CLEAR_DISTANCE = 60;
