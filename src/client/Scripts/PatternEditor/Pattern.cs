@@ -49,7 +49,7 @@ public class Pattern : MonoBehaviour
                     {
                         (obj as ItemObstacleMove).SetSpeedDistance(true, GameSetting.RUNNING_BUS_DISTANCE);
                     }
-                    obj.SetPosition(selfTransform, json["x"].toInt(), json["y"].toInt() + 5 * j, true);
+                    obj.SetPosition(selfTransform, json["x"].toInt(), json["y"].toInt() + GameSetting.ITEM_BUS_LENGTH * j, true);
 
                     //生成queue，框定每一个obj的简易前车，引擎会帮忙控制每个obj的速度，保持他们的跟随性
                     if (queue != null && obj is ItemObstacleMove)
@@ -88,7 +88,7 @@ public class Pattern : MonoBehaviour
                     {
                         (obj as ItemObstacleMove).SetSpeedDistance(true, GameSetting.RUNNING_BUS_DISTANCE);
                     }
-                    obj.SetPosition(selfTransform, json["x"].toInt(), json["y"].toInt() + 5 * j, true);
+                    obj.SetPosition(selfTransform, json["x"].toInt(), json["y"].toInt() + GameSetting.ITEM_TRAIN_LENGTH * j, true);
 
                     //====管理多辆火车之间停顿点的问题==============================================================
                     /* 本质上是需要让running火车头每辆车之间都停下来知道：

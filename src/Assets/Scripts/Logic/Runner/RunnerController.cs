@@ -31,7 +31,7 @@ public class RunnerController
 
     public RunnerController()
     {
-        int id = SKUtils.random.Next(7) + SKUtils.random.Next(3) * 10;
+        int id = SKUtils.random.Next(GameSetting.PLAYER_CHAR_COUNT) + SKUtils.random.Next(3) * 10;
         LoadPlayer(id);
     }
 
