@@ -146,16 +146,14 @@ public class RunnerController
     {
         if (playerObj == null)
         {
-            GameObject temp = (GameObject)GameObject.Instantiate(Resources.Load("Character/Player_" + id));
-            playerObj = temp;
-            AddCharactoerController();
+            playerObj = (GameObject)GameObject.Instantiate(Resources.Load("Character/Player_" + id));
+            AddCharacterController();
         }
         else if (playerId != id)
         {
             GameObject.Destroy(playerObj);
-            GameObject temp = (GameObject)GameObject.Instantiate(Resources.Load("Character/Player_" + id));
-            playerObj = temp;
-            AddCharactoerController();
+            playerObj = (GameObject)GameObject.Instantiate(Resources.Load("Character/Player_" + id));
+            AddCharacterController();
         }
 
         playerId = id;
@@ -166,15 +164,14 @@ public class RunnerController
 
         if (shadowObj == null)
         {
-            GameObject temp = (GameObject)GameObject.Instantiate(Resources.Load("Character/Shadow"));
-            shadowObj = temp;
+            shadowObj = (GameObject)GameObject.Instantiate(Resources.Load("Character/Shadow"));
         }
 
         shadowObj.transform.parent = transform;
         shadowObj.transform.position = Vector3.zero;
     }
 
-    public void AddCharactoerController()
+    public void AddCharacterController()
     {
         if (playerObj != null)
         {
@@ -210,7 +207,7 @@ public class RunnerController
         playerAnimation.Play(PlayerAnimation.State.Wait1 + SKUtils.random.Next(2));
     }
 
-    public void StarRun()
+    public void StartRun()
     {
         InitRunSpeed();
         playerAnimation.Play(PlayerAnimation.State.Turn);

@@ -60,7 +60,7 @@ public class RunnerManager : MonoBehaviour
         {
             if (runnerList[i].IsActive())
             {
-                runnerList[i].StarRun();
+                runnerList[i].StartRun();
                 runnerList[i].SetCheckObstacle(true);
             }
         }
@@ -77,7 +77,7 @@ public class RunnerManager : MonoBehaviour
         RunnerController.Place place = RunnerController.Place.LEFT + SKUtils.random.Next(3);
         runner.Reset();
         runner.SetPosition(place, posZ, transform, spawnSpeedMin + SKUtils.random.Next(spawnSpeedMax - spawnSpeedMin + 1));
-        runner.StarRun();
+        runner.StartRun();
         runner.SetCheckObstacle(true);
     }
 
