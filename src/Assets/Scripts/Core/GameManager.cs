@@ -428,7 +428,7 @@ public class GameManager : MonoBehaviour {
 			if(!_showingDamageGuide)
 			{
 				GameCore.Instance.SetLifePoint(100);
-				GameGuide.instance.showLifeBarForTutial();
+				GameGuide.instance.ShowLifeBarForTutorial();
 				GameGuide.instance.ShowDamageDescription();
 			}
         	float ratio = 1 - (playerPos - (GameSetting.guidePos[3])) / 18;
@@ -474,7 +474,7 @@ public class GameManager : MonoBehaviour {
 				Time.timeScale = 1;
 				GameGuide.instance.HideArrow(GameSetting.guideArrow[4]);
 				GameGuide.instance.HideHealDescription();
-				GameGuide.instance.HideDamageDiscription();
+				GameGuide.instance.HideDamageDescription();
 			}
 			else{   
 				PlayerInput.instance.Reset();
@@ -496,7 +496,7 @@ public class GameManager : MonoBehaviour {
 
 		if (playerPos > (GameSetting.guidePos[5] - 5))
 		{
-			GameGuide.instance.HideLifeBarForTutial();
+			GameGuide.instance.HideLifeBarForTutorial();
 			GameGuide.instance.HideAllDescription();
 			GameGuide.instance.SetLabel(0);
 			// 解説終了後を走らせなければいけない

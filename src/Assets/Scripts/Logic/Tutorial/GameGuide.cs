@@ -84,9 +84,9 @@ public class GameGuide : MonoBehaviour {
 		}
 	}
 
-	public void StartTween(GameObject gOjb)
+	public void StartTween(GameObject gObj)
 	{
-		UITweener[] arr = gOjb.GetComponents<UITweener>();
+		UITweener[] arr = gObj.GetComponents<UITweener>();
 		if (arr != null && arr.Length > 0)
 		{
 			for (int i = 0; i < arr.Length; i++)
@@ -156,7 +156,7 @@ public class GameGuide : MonoBehaviour {
     /// <summary>
     /// 隐藏破坏道具引导框
     /// </summary>
-    public void HideDamageDiscription() {
+    public void HideDamageDescription() {
         if (DamageContent != null && DamageContent.activeSelf) {
             DamageContent.SetActive(false);
         }
@@ -242,7 +242,7 @@ public class GameGuide : MonoBehaviour {
 
 	#endregion
 
-	public void showLifeBarForTutial(){
+	public void ShowLifeBarForTutorial(){
 		if (lifeBarShow) {
 			return;
 		}
@@ -253,7 +253,7 @@ public class GameGuide : MonoBehaviour {
 		lifeBarShow = true;
 	}
 
-	public void HideLifeBarForTutial(){
+	public void HideLifeBarForTutorial(){
 		if (!lifeBarShow) {
 			return;
 		}
