@@ -38,10 +38,10 @@ public class GameManager : MonoBehaviour {
 
     public static void LoadGameManager()
     {
-        GameObject gameManger_prefab;
+        GameObject gameManagerObj;
 
-        gameManger_prefab = (GameObject)Instantiate(Resources.Load("Prefab/GameManager"));
-        GameManager manager = gameManger_prefab.GetComponent<GameManager>();
+        gameManagerObj = (GameObject)Instantiate(Resources.Load("Prefab/GameManager"));
+        GameManager manager = gameManagerObj.GetComponent<GameManager>();
         manager.Initialize();
         manager.PreLoad();
         manager.Init();
