@@ -221,8 +221,8 @@ public class AreaManager : MonoBehaviour {
 
 			MoveAwayMoveBus();
 		}
-		else if((int)curAreaType >= (int)GameDefine.Area_Define.Area_SuiDaoUnder_Continue1 &&
-		        (int)curAreaType <= (int)GameDefine.Area_Define.Area_SuiDaoUnder_Continue3)
+		else if(curAreaType >= GameDefine.Area_Define.Area_SuiDaoUnder_Continue1 &&
+		        curAreaType <= GameDefine.Area_Define.Area_SuiDaoUnder_Continue3)
 		{
 			List<ItemObject> moveDownList = PatternManager.instance.GetChangeItem((int)curPos,(int)curPos + AreaClipLength);
 			PatternManager.instance.ChangeItemsPosZ(moveDownList, true); 
@@ -287,7 +287,7 @@ public class AreaManager : MonoBehaviour {
     //生成新的地区种类
     public GameDefine.Area_Define GenNextAreaType()
     {
-        if ((int)curAreaType < (int)GameDefine.Area_Define.Area_SuiDao_Start)
+        if (curAreaType < GameDefine.Area_Define.Area_SuiDao_Start)
         {
             SettingMaterial.instance.SetDirection(SettingMaterial.Direction.Up, 0);
             lastAreaType = curAreaType;
@@ -297,18 +297,18 @@ public class AreaManager : MonoBehaviour {
             }
             else
             {
-                SetCurAreaType((GameDefine.Area_Define)(GameDefine.Area_Define.Area_SuiDao_Start + SKUtils.random.Next(3)));
+                SetCurAreaType(GameDefine.Area_Define.Area_SuiDao_Start + SKUtils.random.Next(3));
             }
         }
         else if (curAreaType == GameDefine.Area_Define.Area_SuiDao_Start)
         {
             realTunnelStart = curPos;
             realTunnelEnd = realTunnelStart + GameSetting.randomTunnelChange[1];
-            SetCurAreaType((GameDefine.Area_Define)(GameDefine.Area_Define.Area_SuiDao_Continue1 + SKUtils.random.Next(3)));
+            SetCurAreaType(GameDefine.Area_Define.Area_SuiDao_Continue1 + SKUtils.random.Next(3));
             curChangePos += SKUtils.random.Next(GameSetting.randomTunnelChange[0], GameSetting.randomTunnelChange[1]);
             SetTunnelEnd(curChangePos);
         }
-        else if ((int)curAreaType >= (int)GameDefine.Area_Define.Area_SuiDao_Continue1 && (int)curAreaType <= (int)GameDefine.Area_Define.Area_SuiDao_Continue3)
+        else if (curAreaType >= GameDefine.Area_Define.Area_SuiDao_Continue1 && curAreaType <= GameDefine.Area_Define.Area_SuiDao_Continue3)
         {
             realTunnelEnd = curPos;
             SetCurAreaType(GameDefine.Area_Define.Area_SuiDao_End);
@@ -333,11 +333,11 @@ public class AreaManager : MonoBehaviour {
         {
             realTunnelStart = curPos;
             realTunnelEnd = realTunnelStart + GameSetting.randomTunnelChange[1];
-            SetCurAreaType((GameDefine.Area_Define)(GameDefine.Area_Define.Area_SuiDaoUnder_Continue1 + SKUtils.random.Next(3)));
+            SetCurAreaType(GameDefine.Area_Define.Area_SuiDaoUnder_Continue1 + SKUtils.random.Next(3));
             curChangePos += SKUtils.random.Next(GameSetting.randomTunnelChange[0], GameSetting.randomTunnelChange[1]);
             SetTunnelEnd(curChangePos);
         }
-        else if ((int)curAreaType >= (int)GameDefine.Area_Define.Area_SuiDaoUnder_Continue1 && (int)curAreaType <= (int)GameDefine.Area_Define.Area_SuiDaoUnder_Continue3)
+        else if (curAreaType >= GameDefine.Area_Define.Area_SuiDaoUnder_Continue1 && curAreaType <= GameDefine.Area_Define.Area_SuiDaoUnder_Continue3)
         {
             SetCurAreaType(GameDefine.Area_Define.Area_SuiDaoUnder_End);
             realTunnelEnd = curPos;

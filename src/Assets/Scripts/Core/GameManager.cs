@@ -203,7 +203,7 @@ public class GameManager : MonoBehaviour {
 		patternManager.Reset();
 		SoundManager.instance.PlayBGM("bgm", 1.0f, 1.0f);
 
-        SetWeather((Weather)(Weather.Fine + SKUtils.random.Next(4)));
+        SetWeather(Weather.Fine + SKUtils.random.Next(4));
 
         guidePosIndex = 0;
         guideShowArrow = false;
