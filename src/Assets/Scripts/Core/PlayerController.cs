@@ -535,7 +535,7 @@ public class PlayerController : MonoBehaviour
                 {
                     if (this.curPlace != Place.Left)
                     {
-                        targetComboType = 4;
+                        targetComboType = ComboManager.COMBO_LEFT;
                     }
                 }
                 break;
@@ -543,7 +543,7 @@ public class PlayerController : MonoBehaviour
                 {
                     if (this.curPlace != Place.Right)
                     {
-                        targetComboType = 8;
+                        targetComboType = ComboManager.COMBO_RIGHT;
                     }
                 }
                 break;
@@ -551,7 +551,7 @@ public class PlayerController : MonoBehaviour
                 {
                     if (!this.isJump)
                     {
-                        targetComboType = 1;
+                        targetComboType = ComboManager.COMBO_UP;
                     }
                 }
                 break;
@@ -559,7 +559,7 @@ public class PlayerController : MonoBehaviour
                 {
                     if (!this.IsRoll())
                     {
-                        targetComboType = 2;
+                        targetComboType = ComboManager.COMBO_DOWN;
                     }
                 }
                 break;
