@@ -3,7 +3,7 @@ using UnityEngine;
 public class ItemWithFX : ItemObject {
 	void Start()
 	{
-		AddAnimtion ();
+		AddAnimation ();
 		GenFxObj ();
 	}
 
@@ -14,7 +14,7 @@ public class ItemWithFX : ItemObject {
 		go.transform.localPosition = Vector3.zero;
 	}
 
-	public virtual void AddAnimtion()
+	public virtual void AddAnimation()
 	{
 		Transform child = transform.GetChild ( 0 );
 		if ( child != null )

@@ -25,7 +25,7 @@ public class ItemWord : ItemWithFX {
 		Reset ();
 	}
 
-	public override void AddAnimtion()
+	public override void AddAnimation()
 	{
 		Transform child = transform.GetChild ( 0 );
 		if ( child != null )

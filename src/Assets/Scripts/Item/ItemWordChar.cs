@@ -43,7 +43,7 @@ public class ItemWordChar : ItemWithFX {
 		Reset ();
 	}
 
-	public override void AddAnimtion()
+	public override void AddAnimation()
 	{
 		Transform child = transform.GetChild ( 0 );
 		if ( child != null )
