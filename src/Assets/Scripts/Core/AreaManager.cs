@@ -225,7 +225,7 @@ public class AreaManager : MonoBehaviour {
 		        curAreaType <= GameDefine.Area_Define.Area_SuiDaoUnder_Continue3)
 		{
 			List<ItemObject> moveDownList = PatternManager.instance.GetChangeItem((int)curPos,(int)curPos + AreaClipLength);
-			PatternManager.instance.ChangeItemsPosZ(moveDownList, true); 
+			PatternManager.instance.ChangeItemsPosY(moveDownList, true); 
 			MoveAwayFlyItems(moveDownList);
 
 		}
@@ -244,7 +244,7 @@ public class AreaManager : MonoBehaviour {
 		else if(curAreaType == GameDefine.Area_Define.Area_GaoJiaQiao_0)
 		{
 			List<ItemObject> moveUpList = PatternManager.instance.GetChangeItem((int)curPos,(int)curPos + AreaClipLength);
-			PatternManager.instance.ChangeItemsPosZ(moveUpList, false); 
+			PatternManager.instance.ChangeItemsPosY(moveUpList, false); 
 			MoveAwayFlyItems(moveUpList);
 		}
 		curPos += AreaClipLength;

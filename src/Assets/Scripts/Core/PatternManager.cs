@@ -431,7 +431,7 @@ public class PatternManager : MonoBehaviour
 		return items.Where(p => p.transform.position.z > start && p.transform.position.z < end && p.gameObject.name.Contains("TRAIN")).ToList();
 	}
 	
-	public void ChangeItemsPosZ(List<ItemObject> items, bool isUnderground = true)
+	public void ChangeItemsPosY(List<ItemObject> items, bool isUnderground = true)
 	{
 		int offset = isUnderground ? -10 : 10;
 		foreach (ItemObject item in items)
