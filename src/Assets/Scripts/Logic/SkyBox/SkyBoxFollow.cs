@@ -16,7 +16,7 @@ public class SkyBoxFollow : MonoBehaviour {
         instance = this;
         SetRain(false);
     }
-    public Transform selfTransfrom
+    public Transform selfTransform
     {
         get
         {
@@ -46,9 +46,9 @@ public class SkyBoxFollow : MonoBehaviour {
 
     void Update()
     {
-        Vector3 pos = selfTransfrom.position;
+        Vector3 pos = selfTransform.position;
         pos.z = followTarget.position.z + distance;
-        this.selfTransfrom.position = pos;
+        this.selfTransform.position = pos;
     }
 
     /// <summary>
