@@ -13,7 +13,7 @@ public class ItemRandomSpawnWord : ItemRandomSpawn {
 		bool isEvent = false;
 		char word = '$';
 
-		char onchar = '$';
+		char dailyChar = '$';
 		char eventChar = '$';
 		//查找是否活动是否存在
 		if ( HWeekEndActivity.isWeekEnd() && GameManager.instance.IsActivityWeekendCharacter() )
@@ -21,14 +21,14 @@ public class ItemRandomSpawnWord : ItemRandomSpawn {
 			eventChar = HWeekEndActivity.GetNextChar();
 		}
 
-		onchar = KDailyQuestMgr.Instance.GetNextChar ();
+		dailyChar = KDailyQuestMgr.Instance.GetNextChar ();
 
 		if ( eventChar.Equals( '$' ) )
 		{
-			word = onchar;
+			word = dailyChar;
 			isEvent = false;
 		}
-		else if ( onchar.Equals ( '$' ) )
+		else if ( dailyChar.Equals ( '$' ) )
 		{
 			word = eventChar;
 			isEvent = true;
@@ -38,7 +38,7 @@ public class ItemRandomSpawnWord : ItemRandomSpawn {
 
 			if ( SKUtils.random.Next( 2 ) == 0 )
 			{
-				word = onchar;
+				word = dailyChar;
 				isEvent = false;
 			}
 			else
@@ -55,10 +55,10 @@ public class ItemRandomSpawnWord : ItemRandomSpawn {
 		}
 
 		//构造对象
-		ItemWordChar itemCoin = (ItemWordChar) PatternManager.instance.GetItemObject ( GameDefine.Barrier_Define.ITEM_WORD_CHAR );
-		itemCoin.Init ( word , isEvent );
+		ItemWordChar itemWordChar = (ItemWordChar) PatternManager.instance.GetItemObject ( GameDefine.Barrier_Define.ITEM_WORD_CHAR );
+		itemWordChar.Init ( word , isEvent );
 		spawnPos = pos + spawnPosInterval;
 
-		return itemCoin;
+		return itemWordChar;
 	}
 }
