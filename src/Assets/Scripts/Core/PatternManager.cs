@@ -421,14 +421,12 @@ public class PatternManager : MonoBehaviour
 	public List<ItemObject> GetChangeItem(int start, int end)
 	{
 		
-		var items = itemActivedList;
-		return items.Where(t => t.transform.position.z > start && t.transform.position.z < end && !t.transform.parent.name.Contains("KeepCoin")).ToList();
+		return itemActivedList.Where(t => t.transform.position.z > start && t.transform.position.z < end && !t.transform.parent.name.Contains("KeepCoin")).ToList();
 	}
 
 	public List<ItemObject> GetChangeTrain(int start, int end)
 	{
-		var items = itemActivedList;
-		return items.Where(p => p.transform.position.z > start && p.transform.position.z < end && p.gameObject.name.Contains("TRAIN")).ToList();
+		return itemActivedList.Where(p => p.transform.position.z > start && p.transform.position.z < end && p.gameObject.name.Contains("TRAIN")).ToList();
 	}
 	
 	public void ChangeItemsPosY(List<ItemObject> items, bool isUnderground = true)

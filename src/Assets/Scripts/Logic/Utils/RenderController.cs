@@ -60,8 +60,7 @@ public class RenderController {
 	{
 		if (curTime < actionTime) {
 			curTime += deltaTime;
-			float  factor = Mathf.Lerp(startFog, destFog, curTime / actionTime);
-			RenderSettings.fogStartDistance = factor;
+			RenderSettings.fogStartDistance = Mathf.Lerp(startFog, destFog, curTime / actionTime);
 		}
 	}
 
