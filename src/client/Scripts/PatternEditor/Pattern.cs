@@ -153,11 +153,11 @@ public class Pattern : MonoBehaviour
 
         // 掉落物，搜集的道具，每次也一个，按概率cover之前的。
         GameDefine.Barrier_Define needCreateItemType = GameDefine.Barrier_Define.NONE;
-        var needcreate = data.GetRandomItemPos(out needCreateItemType);
-        if (needcreate != Vector3.down)
+        var needCreateItemPos = data.GetRandomItemPos(out needCreateItemType);
+        if (needCreateItemPos != Vector3.down)
         {
             ItemObject item = PatternManager.instance.GetRandomItem(pos, needCreateItemType);
-            if (item != null) item.SetPosition(selfTransform, needcreate, true);
+            if (item != null) item.SetPosition(selfTransform, needCreateItemPos, true);
         }
 
         //反推结束时刻的坐标，看下一段节目是否需要生成

@@ -67,10 +67,10 @@ public class PatternData
         var realpos = ItemObject.ConvertToRealPos(data["x"].toInt(), data["y"].toInt());
 
         string itemId = data["id"].toInt().ToString();
-        int mPosId = 0;
+        int posId = 0;
         if (itemId.Length > 1)
         {
-            mPosId = int.Parse(itemId.Substring(1, 1));
+            posId = int.Parse(itemId.Substring(1, 1));
             int sign = int.Parse(itemId.Substring(0, 1));
 
             if (sign == 1)
@@ -81,11 +81,11 @@ public class PatternData
         }
         else
         {
-            mPosId = int.Parse(itemId);
+            posId = int.Parse(itemId);
         }
 
         //y要特殊计算计算
-        realpos.y = GameSetting.randomItemPosY[mPosId];
+        realpos.y = GameSetting.randomItemPosY[posId];
         return realpos;
 
     }
