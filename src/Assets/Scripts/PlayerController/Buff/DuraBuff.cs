@@ -109,7 +109,7 @@ public class DuraBuff {
 		}
 	}
 
-	public float GetProcess()
+	public float GetProgress()
 	{
 		return curTime / duration;
 	}

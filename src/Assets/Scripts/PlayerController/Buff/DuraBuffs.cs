@@ -11,7 +11,7 @@ public class DuraBuffEnchant : DuraBuffStrength
 		base.Start ();
 		SetActive ( true );
 		KMissionMgr.Instance.NotifyMissionEvent ( MissionDefine.MissionEventDefine.EatEnchantItem , 1 , enchantType );
-		GameCore.Instance.GameNotifyGetEnchantItem ( enchantType , GetProcess );
+		GameCore.Instance.GameNotifyGetEnchantItem ( enchantType , GetProgress );
 	}
 
 	public override void Complete ()
@@ -89,7 +89,7 @@ public class DuraBuffProtect : DuraBuff
 		duration = GameSetting.BUFF_PROTECT_TIME;
 		base.Start ();
 		PlayerController.instance.SetProtect ( true );
-		GameCore.Instance.GameNotifyUseSingleUseItem ( GameDefine.SingleUseItemType.UseItem_ProtectItem , GetProcess );
+		GameCore.Instance.GameNotifyUseSingleUseItem ( GameDefine.SingleUseItemType.UseItem_ProtectItem , GetProgress );
 		((KRunningMenu)KMenuMgr.Instance.GetMenu ( GameMenu.Running )).NotifyUsedProtectItem ();
 	}
 
@@ -113,7 +113,7 @@ public class DuraBuffStartSprint : DuraBuff
 		duration = GameDataMgr.Instance.GetRunningItemDataFromSingleUseItemType ( GameDefine.SingleUseItemType.UseItem_RocketStart ).GetDuration ();
 		base.Start ();
 		PlayerController.instance.SetStartSprint ( true );
-		GameCore.Instance.GameNotifyUseSingleUseItem ( GameDefine.SingleUseItemType.UseItem_RocketStart , GetProcess );
+		GameCore.Instance.GameNotifyUseSingleUseItem ( GameDefine.SingleUseItemType.UseItem_RocketStart , GetProgress );
 	}
 
 	public void AddDuration ()
@@ -136,7 +136,7 @@ public class DuraBuffDeadSprint : DuraBuff
 		duration = GameDataMgr.Instance.GetRunningItemDataFromSingleUseItemType ( GameDefine.SingleUseItemType.UseItem_DeathRun ).GetDuration ();
 		base.Start ();
 		PlayerController.instance.SetDeadSprint ( true );
-		GameCore.Instance.GameNotifyUseSingleUseItem ( GameDefine.SingleUseItemType.UseItem_DeathRun , GetProcess );
+		GameCore.Instance.GameNotifyUseSingleUseItem ( GameDefine.SingleUseItemType.UseItem_DeathRun , GetProgress );
 	}
 
 	public override void Complete ()
@@ -187,7 +187,7 @@ public class DuraSkillWhiteManFly : DuraBuff
 		duration = GameSetting.CHAR_WHITE_SKILL_TIME;
 		base.Start ();
 		PlayerController.instance.SetFly ( true );
-		((KRunningMenu)KMenuMgr.Instance.GetMenu ( GameMenu.Running )).SetSpecialSkillCallback ( GetProcess , 1 );
+		((KRunningMenu)KMenuMgr.Instance.GetMenu ( GameMenu.Running )).SetSpecialSkillCallback ( GetProgress , 1 );
 	}
 
 	public override void Complete ()
@@ -205,7 +205,7 @@ public class DuraSkillCatProtect : DuraBuff
 		duration = GameSetting.CHAR_CAT_SKILL_TIME;
 		base.Start ();
 		PlayerController.instance.SetProtect ( true );
-		((KRunningMenu)KMenuMgr.Instance.GetMenu ( GameMenu.Running )).SetSpecialSkillCallback ( GetProcess , 0 );
+		((KRunningMenu)KMenuMgr.Instance.GetMenu ( GameMenu.Running )).SetSpecialSkillCallback ( GetProgress , 0 );
 	}
 
 	public override void Complete ()
