@@ -66,7 +66,7 @@ public class KNetMgr {
 		serverHighScore = highScore;
 	}
 
-	public int GetServerHithScore()
+	public int GetServerHighScore()
 	{
 		return serverHighScore;
 	}

@@ -189,7 +189,7 @@ public class HFriend : KMenuBase {
 	
 	private void DataToScoreList() {
 		bool replaced = false;
-		int myhs = KNetMgr.Instance.GetServerHithScore();
+		int myhs = KNetMgr.Instance.GetServerHighScore();
 		if(friendcount > 0) {
 			for(int i = 0; i < friendcount + 1; i++) {
 				if(!replaced) {

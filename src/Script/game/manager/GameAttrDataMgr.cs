@@ -504,7 +504,7 @@ public class GameAttrDataMgr {
             isNewRecord = true;
         }
 
-        if ( hisHighScore > KNetMgr.Instance.GetServerHithScore()) {
+        if ( hisHighScore > KNetMgr.Instance.GetServerHighScore()) {
             KNetMgr.Instance.UpdateServerHighScore(hisHighScore);
         }
 

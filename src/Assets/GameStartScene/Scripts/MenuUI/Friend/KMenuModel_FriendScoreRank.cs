@@ -62,7 +62,7 @@ public class KMenuModel_FriendScoreRank : MonoBehaviour
         isme = true;
         bg.color = bgcolor3;
 
-        lab_score.text = KNetMgr.Instance.GetServerHithScore().ToString();
+        lab_score.text = KNetMgr.Instance.GetServerHighScore().ToString();
 
         lab_rank.text = (index + 1).ToString();
         lab_name.text = KNetMgr.Instance.serverName;
