@@ -24,7 +24,7 @@ public class KNetActionSender {
 		JSONClass connectCommInfoCls = new JSONClass();
 		connectCommInfoCls[ "_requst_code" ].AsInt = 3;
 		connectCommInfoCls[ "_client_version" ] = "1.0";
-		connectCommInfoCls[ "_uid" ].AsInt  = (int)0;
+		connectCommInfoCls[ "_uid" ].AsInt  = 0;
 		connectCommInfoCls[ "_platform_string" ] = KNetMgr.Instance.GetPlatformString();
 		connectCommInfoCls[ "_device_id" ] = KNetMgr.Instance.GetDeviceID();
 		connectCommInfoCls[ "_game_request_id" ].AsInt = (int)this.netActionID;

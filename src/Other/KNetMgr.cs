@@ -246,10 +246,10 @@ public class KNetMgr {
 				GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.SelfWeekHighScore, weekScore);
 				GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.RegisterSuccess, 1);
 				GameAttrDataMgr.Instance.SetRecordAttrString(GameAttrDataMgr.RecordType.RegisterName, serverName);
-				int highhScore = GameAttrDataMgr.Instance.GetRecordAttrInt(
+				int historyHighScore = GameAttrDataMgr.Instance.GetRecordAttrInt(
 					GameAttrDataMgr.RecordType.SelfHistoryHighScore);
 				
-				if(highhScore < serverHighScore ){
+				if(historyHighScore < serverHighScore ){
 					GameAttrDataMgr.Instance.SetRecordAttrInt(
 						GameAttrDataMgr.RecordType.SelfHistoryHighScore, serverHighScore);
 					
@@ -347,9 +347,9 @@ public class KNetMgr {
 			
 			byte[] rtvByte = SevenZip.KSevenZip.sDecompress(inputByte);
 			
-			string m_resultString = System.Text.Encoding.UTF8.GetString(rtvByte,0, rtvByte.Length);
-			Debug.Log("Decode Json :" + m_resultString);
-			return m_resultString;
+			string resultString = System.Text.Encoding.UTF8.GetString(rtvByte,0, rtvByte.Length);
+			Debug.Log("Decode Json :" + resultString);
+			return resultString;
 		}else{
 			return GZipManager.UnZip(strData);	
 		}
