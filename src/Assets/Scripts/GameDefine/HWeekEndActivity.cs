@@ -490,7 +490,7 @@ public class HWeekEndActivity : KMenuBase
 		{
 			sele_not.SetActive (true);
 
-			int needGold = KPlayerCharMgr.Instance.GetChar__PriceGold(charid[charlistID]);
+			int needGold = KPlayerCharMgr.Instance.GetCharPriceGold(charid[charlistID]);
 			int needCoin = KPlayerCharMgr.Instance.GetCharPriceCoin(charid[charlistID]);
 			bool isGoldPrize = needGold > 0;
 			int prize = needCoin;
@@ -528,7 +528,7 @@ public class HWeekEndActivity : KMenuBase
 	//=======================================
 	void BuyChar()
 	{//购买角色
-		int needGold = KPlayerCharMgr.Instance.GetChar__PriceGold(charid[charlistID]);
+		int needGold = KPlayerCharMgr.Instance.GetCharPriceGold(charid[charlistID]);
 		int needCoin = KPlayerCharMgr.Instance.GetCharPriceCoin(charid[charlistID]);
 		bool isGoldPrize = needGold > 0;
 		int prize = needCoin;

@@ -284,7 +284,7 @@ public class KPlayerCharMgr
 	{
 		return DiscountPrize( DataDefine.BaseCharPrice_Coin[id],id,0);
 	}
-	public int GetChar__PriceGold(int id)
+	public int GetCharPriceGold(int id)
 	{
 		return DiscountPrize( DataDefine.BaseCharPrice_Gold[id],id,0);
 	}

@@ -389,7 +389,7 @@ public class KChangeCharMenu : KMenuBase
                     selectOrBuyLabel.transform.localPosition = new Vector3(24f, ht);
                     currencySpr.gameObject.SetActive(true);
 
-                    int priceCoin_Gold = KPlayerCharMgr.Instance.GetChar__PriceGold(id);
+                    int priceCoin_Gold = KPlayerCharMgr.Instance.GetCharPriceGold(id);
                     int priceCoin = KPlayerCharMgr.Instance.GetCharPriceCoin(id);
                     bool isPriceWithGold = (priceCoin_Gold > 0);
                     int realPriceCoin = priceCoin;
@@ -577,7 +577,7 @@ public class KChangeCharMenu : KMenuBase
             {
                 case 0:
 
-                    int priceCoin_Gold = KPlayerCharMgr.Instance.GetChar__PriceGold(nowSelectChar);
+                    int priceCoin_Gold = KPlayerCharMgr.Instance.GetCharPriceGold(nowSelectChar);
                     int priceCoin = KPlayerCharMgr.Instance.GetCharPriceCoin(nowSelectChar);
                     bool isPriceWithGold = (priceCoin_Gold > 0);
 
