@@ -264,9 +264,9 @@ public class KPlayerCharMgr
 		{
 			//auto unlock skin 1
 			Debug.Log("---------> skin 1 price = 0, direct unlock char :" + charID);
-			int skin2AvailableData = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.Char_Skin_1_Flag_Data);
-			skin2AvailableData = KDataUtil.sEncodingIntData(skin2AvailableData,charID,true);
-			GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.Char_Skin_1_Flag_Data,skin2AvailableData);
+			int skin1AvailableData = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.Char_Skin_1_Flag_Data);
+			skin1AvailableData = KDataUtil.sEncodingIntData(skin1AvailableData,charID,true);
+			GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.Char_Skin_1_Flag_Data,skin1AvailableData);
 		}
 
 	}
@@ -282,11 +282,11 @@ public class KPlayerCharMgr
 	//char price
 	public int GetCharPriceCoin(int id)
 	{
-		return DiscountPrize( DataDefine.BaseCharPrice_Coin[id],id,0);
+		return DiscountPrice( DataDefine.BaseCharPrice_Coin[id],id,0);
 	}
 	public int GetCharPriceGold(int id)
 	{
-		return DiscountPrize( DataDefine.BaseCharPrice_Gold[id],id,0);
+		return DiscountPrice( DataDefine.BaseCharPrice_Gold[id],id,0);
 	}
 	public string GetName(int id,int skinID)
 	{
@@ -294,25 +294,25 @@ public class KPlayerCharMgr
 	}
 	public int GetSkin2Gold(int charID)
 	{
-		return DiscountPrize( DataDefine.CharSkin2Price_Gold[charID],charID,2);
+		return DiscountPrice( DataDefine.CharSkin2Price_Gold[charID],charID,2);
 
 	}
 
 	public int GetSkin1CoinPrice(int charID)
 	{
-		return DiscountPrize( DataDefine.CharSkin1Price_Coin[charID],charID,1);
+		return DiscountPrice( DataDefine.CharSkin1Price_Coin[charID],charID,1);
 	}
 
 
-	int DiscountPrize(int prize,int charID,int skinID)
+	int DiscountPrice(int price,int charID,int skinID)
 	{
 		if(HDiscount.GetCharid() == charID && HDiscount.GetSkinid()==skinID)
 		{
-			float discountPrize =  prize* HDiscount.GetDiscount();
-			return (int)discountPrize;
+			float discountPrice =  price* HDiscount.GetDiscount();
+			return (int)discountPrice;
 		}
 		else{
-			return prize;
+			return price;
 		}
 	}
 
