@@ -54,7 +54,7 @@ public class KChangeCharMenu : KMenuBase
     public UISprite skin1_sp;
 
 
-    private KMenuBase HDiscountmenu = null;
+    private KMenuBase discountMenu = null;
     private int nowSelectChar = 0;
     private int nowSelectSkinID = 0;
     private Vector3 charSetPos = new Vector3(-123, -42);
@@ -92,9 +92,9 @@ public class KChangeCharMenu : KMenuBase
         int ownCharID = KPlayerCharMgr.Instance.GetNowSelectCharIDReal();
         nowSelectChar = -1;
         nowSelectSkinID = -1;
-        int KSkinShop_tmpPre = -1;
+        int presetSkinID = -1;
 
-        int dia_GetisONNew = 0;
+        int openState = 0;
 
         if (sysObj != null)
         {
@@ -112,9 +112,9 @@ public class KChangeCharMenu : KMenuBase
                 skinID = 0;
                 Debug.LogError("error default SKIN id:" + skinID);
             }
-            dia_GetisONNew = arr[2];
+            openState = arr[2];
             nowSelectSkinID = skinID;
-            KSkinShop_tmpPre = skinID;
+            presetSkinID = skinID;
         }
         else
         {
@@ -132,27 +132,27 @@ public class KChangeCharMenu : KMenuBase
 
         UpdateCharStateIcon();
 
-        if (KSkinShop_tmpPre != -1)
+        if (presetSkinID != -1)
         {
-            PreviewCharacter(nowSelectChar, KSkinShop_tmpPre);
+            PreviewCharacter(nowSelectChar, presetSkinID);
         }
 
 
-        KMenuBase tmp = KMenuDefine.OpenQuickBuyMisteryCharMenu();
-        if (tmp == null)
+        KMenuBase quickBuyMenu = KMenuDefine.OpenQuickBuyMisteryCharMenu();
+        if (quickBuyMenu == null)
         {
-            int ishint_01 = UnityEngine.Random.Range(0, 3);
+            int discountRoll = UnityEngine.Random.Range(0, 3);
 
-            if (HDiscount.ishave() == false && ishint_01 == 0 && dia_GetisONNew != 1)
+            if (HDiscount.ishave() == false && discountRoll == 0 && openState != 1)
             {
                 KMenuMgr.Instance.OpenMenu(GameMenu.HDiscount, true, 0.5f, false);
                 KPlayerCharMgr.Instance.SetPlayerModelActive(false);
             }
 
-            HDiscountmenu = KMenuMgr.Instance.GetMenu(GameMenu.HDiscount);
-            if (HDiscountmenu != null)
+            discountMenu = KMenuMgr.Instance.GetMenu(GameMenu.HDiscount);
+            if (discountMenu != null)
             {
-                CommCallbackWithSysObj _tmp_call = (tmpGo) =>
+                CommCallbackWithSysObj closeCallback = (tmpGo) =>
                 {
                     KPlayerCharMgr.Instance.SetPlayerModelActive(true);
                     //修改角色相对位置
@@ -161,7 +161,7 @@ public class KChangeCharMenu : KMenuBase
                     KPlayerCharMgr.Instance.SetPlayerModelScale(charScale);
                 };
 
-                HDiscountmenu.SetCloseCallback(_tmp_call, null);
+                discountMenu.SetCloseCallback(closeCallback, null);
             }
         }
 
@@ -175,9 +175,9 @@ public class KChangeCharMenu : KMenuBase
 
         KPlayerCharMgr.Instance.SetPlayerModelActive(false);
 
-        if (HDiscountmenu != null)
+        if (discountMenu != null)
         {
-            HDiscountmenu.RemoveCloseCallback();
+            discountMenu.RemoveCloseCallback();
         }
     }
 
@@ -248,13 +248,13 @@ public class KChangeCharMenu : KMenuBase
             skin0dis.SetActive(false);
             skin2dis.SetActive(false);
             var flagsNew = KPlayerCharMgr.Instance.GetCharShowNewFlag();
-            bool isht = false;
+            bool hasNewFlag = false;
             for (int i = 0; i < flagsNew.Length; i++)
             {
                 if (flagsNew[i] == true)
-                    isht = true;
+                    hasNewFlag = true;
             }
-            if (!isht)
+            if (!hasNewFlag)
                 skin1dis.SetActive(false);
         }
         #endregion
@@ -280,7 +280,7 @@ public class KChangeCharMenu : KMenuBase
 
         nameLabel.text = KPlayerCharMgr.Instance.GetName(nowSelectChar, skinID);
 
-        isNeedBuffObj(id);
+        UpdateBuffObj(id);
 
         #region 是否显示New图标
         if (skinID == 1)
@@ -328,17 +328,17 @@ public class KChangeCharMenu : KMenuBase
         bool isBaseHave = KPlayerCharMgr.Instance.GetCharAvailableFlag()[id];
 
         #region 15点活动冲突处理相关
-        int ht = 0;
-        bool ishintChar;
+        int priceY = 0;
+        bool isDiscountChar;
         if (HDiscount.GetCharid() == id && HDiscount.GetSkinid() == nowSelectSkinID)
         {
-            ishintChar = true;
-            ht = 10;
+            isDiscountChar = true;
+            priceY = 10;
         }
         else
         {
-            ishintChar = false;
-            ht = 0;
+            isDiscountChar = false;
+            priceY = 0;
         }
         #endregion
         disobj.SetActive(false);
@@ -386,16 +386,16 @@ public class KChangeCharMenu : KMenuBase
                 case 0:
 
 
-                    selectOrBuyLabel.transform.localPosition = new Vector3(24f, ht);
+                    selectOrBuyLabel.transform.localPosition = new Vector3(24f, priceY);
                     currencySpr.gameObject.SetActive(true);
 
-                    int priceCoin_Gold = KPlayerCharMgr.Instance.GetCharPriceGold(id);
+                    int priceGold = KPlayerCharMgr.Instance.GetCharPriceGold(id);
                     int priceCoin = KPlayerCharMgr.Instance.GetCharPriceCoin(id);
-                    bool isPriceWithGold = (priceCoin_Gold > 0);
+                    bool isPriceWithGold = (priceGold > 0);
                     int realPriceCoin = priceCoin;
                     if (isPriceWithGold)
                     {
-                        realPriceCoin = priceCoin_Gold;
+                        realPriceCoin = priceGold;
                         currencySpr.spriteName = "icon_money06";
                     }
                     else
@@ -406,10 +406,10 @@ public class KChangeCharMenu : KMenuBase
 
                     selectOrBuyLabel.text = "" + realPriceCoin;
 
-                    float _offset = (selectOrBuyLabel.text.Length * selectOrBuyLabel.fontSize) / 2 / 2 + 2;
-                    currencySpr.transform.localPosition = new Vector3(-_offset, ht);
+                    float currencyOffset = (selectOrBuyLabel.text.Length * selectOrBuyLabel.fontSize) / 2 / 2 + 2;
+                    currencySpr.transform.localPosition = new Vector3(-currencyOffset, priceY);
 
-                    if (ishintChar)
+                    if (isDiscountChar)
                     {
                         disobj.SetActive(true);
                     }
@@ -425,16 +425,16 @@ public class KChangeCharMenu : KMenuBase
                     {
                         if (KPlayerCharMgr.Instance.CheckSkin1Unlock(id))
                         {
-                            selectOrBuyLabel.transform.localPosition = new Vector3(24f, ht);
+                            selectOrBuyLabel.transform.localPosition = new Vector3(24f, priceY);
                             currencySpr.gameObject.SetActive(true);
 
                             currencySpr.spriteName = "icon_money01";
 
                             selectOrBuyLabel.text = "" + KPlayerCharMgr.Instance.GetSkin1CoinPrice(id);
 
-                            float __offset = (selectOrBuyLabel.text.Length * selectOrBuyLabel.fontSize) / 2 / 2 + 2;
-                            currencySpr.transform.localPosition = new Vector3(-__offset, ht);
-                            if (ishintChar)
+                            float skinCurrencyOffset = (selectOrBuyLabel.text.Length * selectOrBuyLabel.fontSize) / 2 / 2 + 2;
+                            currencySpr.transform.localPosition = new Vector3(-skinCurrencyOffset, priceY);
+                            if (isDiscountChar)
                             {
                                 disobj.SetActive(true);
                             }
@@ -466,16 +466,16 @@ public class KChangeCharMenu : KMenuBase
 
                     if (isBaseHave)
                     {
-                        selectOrBuyLabel.transform.localPosition = new Vector3(24f, ht);
+                        selectOrBuyLabel.transform.localPosition = new Vector3(24f, priceY);
                         currencySpr.gameObject.SetActive(true);
 
                         currencySpr.spriteName = "icon_money06";
 
                         selectOrBuyLabel.text = "" + KPlayerCharMgr.Instance.GetSkin2Gold(id);
 
-                        float ___offset = (selectOrBuyLabel.text.Length * selectOrBuyLabel.fontSize) / 2 / 2 + 2;
-                        currencySpr.transform.localPosition = new Vector3(-___offset, ht);
-                        if (ishintChar)
+                        float skinCurrencyOffset = (selectOrBuyLabel.text.Length * selectOrBuyLabel.fontSize) / 2 / 2 + 2;
+                        currencySpr.transform.localPosition = new Vector3(-skinCurrencyOffset, priceY);
+                        if (isDiscountChar)
                         {
                             disobj.SetActive(true);
                         }
@@ -577,15 +577,15 @@ public class KChangeCharMenu : KMenuBase
             {
                 case 0:
 
-                    int priceCoin_Gold = KPlayerCharMgr.Instance.GetCharPriceGold(nowSelectChar);
+                    int priceGold = KPlayerCharMgr.Instance.GetCharPriceGold(nowSelectChar);
                     int priceCoin = KPlayerCharMgr.Instance.GetCharPriceCoin(nowSelectChar);
-                    bool isPriceWithGold = (priceCoin_Gold > 0);
+                    bool isPriceWithGold = (priceGold > 0);
 
                     int realPriceCoin = priceCoin;
                     GameAttrDataMgr.RecordType valueType = GameAttrDataMgr.RecordType.OwnCoin;
                     if (isPriceWithGold)
                     {
-                        realPriceCoin = priceCoin_Gold;
+                        realPriceCoin = priceGold;
                         valueType = GameAttrDataMgr.RecordType.OwnGold;
                     }
                     else
@@ -658,12 +658,12 @@ public class KChangeCharMenu : KMenuBase
                     {
                         GameAttrDataMgr.RecordType coinValueType = GameAttrDataMgr.RecordType.OwnCoin;
 
-                        int __realPriceCoin = KPlayerCharMgr.Instance.GetSkin1CoinPrice(nowSelectChar);
-                        int __ownCoin = GameAttrDataMgr.Instance.GetRecordAttrInt(coinValueType);
+                        int skinPrice = KPlayerCharMgr.Instance.GetSkin1CoinPrice(nowSelectChar);
+                        int ownSkinCurrency = GameAttrDataMgr.Instance.GetRecordAttrInt(coinValueType);
 
-                        if (__ownCoin >= __realPriceCoin)
+                        if (ownSkinCurrency >= skinPrice)
                         {
-                            GameCore.Instance.SpendCoin(__realPriceCoin, false);
+                            GameCore.Instance.SpendCoin(skinPrice, false);
 
                             GameCore.Instance.purchaseCharacterSkin(nowSelectChar, GameAttrDataMgr.RecordType.Char_Skin_1_Flag_Data);
 
@@ -684,12 +684,12 @@ public class KChangeCharMenu : KMenuBase
                     if (isBaseHave)
                     {
                         GameAttrDataMgr.RecordType coinValueType = GameAttrDataMgr.RecordType.OwnGold;
-                        int ___realPriceCoin = KPlayerCharMgr.Instance.GetSkin2Gold(nowSelectChar);
-                        int ___ownCoin = GameAttrDataMgr.Instance.GetRecordAttrInt(coinValueType);
+                        int skinPrice = KPlayerCharMgr.Instance.GetSkin2Gold(nowSelectChar);
+                        int ownSkinCurrency = GameAttrDataMgr.Instance.GetRecordAttrInt(coinValueType);
 
-                        if (___ownCoin >= ___realPriceCoin)
+                        if (ownSkinCurrency >= skinPrice)
                         {
-                            GameCore.Instance.Spend__Gold(___realPriceCoin, false);
+                            GameCore.Instance.Spend__Gold(skinPrice, false);
 
                             GameCore.Instance.purchaseCharacterSkin(nowSelectChar, GameAttrDataMgr.RecordType.Char_Skin_2_Flag_Data);
 
@@ -736,16 +736,16 @@ public class KChangeCharMenu : KMenuBase
             return;
         }
 
-        var _arr = GetCharGameObjectArr();
-        for (int i = 0; i < _arr.Length; i++)
+        var charArr = GetCharGameObjectArr();
+        for (int i = 0; i < charArr.Length; i++)
         {
-            UISprite sp = _arr[i].transform.Find("Overlay").GetComponent<UISprite>();
-            GameObject disSp_1 = _arr[i].transform.Find("Dis").gameObject;
-            UISprite disSprite_1 = disSp_1.transform.Find("Dis_sp").GetComponent<UISprite>();
-            disSp_1.SetActive(false);
+            UISprite sp = charArr[i].transform.Find("Overlay").GetComponent<UISprite>();
+            GameObject charDisObj = charArr[i].transform.Find("Dis").gameObject;
+            UISprite charDisSprite = charDisObj.transform.Find("Dis_sp").GetComponent<UISprite>();
+            charDisObj.SetActive(false);
 
 
-            if (go == _arr[i])
+            if (go == charArr[i])
             {
                 sp.MakePixelPerfect();
 
@@ -755,7 +755,6 @@ public class KChangeCharMenu : KMenuBase
 
                 #region 是否显示New图标
                 var flagsNew = KPlayerCharMgr.Instance.GetCharShowNewFlag();
-                bool isht = false;
                 for (int j = 0; j < flagsNew.Length; j++)
                 {
                     if (flagsNew[j] == true && j == i)
@@ -793,29 +792,29 @@ public class KChangeCharMenu : KMenuBase
                 sp.height = (int)(sp.GetAtlasSprite().height * 0.8f);
 
                 #region 是否显示New图标
-                var flagsNew2 = KPlayerCharMgr.Instance.GetCharShowNewFlag();
-                bool isht1 = false;
-                for (int j = 0; j < flagsNew2.Length; j++)
+                var flagsNew = KPlayerCharMgr.Instance.GetCharShowNewFlag();
+                bool showNew = false;
+                for (int j = 0; j < flagsNew.Length; j++)
                 {
-                    if (flagsNew2[j] == true && j == i)
+                    if (flagsNew[j] == true && j == i)
                     {
-                        isht1 = true;
+                        showNew = true;
                     }
                 }
-                if (isht1)
+                if (showNew)
                 {
-                    disSp_1.SetActive(true);
-                    disSprite_1.spriteName = "new";
-                    disSprite_1.MakePixelPerfect();
+                    charDisObj.SetActive(true);
+                    charDisSprite.spriteName = "new";
+                    charDisSprite.MakePixelPerfect();
                 }
                 #endregion
 
                 #region 折扣，限时计时器的显示
                 if (!HDiscount.ishave() && HDiscount.GetCharid() == i)
                 {
-                    disSp_1.SetActive(true);
-                    disSprite_1.spriteName = "icon_xr04";
-                    disSprite_1.MakePixelPerfect();
+                    charDisObj.SetActive(true);
+                    charDisSprite.spriteName = "icon_xr04";
+                    charDisSprite.MakePixelPerfect();
                 }
                 #endregion
 
@@ -824,9 +823,9 @@ public class KChangeCharMenu : KMenuBase
                 {
                     if (HDailyActivity.GetCharID() == i)
                     {
-                        disSp_1.SetActive(true);
-                        disSprite_1.spriteName = "icon_xr03";
-                        disSprite_1.MakePixelPerfect();
+                        charDisObj.SetActive(true);
+                        charDisSprite.spriteName = "icon_xr03";
+                        charDisSprite.MakePixelPerfect();
                     }
                 }
                 #endregion
@@ -854,7 +853,7 @@ public class KChangeCharMenu : KMenuBase
     }
 
     #region 周三周四活动
-    void isNeedBuffObj(int charid)
+    void UpdateBuffObj(int charid)
     {
         #region 三四活动
 
