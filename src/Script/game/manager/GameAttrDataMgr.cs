@@ -380,8 +380,8 @@ public class GameAttrDataMgr {
     public int GetRunningGameScoreRate() {
         int ret = 1;
 
-        KRunningMenu kRurmenu = (KRunningMenu)KMenuMgr.Instance.GetMenu(GameMenu.Running);
-        ret = ret + (kRurmenu.GetScoreBoosterUseCount() * 5);
+        KRunningMenu runningMenu = (KRunningMenu)KMenuMgr.Instance.GetMenu(GameMenu.Running);
+        ret = ret + (runningMenu.GetScoreBoosterUseCount() * 5);
         if(HDailyActivity.GetDayOfWeek() == System.DayOfWeek.Thursday && GameManager.instance.IsActivityCharacter()){
             ret += 5;
         }
@@ -393,7 +393,7 @@ public class GameAttrDataMgr {
         }
         ret = ret + GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.MissionPart);
 
-        if (kRurmenu.eatScoreDoubleItem) {
+        if (runningMenu.eatScoreDoubleItem) {
             ret *= 2;
         }
         return ret;
@@ -416,17 +416,16 @@ public class GameAttrDataMgr {
         int skinId = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.Char_Select_Skin_ID);
         if (skinId > 0) {
             int charId = KPlayerCharMgr.Instance.GetNowSelectCharIDReal();
-            int skinScoreRate = KPlayerCharMgr.Instance.GetSkinAbility_BalanceCoinPlusRate(charId, skinId);
+            int skinCoinRate = KPlayerCharMgr.Instance.GetSkinAbility_BalanceCoinPlusRate(charId, skinId);
             Debug.Log("old coin :" + getCoin);
-            getCoin += (getCoin * skinScoreRate) / 100;
+            getCoin += (getCoin * skinCoinRate) / 100;
             Debug.Log("new coin :" + getCoin);
         }
         return getCoin;
     }
 
     public int GetRunningShots() {
-        int shots = this._runningGetShots;
-        return shots;
+        return this._runningGetShots;
     }
 
     public int GetRunningDunks() {
@@ -442,7 +441,7 @@ public class GameAttrDataMgr {
         int totalStrNumber = 8;
         string numStr = _runningGetScore.ToString();
         StringBuilder sb = new StringBuilder();
-        for (int lpBu = totalStrNumber - numStr.Length, i = 0; i < lpBu; i++) {
+        for (int padCount = totalStrNumber - numStr.Length, i = 0; i < padCount; i++) {
             sb.Append("0");
         }
         sb.Append(numStr);
@@ -553,7 +552,6 @@ public class GameAttrDataMgr {
     }
 
     public object ConvertToRecordTypeByStr(string str) {
-        object val = Enum.Parse(typeof(RecordType), str);
-        return val;
+        return Enum.Parse(typeof(RecordType), str);
     }
 }
