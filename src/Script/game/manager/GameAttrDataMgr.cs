@@ -367,7 +367,7 @@ public class GameAttrDataMgr {
             part = 2;
             AddRunningGetDunks(1);
         }
-        int score = 150 * part;
+        int score = GameDefine.BASKETBALL_BASE_SCORE * part;
         Debug.Log("Score Shoot:" + score);
         AddRunningGetScore(score);
         AddRunningGetBasketScore(score * GetRunningGameScoreRate());
@@ -381,7 +381,7 @@ public class GameAttrDataMgr {
         int ret = 1;
 
         KRunningMenu runningMenu = (KRunningMenu)KMenuMgr.Instance.GetMenu(GameMenu.Running);
-        ret = ret + (runningMenu.GetScoreBoosterUseCount() * 5);
+        ret = ret + (runningMenu.GetScoreBoosterUseCount() * GameDefine.RUNNING_START_ITEM_SCORE_BOOSTER_SCORE_RATE);
         if(HDailyActivity.GetDayOfWeek() == System.DayOfWeek.Thursday && GameManager.instance.IsActivityCharacter()){
             ret += 5;
         }
