@@ -26,7 +26,7 @@ public class GameDataMgr {
     public JsonData barrierPatternGuide;
 
     public ShopItemData shopItemData_UseItem_ProtectItem, shopItemData_UseItem_RocketStart, shopItemData_UseItem_DeathRun,
-        shopItemData_UseItem_ScoreBooster, shopItemData_MysterBox;
+        shopItemData_UseItem_ScoreBooster, shopItemData_MysteryBox;
     public ShopItemData shopItemData_Gold_Bag_Little, shopItemData_Gold_Bag_Small, shopItemData_Gold_Bag_Medium, shopItemData_Gold_Bag_Large;
     public ShopItemData shopItemData_Coin_Bag_Little, shopItemData_Coin_Bag_Small, shopItemData_Coin_Bag_Medium, shopItemData_Coin_Bag_Large;
     public ShopItemData shopItemData_MainMenu_AwardPackage, shopItemData_MainMenu_DeluxPackage, shopItemData_MainMenu_MisteryCharacter,
@@ -35,7 +35,7 @@ public class GameDataMgr {
     public ShopItemData_ValuableGift shopItemData_ValuableGift;
     public ShopItemData_ItemLevelUp shopItemData_ItemLevel_Fly, shopItemData_ItemLevel_Magnet, shopItemData_ItemLevel_DoubleJump,
         shopItemData_ItemLevel_DoubleScore;
-    public ShopItemData_SkipMission shopitemData_SkipMission_1, shopitemData_SkipMission_2, shopitemData_SkipMission_3;
+    public ShopItemData_SkipMission shopItemData_SkipMission_1, shopItemData_SkipMission_2, shopItemData_SkipMission_3;
 
     private Dictionary<SingleUseItemType, RunningItemData> singleUseItemDataDict = new Dictionary<SingleUseItemType, RunningItemData>();
     private Dictionary<RunningEnchantItemType, RunningItemData> enchantItemDataDict = new Dictionary<RunningEnchantItemType, RunningItemData>();
@@ -60,7 +60,7 @@ public class GameDataMgr {
         shopItemData_UseItem_RocketStart = SingleUseItem(ShopItemType.UseItem_RocketStart);
         shopItemData_UseItem_DeathRun = SingleUseItem(ShopItemType.UseItem_DeathRun);
         shopItemData_UseItem_ScoreBooster = SingleUseItem(ShopItemType.UseItem_ScoreBooster);
-        shopItemData_MysterBox = SingleUseItem(ShopItemType.MysteryBox);
+        shopItemData_MysteryBox = SingleUseItem(ShopItemType.MysteryBox);
 
         shopItemData_Gold_Bag_Little = GoldBag(ShopItemType.Gold_Bag_Little, 0);
         shopItemData_Gold_Bag_Small = GoldBag(ShopItemType.Gold_Bag_Small, 1);
@@ -88,9 +88,9 @@ public class GameDataMgr {
         shopItemData_ItemLevel_DoubleScore = ItemLevelUp(ShopItemType.ItemLevel_DoubleScore);
 
         // 标题第5个字符之后是编号 (KMenuModel_ShopItem 按编号取图标)
-        shopitemData_SkipMission_1 = InitShopItem(new ShopItemData_SkipMission(), ShopItemType.SkipMission, "跳过任务 1", string.Empty, 0);
-        shopitemData_SkipMission_2 = InitShopItem(new ShopItemData_SkipMission(), ShopItemType.SkipMission, "跳过任务 2", string.Empty, 0);
-        shopitemData_SkipMission_3 = InitShopItem(new ShopItemData_SkipMission(), ShopItemType.SkipMission, "跳过任务 3", string.Empty, 0);
+        shopItemData_SkipMission_1 = InitShopItem(new ShopItemData_SkipMission(), ShopItemType.SkipMission, "跳过任务 1", string.Empty, 0);
+        shopItemData_SkipMission_2 = InitShopItem(new ShopItemData_SkipMission(), ShopItemType.SkipMission, "跳过任务 2", string.Empty, 0);
+        shopItemData_SkipMission_3 = InitShopItem(new ShopItemData_SkipMission(), ShopItemType.SkipMission, "跳过任务 3", string.Empty, 0);
     }
 
     private JsonData LoadJson(string path) {

@@ -58,10 +58,10 @@ public class KUseItemShop : KMenuBase
 				GameDataMgr.Instance.shopItemData_UseItem_RocketStart,
 				GameDataMgr.Instance.shopItemData_UseItem_DeathRun,
 				GameDataMgr.Instance.shopItemData_UseItem_ScoreBooster,
-				GameDataMgr.Instance.shopItemData_MysterBox,
-				GameDataMgr.Instance.shopitemData_SkipMission_1,
-				GameDataMgr.Instance.shopitemData_SkipMission_2,
-				GameDataMgr.Instance.shopitemData_SkipMission_3
+				GameDataMgr.Instance.shopItemData_MysteryBox,
+				GameDataMgr.Instance.shopItemData_SkipMission_1,
+				GameDataMgr.Instance.shopItemData_SkipMission_2,
+				GameDataMgr.Instance.shopItemData_SkipMission_3
 			};
 			if (!GameDataMgr.Instance.shopItemData_DoubleCoin.CheckBought())
 			{
