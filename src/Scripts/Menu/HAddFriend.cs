@@ -35,7 +35,7 @@ public class HAddFriend : KMenuBase {
 		};
 
 		UIEventListener.Get(btn_search).onClick = delegate(GameObject go){
-			GetFirendInfo();
+			SearchFriend();
 		};
 		
 		int rf = Random.Range(0,4);
@@ -49,7 +49,7 @@ public class HAddFriend : KMenuBase {
 		openfx.enabled = true;
 		openfx.ResetToBeginning();
 		
-		myid.text = GetUseID();
+		myid.text = GetUserID();
 		getinfo.SetActive(false);
 		notgetinfo.SetActive(false);
 		
@@ -61,15 +61,15 @@ public class HAddFriend : KMenuBase {
 	/// <returns>
 	/// the UID with the "10000" prefix
 	/// </returns>
-	string GetUseID()
+	string GetUserID()
 	{
 	    return "10000"+KNetMgr.Instance.GetUID();
 	}
 	
 	/// <summary>
-	/// on search mathod
+	/// on search method
 	/// </summary>
-	public void GetFirendInfo()
+	public void SearchFriend()
 	{
 		getinfo.SetActive(false);
 		notgetinfo.SetActive(false);
@@ -90,7 +90,7 @@ public class HAddFriend : KMenuBase {
 	}
 	
 	/// <summary>
-	/// Gets the firend info. 
+	/// Gets the friend info. 
 	/// </summary>
 	/// <param name='f_uid'>
 	/// the friend's UID
@@ -117,10 +117,10 @@ public class HAddFriend : KMenuBase {
 			}
 		});
 
-        CommCallbackWithSysObj callback2 = new CommCallbackWithSysObj((object sysObj) => 
+        CommCallbackWithSysObj failedCallback = new CommCallbackWithSysObj((object sysObj) => 
         {
             
         });
-		KBackgroundConnectManager.Instance.Connect(KNet.NetAction.GetFriendInfo, param.ToString(), callback, callback2);
+		KBackgroundConnectManager.Instance.Connect(KNet.NetAction.GetFriendInfo, param.ToString(), callback, failedCallback);
 	}
 }

@@ -15,7 +15,7 @@ public class HConfirmDel : KMenuBase
     {
         base.Init();
 
-        UIEventListener.Get(btn_yes.gameObject).onClick = DeleteFri;
+        UIEventListener.Get(btn_yes.gameObject).onClick = DeleteFriend;
         UIEventListener.Get(btn_no.gameObject).onClick = delegate(GameObject go)
         {
             this.Close();
@@ -35,7 +35,7 @@ public class HConfirmDel : KMenuBase
     }
 	
 	static CommCallbackWithSysObj dp;
-	private void DeleteFri(GameObject go)
+	private void DeleteFriend(GameObject go)
 	{
 		JSONClass param = new JSONClass();
         param["uid"].AsInt = KNetMgr.Instance.GetUID();
@@ -53,7 +53,7 @@ public class HConfirmDel : KMenuBase
 
             if(menu!=null){
 			    menu.GetFriendList();
-			    menu.DelTOUI();
+			    menu.ResetDelButton();
             }
 
 		}

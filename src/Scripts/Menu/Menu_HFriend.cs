@@ -189,7 +189,7 @@ public class HFriend : KMenuBase {
 	
 	private void DataToScoreList() {
 		bool replaced = false;
-		int myhs = KNetMgr.Instance.GetServerHighScore();
+		int myHighScore = KNetMgr.Instance.GetServerHighScore();
 		if(friendcount > 0) {
 			for(int i = 0; i < friendcount + 1; i++) {
 				if(!replaced) {
@@ -197,7 +197,7 @@ public class HFriend : KMenuBase {
 						friendscorelist[i].Init(i);
 						replaced = true;
 						break;
-					} else if(myhs > friendlistdata[i]["highscore"].toInt()) {
+					} else if(myHighScore > friendlistdata[i]["highscore"].toInt()) {
 						friendscorelist[i].Init(i);
 						replaced = true;
 					} else {
@@ -249,7 +249,7 @@ public class HFriend : KMenuBase {
 		scrollView2.ResetPosition();
 	}
 	
-	public void DelTOUI() {
+	public void ResetDelButton() {
 		showdel = true;
 		delbtnlab.text = DEL_1;
 	}
