@@ -127,9 +127,9 @@ public class HDailyActivity : KMenuBase {
 		int nowY = DateTime.Now.Year;
 		int nowM = DateTime.Now.Month;
 		int nowD = DateTime.Now.Day;
-		DateTime data = new DateTime(year, month, day);
-		DateTime data2 = new DateTime(nowY, nowM, nowD);
-		if(data == data2) {
+		DateTime date1 = new DateTime(year, month, day);
+		DateTime date2 = new DateTime(nowY, nowM, nowD);
+		if(date1 == date2) {
 			return false;
 		} else {
 			return true; //date1 < date2
