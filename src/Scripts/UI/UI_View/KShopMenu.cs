@@ -44,10 +44,10 @@ public class KShopMenu : KMenuBase
 	{
 		base.Init();
 		string fromPath = "Prefab/MenuModel/MenuModel-CurrencyBar";
-		GameObject gameObject = CommTools.CreatePrefabFromResources(fromPath);
-		CommTools.SetToChild(gameObject.transform, currencyModelTrans);
-		CommTools.ResetTransformZ(gameObject.transform, -550f);
-		currencyBar = gameObject.GetComponent<KMenuModel_CurrencyBar>();
+		GameObject currencyBarObj = CommTools.CreatePrefabFromResources(fromPath);
+		CommTools.SetToChild(currencyBarObj.transform, currencyModelTrans);
+		CommTools.ResetTransformZ(currencyBarObj.transform, -550f);
+		currencyBar = currencyBarObj.GetComponent<KMenuModel_CurrencyBar>();
 		CommTools.ResetTransformZ(backToMenuButton.transform.parent, -550f);
 	}
 

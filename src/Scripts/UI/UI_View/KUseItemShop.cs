@@ -34,10 +34,10 @@ public class KUseItemShop : KMenuBase
 		LoadOtherModel();
 		scrollViewTable.padding = new Vector2(0f, 4f);
 		string fromPath = "Prefab/MenuModel/MenuModel-CurrencyBar";
-		GameObject gameObject = CommTools.CreatePrefabFromResources(fromPath);
-		CommTools.SetToChild(gameObject.transform, currencyBarTransform);
-		CommTools.ResetTransformZ(gameObject.transform, -50f);
-		currencyBar = gameObject.GetComponent<KMenuModel_CurrencyBar>();
+		GameObject currencyBarObj = CommTools.CreatePrefabFromResources(fromPath);
+		CommTools.SetToChild(currencyBarObj.transform, currencyBarTransform);
+		CommTools.ResetTransformZ(currencyBarObj.transform, -50f);
+		currencyBar = currencyBarObj.GetComponent<KMenuModel_CurrencyBar>();
 		scrollViewTable.Reposition();
 		scrollView.ResetPosition();
 	}
@@ -46,8 +46,8 @@ public class KUseItemShop : KMenuBase
 	{
 		shopItemCoinBuyList.Clear();
 		string path = "Prefab/MenuModel/MenuModel_ShopItem_CoinBuy";
-		GameObject gameObject = (GameObject)Resources.Load(path);
-		if (gameObject != null)
+		GameObject shopItemPrefab = (GameObject)Resources.Load(path);
+		if (shopItemPrefab != null)
 		{
 			GameDefine.ShopItemData[] itemDataArray = new GameDefine.ShopItemData[11]
 			{
@@ -65,7 +65,7 @@ public class KUseItemShop : KMenuBase
 			};
 			if (!GameDataMgr.Instance.shopItemData_DoubleCoin.CheckBought())
 			{
-				KMenuModel_ShopItem doubleCoinItem = CreateShopItemButton(GameDataMgr.Instance.shopItemData_DoubleCoin, gameObject);
+				KMenuModel_ShopItem doubleCoinItem = CreateShopItemButton(GameDataMgr.Instance.shopItemData_DoubleCoin, shopItemPrefab);
 				shopItemCoinBuyList.Add(doubleCoinItem);
 				CommTools.SetToChild(doubleCoinItem.transform, scrollViewTable.transform);
 				CommTools.ResetTransformZ(doubleCoinItem.transform, -10f);
@@ -76,7 +76,7 @@ public class KUseItemShop : KMenuBase
 			}
 			if (!GameDataMgr.Instance.shopItemData_LuckyGift.CheckBought())
 			{
-				KMenuModel_ShopItem luckyGiftItem = CreateShopItemButton(GameDataMgr.Instance.shopItemData_LuckyGift, gameObject);
+				KMenuModel_ShopItem luckyGiftItem = CreateShopItemButton(GameDataMgr.Instance.shopItemData_LuckyGift, shopItemPrefab);
 				shopItemCoinBuyList.Add(luckyGiftItem);
 				CommTools.SetToChild(luckyGiftItem.transform, scrollViewTable.transform);
 				CommTools.ResetTransformZ(luckyGiftItem.transform, -10f);
@@ -88,7 +88,7 @@ public class KUseItemShop : KMenuBase
 			if (!GameDataMgr.Instance.shopItemData_ValuableGift.CheckBought())
 			{
 				Debug.Log("shopItemData_ValuableGift not bought");
-				KMenuModel_ShopItem valuableGiftItem = CreateShopItemButton(GameDataMgr.Instance.shopItemData_ValuableGift, gameObject);
+				KMenuModel_ShopItem valuableGiftItem = CreateShopItemButton(GameDataMgr.Instance.shopItemData_ValuableGift, shopItemPrefab);
 				shopItemCoinBuyList.Add(valuableGiftItem);
 				CommTools.SetToChild(valuableGiftItem.transform, scrollViewTable.transform);
 				CommTools.ResetTransformZ(valuableGiftItem.transform, -10f);
@@ -99,7 +99,7 @@ public class KUseItemShop : KMenuBase
 			}
 			for (int i = 3; i < itemDataArray.Length; i++)
 			{
-				KMenuModel_ShopItem shopItem = CreateShopItemButton(itemDataArray[i], gameObject);
+				KMenuModel_ShopItem shopItem = CreateShopItemButton(itemDataArray[i], shopItemPrefab);
 				shopItemCoinBuyList.Add(shopItem);
 				CommTools.SetToChild(shopItem.transform, scrollViewTable.transform);
 				CommTools.ResetTransformZ(shopItem.transform, -10f);
@@ -107,9 +107,9 @@ public class KUseItemShop : KMenuBase
 		}
 	}
 
-	public override void Open(float v, object sysObj)
+	public override void Open(float blackMask, object sysObj)
 	{
-		base.Open(v, sysObj);
+		base.Open(blackMask, sysObj);
 		openfx.enabled = true;
 		openfx.ResetToBeginning();
 		AsNormalMenu();

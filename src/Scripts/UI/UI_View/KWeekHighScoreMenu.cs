@@ -30,22 +30,22 @@ public class KWeekHighScoreMenu : KMenuBase
 		InitCloseButton();
 		UIEventListener.Get(takePrevTrophyButton.gameObject).onClick = TakeTrophyAward;
 		string fromPath = "Prefab/MenuModel/MenuModel_WeekRankGroup";
-		GameObject gameObject = CommTools.CreatePrefabFromResources(fromPath);
-		gameObject.name = "01_gold";
-		goldWeekGroup = gameObject.GetComponent<KMenuModel_WeekRankGroup>();
-		CommTools.SetToChild(gameObject.transform, scrollViewTable.transform);
-		gameObject = CommTools.CreatePrefabFromResources(fromPath);
-		gameObject.name = "02_silver";
-		silverWeekGroup = gameObject.GetComponent<KMenuModel_WeekRankGroup>();
-		CommTools.SetToChild(gameObject.transform, scrollViewTable.transform);
-		gameObject = CommTools.CreatePrefabFromResources(fromPath);
-		gameObject.name = "03_bronze";
-		bronzeWeekGroup = gameObject.GetComponent<KMenuModel_WeekRankGroup>();
-		CommTools.SetToChild(gameObject.transform, scrollViewTable.transform);
-		gameObject = CommTools.CreatePrefabFromResources(fromPath);
-		gameObject.name = "04_other";
-		otherWeekGroup = gameObject.GetComponent<KMenuModel_WeekRankGroup>();
-		CommTools.SetToChild(gameObject.transform, scrollViewTable.transform);
+		GameObject groupObj = CommTools.CreatePrefabFromResources(fromPath);
+		groupObj.name = "01_gold";
+		goldWeekGroup = groupObj.GetComponent<KMenuModel_WeekRankGroup>();
+		CommTools.SetToChild(groupObj.transform, scrollViewTable.transform);
+		groupObj = CommTools.CreatePrefabFromResources(fromPath);
+		groupObj.name = "02_silver";
+		silverWeekGroup = groupObj.GetComponent<KMenuModel_WeekRankGroup>();
+		CommTools.SetToChild(groupObj.transform, scrollViewTable.transform);
+		groupObj = CommTools.CreatePrefabFromResources(fromPath);
+		groupObj.name = "03_bronze";
+		bronzeWeekGroup = groupObj.GetComponent<KMenuModel_WeekRankGroup>();
+		CommTools.SetToChild(groupObj.transform, scrollViewTable.transform);
+		groupObj = CommTools.CreatePrefabFromResources(fromPath);
+		groupObj.name = "04_other";
+		otherWeekGroup = groupObj.GetComponent<KMenuModel_WeekRankGroup>();
+		CommTools.SetToChild(groupObj.transform, scrollViewTable.transform);
 		UIEventListener.Get(powerMeButton.gameObject).onClick = delegate
 		{
 			KMenuMgr.Instance.OpenMenu(GameMenu.Shop, true, 0.5f, base.gameObject);

@@ -12,8 +12,8 @@ public class kNewbieGiftQuickBuyMenu : KMenuBase
 		string path = "Prefab/MenuModel/MenuModel_ShopItem";
 		Object original = Resources.Load(path);
 		CommCallbackWithTwoSysObj callback = GameCore.Instance.BuyItemCallback;
-		GameObject gameObject = (GameObject)Object.Instantiate(original);
-		shopItemScript = gameObject.GetComponent<KMenuModel_ShopItem>();
+		GameObject shopItemObj = (GameObject)Object.Instantiate(original);
+		shopItemScript = shopItemObj.GetComponent<KMenuModel_ShopItem>();
 		shopItemScript.Init(GameDataMgr.Instance.shopItemData_NewbieGift, callback, this);
 		CommTools.SetToChild(shopItemScript.transform, doubleCoinBuyPos);
 		CommTools.ResetTransformZ(shopItemScript.transform, -50f);
