@@ -280,14 +280,14 @@ public class KSPHintMenu_AwardChest : KMenuBase {
 
 
 
-					KMenuBase m_HConfirmQuitMenu = KMenuMgr.Instance.GetMenu(GameMenu.HConfirmQuit);
-					bool mouseDown = true;
-					if(m_HConfirmQuitMenu != null && m_HConfirmQuitMenu.gameObject.activeSelf)
+					KMenuBase confirmQuitMenu = KMenuMgr.Instance.GetMenu(GameMenu.HConfirmQuit);
+					bool quitMenuHidden = true;
+					if(confirmQuitMenu != null && confirmQuitMenu.gameObject.activeSelf)
 					{
-						mouseDown = false;
+						quitMenuHidden = false;
 					}
 				
-                    if (Input.GetMouseButtonDown(0) && mouseDown)
+                    if (Input.GetMouseButtonDown(0) && quitMenuHidden)
                     {
                         clickDelay = 0;
                         state = 1;

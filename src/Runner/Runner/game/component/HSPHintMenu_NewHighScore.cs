@@ -28,14 +28,14 @@ public class KSPHintMenu_NewHighScore : KMenuBase {
 	// Update is called once per frame
 	void Update () {
 		
-        KMenuBase m_HConfirmQuitMenu = KMenuMgr.Instance.GetMenu(GameMenu.HConfirmQuit);
-        bool mouseDown = true;
-        if (m_HConfirmQuitMenu != null && m_HConfirmQuitMenu.gameObject.activeSelf)
+        KMenuBase confirmQuitMenu = KMenuMgr.Instance.GetMenu(GameMenu.HConfirmQuit);
+        bool quitMenuHidden = true;
+        if (confirmQuitMenu != null && confirmQuitMenu.gameObject.activeSelf)
         {
-            mouseDown = false;
+            quitMenuHidden = false;
         }
 
-		if(mouseDown && !KPlayerCharMgr.Instance.CheckPlayerModelActive())
+		if(quitMenuHidden && !KPlayerCharMgr.Instance.CheckPlayerModelActive())
 		{
 			KPlayerCharMgr.Instance.SetPlayerModelActive(true);
 			float z = this.transform.localPosition.z + -50;
