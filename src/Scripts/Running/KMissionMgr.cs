@@ -99,7 +99,7 @@ public class KMissionMgr
     }
 
 
-    public static MissionData CreateMissionData(MissionDefine.MissionType type, string param, GameAttrDataMgr.RecordType recrodType, int getValue, string title)
+    public static MissionData CreateMissionData(MissionDefine.MissionType type, string param, GameAttrDataMgr.RecordType recordType, int getValue, string title)
     {
         MissionData newData = null;
         switch (type)
@@ -245,7 +245,7 @@ public class KMissionMgr
         }
         if (newData != null)
         {
-            newData.Init(type, param, recrodType, getValue, title);
+            newData.Init(type, param, recordType, getValue, title);
         }
         return newData;
     }
@@ -353,7 +353,7 @@ public class KMissionMgr
         public int doCount;
 
         // 记录用标签
-        private GameAttrDataMgr.RecordType recrodType;
+        private GameAttrDataMgr.RecordType recordType;
 
         // 标题用
         public string title;
@@ -364,9 +364,9 @@ public class KMissionMgr
 
         public abstract bool IsSingleRun();
 
-        public void Init(MissionDefine.MissionType type, string param, GameAttrDataMgr.RecordType recrodType, int getValue, string title)
+        public void Init(MissionDefine.MissionType type, string param, GameAttrDataMgr.RecordType recordType, int getValue, string title)
         {
-            this.recrodType = recrodType;
+            this.recordType = recordType;
             int nowdoCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GetRecordType());
             doCount = nowdoCount;
             this.getValue = getValue;
@@ -488,7 +488,7 @@ public class KMissionMgr
 
         public virtual GameAttrDataMgr.RecordType GetRecordType()
         {
-            return recrodType;
+            return recordType;
         }
     }
 
