@@ -35,7 +35,7 @@ public class KMissionMgr
         if (missionPartNum >= allMissionPartNum)
         {
             nowMissionList.Clear();
-            Debug.Log((" All Mission Comppleted!, all mission part num:" + allMissionPartNum));
+            Debug.Log(" All Mission Comppleted!, all mission part num:" + allMissionPartNum);
 
         }
         else
@@ -239,7 +239,7 @@ public class KMissionMgr
                 newData = new KAchievementMgr.MissionData_A_FinishMission();
                 break;
             default:
-                Debug.LogError((" not implement Mission Type :" + type));
+                Debug.LogError(" not implement Mission Type :" + type);
 
                 break;
         }
@@ -327,7 +327,7 @@ public class KMissionMgr
             TopHintMenuMgr.Instance.AddToQueue(TopHintMenuDefine.HintTopMenuType.ItemIconLabelWithText, data);
             ReLoadNowMissionPartData();
 
-            Debug.Log(("--------->>>>>>>>>>> Into The Next Mission Part :" + nextMissionPartNum));
+            Debug.Log("--------->>>>>>>>>>> Into The Next Mission Part :" + nextMissionPartNum);
 
             SaveMissionProgressAll();
 
@@ -367,8 +367,7 @@ public class KMissionMgr
         public void Init(MissionDefine.MissionType type, string param, GameAttrDataMgr.RecordType recordType, int getValue, string title)
         {
             this.recordType = recordType;
-            int nowdoCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GetRecordType());
-            doCount = nowdoCount;
+            doCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GetRecordType());
             this.getValue = getValue;
             this.title = title;
             missionType = type;
@@ -391,8 +390,7 @@ public class KMissionMgr
         {
             // 先取得描述
             // 再对描述中的特定标记进行替换
-            string des = ReplaceDescriptionToken(GameDataMgr.Instance.missionJsonData["DefineData"][missionType.ToString()].GetString());
-            return des;
+            return ReplaceDescriptionToken(GameDataMgr.Instance.missionJsonData["DefineData"][missionType.ToString()].GetString());
         }
 
         public string GetMissionDescriptionWithLeftTime()
@@ -415,7 +413,7 @@ public class KMissionMgr
             string[] splitArray = param.Split(new char[] { ';' });
             if (index >= splitArray.Length)
             {
-                Debug.LogError(("Get Param Error index out of range :" + missionType));
+                Debug.LogError("Get Param Error index out of range :" + missionType);
                 return 0;
             }
             return int.Parse(splitArray[index]);
