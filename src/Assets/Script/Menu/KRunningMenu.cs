@@ -636,7 +636,7 @@ public class KRunningMenu : KMenuBase
                 {
                     this.proctedItemTime = 0f;
                     this.protectedItemState = 2;
-                    bar.StartFilcker();
+                    bar.StartFlicker();
                 }
                 break;
             case 2:

@@ -64,7 +64,7 @@ public class KMenuModel_ItemUserBar : MonoBehaviour
     /// <summary>
     /// 开始闪烁
     /// </summary>
-    public void StartFilcker()
+    public void StartFlicker()
     {
         componentParent.SetActive(false);
     }
