@@ -53,14 +53,14 @@ public class KMenuModel_RivalComp : MonoBehaviour {
 
 			case 1:
 
-				int temp_scr = nowRivalData.highScore - selfScore;
-				if(temp_scr<=0)
+				int remainScore = nowRivalData.highScore - selfScore;
+				if(remainScore<=0)
 				{
-					temp_scr=0;
+					remainScore=0;
 
 					SetState(2);
 				}
-				scoreLabel.text= temp_scr+"";
+				scoreLabel.text= remainScore+"";
 				break;
 
 			case 2:

@@ -19,10 +19,10 @@ public class KMenuModel_ShopItem_ItemLvelUp : KMenuModel_ShopItem_CoinBuy
         detailLabel.text = shopItemData.GetDetail();
         priceLabel.text = shopItemData.GetPriceString();
 
-        GameDataMgr.ShopItemData_ItemLevelUp d
+        GameDataMgr.ShopItemData_ItemLevelUp levelUpData
             = (GameDataMgr.ShopItemData_ItemLevelUp)shopItemData;
 
-        int nowLevel = d.GetNowLevel();
+        int nowLevel = levelUpData.GetNowLevel();
         GetLevelUpSprites();
         for (int i = 0; i < levelUpSprites.Length; i++)
         {

@@ -70,8 +70,8 @@ public class LoadingMenu : MonoBehaviour
     public static void InitLoadingMenu()
     {
         {
-            GameObject gameManagerObj = Instantiate(Resources.Load("Prefab/GameUIRoot")) as GameObject;
-            GameCore.Instance.SetGameUIRoot(gameManagerObj);
+            GameObject uiRootObj = Instantiate(Resources.Load("Prefab/GameUIRoot")) as GameObject;
+            GameCore.Instance.SetGameUIRoot(uiRootObj);
         }
         {
             GameObject loadingObj = Instantiate(Resources.Load("Prefab/Menu-Loading")) as GameObject;
