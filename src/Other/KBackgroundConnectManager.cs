@@ -46,10 +46,10 @@ public class KBackgroundConnectManager : MonoBehaviour
 
 	public static void Init(){
 
-		GameObject _connectObj = new GameObject();
-		_connectObj.name = "BackgroundConnectManager";
-		_connectObj.AddComponent<KBackgroundConnectManager>();
-		_Instance = _connectObj.GetComponent<KBackgroundConnectManager>();
+		GameObject connectObj = new GameObject();
+		connectObj.name = "BackgroundConnectManager";
+		connectObj.AddComponent<KBackgroundConnectManager>();
+		_Instance = connectObj.GetComponent<KBackgroundConnectManager>();
 
 	}
 

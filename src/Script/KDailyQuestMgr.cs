@@ -35,16 +35,16 @@ public class KDailyQuestMgr {
         int days = KDateUtil.sGetIntervalDay(lastTimestamp);
         if (days != 0) {
             bool todayIsSuccess = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_TodayIsSuccess) == 1;
-            int ContinuousSuccessCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_ContinuousFinish);
+            int continuousSuccessCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_ContinuousFinish);
             if (todayIsSuccess && days == 1) {
-                ContinuousSuccessCount ++;
-                if (ContinuousSuccessCount >= 4) {
-                    ContinuousSuccessCount = 4;
+                continuousSuccessCount ++;
+                if (continuousSuccessCount >= 4) {
+                    continuousSuccessCount = 4;
                 }
             }else {
-                ContinuousSuccessCount = 0;
+                continuousSuccessCount = 0;
             }
-            GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_ContinuousFinish, ContinuousSuccessCount);
+            GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_ContinuousFinish, continuousSuccessCount);
 
             GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_TodayIsSuccess, 0);
             GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_TodayEatCharCount, 0);
@@ -85,13 +85,13 @@ public class KDailyQuestMgr {
         if (count >= todayWord.Length ) {
             count = todayWord.Length;
             GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_TodayIsSuccess, 1);
-            int ContinuousSuccessCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_ContinuousFinish);
+            int continuousSuccessCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.DailyQuest_ContinuousFinish);
             
             TopHintMenuDefine.ItemIconMenuData itemData = new TopHintMenuDefine.ItemIconMenuData();
 
 
-            if ( ContinuousSuccessCount < 4 ) {
-                int addCoin = GameDataMgr.DailyQuestCoinAward[ContinuousSuccessCount];
+            if ( continuousSuccessCount < 4 ) {
+                int addCoin = GameDataMgr.DailyQuestCoinAward[continuousSuccessCount];
                 int ownSelfCoin = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.OwnCoin);
                 int newCoin = ownSelfCoin + addCoin;
                 GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.OwnCoin, newCoin);

@@ -281,10 +281,10 @@ public class KWeekHighScoreMenu : KMenuBase
 		request["name"] = KNetMgr.Instance.serverName;
 		CommCallbackWithSysObj callbackSucc = delegate
 		{
-			SPHintMenuMgr.SPMenuData sPMenuData = new SPHintMenuMgr.SPMenuData();
-			sPMenuData.menuType = GameMenu.SPHintMenu_TakeWeekTrophy;
-			sPMenuData.sysObj = trophyData;
-			SPHintMenuMgr.Instance.AddToQueue(sPMenuData);
+			SPHintMenuMgr.SPMenuData menuData = new SPHintMenuMgr.SPMenuData();
+			menuData.menuType = GameMenu.SPHintMenu_TakeWeekTrophy;
+			menuData.sysObj = trophyData;
+			SPHintMenuMgr.Instance.AddToQueue(menuData);
 			SPHintMenuMgr.Instance.Show();
 			GameCore.Instance.connectingModel.Close();
 			int unlockCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.CharUnlock_Count_BlackMan);
