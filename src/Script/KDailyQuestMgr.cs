@@ -98,7 +98,7 @@ public class KDailyQuestMgr {
                 GameAttrDataMgr.Instance.LazyForceSaveData();
 
                 itemData.type = TopHintMenuDefine.ItemIconMenuType.DailyMissionFinishGetCoin;
-                itemData.sysObj = (addCoin);
+                itemData.sysObj = addCoin;
 
             } else {
                 SPHintMenuMgr.SPMenuData newItemOkMenu = new SPHintMenuMgr.SPMenuData();

@@ -28,7 +28,7 @@ public class KMenuModel_ShopItem_CoinBuy : KMenuModel_ShopItem {
     {
         base.UpdateComponent();
 
-        if((shopItemData.CheckAvailable()))
+        if(shopItemData.CheckAvailable())
         {
              gameObject.SetActive(true);
         }else
