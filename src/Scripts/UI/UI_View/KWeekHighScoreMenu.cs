@@ -216,7 +216,7 @@ public class KWeekHighScoreMenu : KMenuBase
 					}
 				}
 			}
-			catch (global::System.Exception ex)
+			catch (System.Exception ex)
 			{
 				Debug.LogWarning("menu has destory");
 				Debug.LogWarning(ex.ToString());
