@@ -113,11 +113,10 @@ namespace UnityEngine
         {
             List<Collider> cols = Colliders();
             int n = cols.Count;
-            var order = new Collider[n];
             var mins = new Vector3[n];
             var maxs = new Vector3[n];
             var keys = new float[n];
-            for (int i = 0; i < n; i++) { Bounds b = cols[i].bounds; order[i] = cols[i]; mins[i] = b.min; maxs[i] = b.max; keys[i] = mins[i].z; }
+            for (int i = 0; i < n; i++) { Bounds b = cols[i].bounds; mins[i] = b.min; maxs[i] = b.max; keys[i] = mins[i].z; }
             var index = new int[n];
             for (int i = 0; i < n; i++) index[i] = i;
             Array.Sort(keys, index);
@@ -126,11 +125,11 @@ namespace UnityEngine
             for (int x = 0; x < n; x++)
             {
                 int i = index[x];
-                Collider a = order[i];
+                Collider a = cols[i];
                 for (int y = x + 1; y < n && keys[y] <= maxs[i].z; y++)
                 {
                     int j = index[y];
-                    Collider b = order[j];
+                    Collider b = cols[j];
                     if (!(a.isTrigger || b.isTrigger) || ReferenceEquals(a.gameObject, b.gameObject)) continue;
                     if (mins[i].x > maxs[j].x || maxs[i].x < mins[j].x || mins[i].y > maxs[j].y || maxs[i].y < mins[j].y || mins[j].z > maxs[i].z) continue;
                     int ia = a.GetInstanceID(), ib = b.GetInstanceID();
