@@ -88,7 +88,7 @@ public class KRunningMenu : KMenuBase
     int scoreBoosterUseCount;
     int rocketStartUseCount;
 
-    float proctedItemTime;
+    float protectedItemTime;
     int protectedItemState;
 
     float combotime;
@@ -232,7 +232,7 @@ public class KRunningMenu : KMenuBase
         };
 
         UIEventListener.Get(this.reviveButton.gameObject).onClick = BtnCallback_Revive;
-        UIEventListener.Get(this.deathRunButton.gameObject).onClick = BtnCallback_DeathRunn;
+        UIEventListener.Get(this.deathRunButton.gameObject).onClick = BtnCallback_DeathRun;
 
         string prefabFileName = "Prefab/MenuModel/MenuModel_ItemUseBar";
         for (int i = 0; i < 6;i++)
@@ -438,7 +438,7 @@ public class KRunningMenu : KMenuBase
             runningStartUseItemState = 1;
         }
 
-        UpdateRunnintStartItemComponent();
+        UpdateRunningStartItemComponent();
 
         this.startItemHint_ScoreBooster_0.transform.parent.gameObject.SetActive(false);
 
@@ -455,7 +455,7 @@ public class KRunningMenu : KMenuBase
         }
     }
 
-    private void UpdateRunnintStartItemComponent()
+    private void UpdateRunningStartItemComponent()
     {
         int rocketStartNum = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.UseItem_RocketStart);
         int scoreBoosterNum = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.UseItem_ScoreBooster);
@@ -556,7 +556,7 @@ public class KRunningMenu : KMenuBase
                 break;
         }
 
-        UpdateRunnintStartItemComponent();
+        UpdateRunningStartItemComponent();
     }
     #endregion
 
@@ -607,13 +607,13 @@ public class KRunningMenu : KMenuBase
 
     public bool ProtectItemInCooldown()
     {
-        return this.proctedItemTime > 1f;
+        return this.protectedItemTime > 1f;
     }
 
     public void ResetProtectedItemCooldown()
     {
         this.protectedItemState = 0;
-        proctedItemTime = 0f;
+        protectedItemTime = 0f;
         this.proctedItemCooldownSpr.gameObject.SetActive(false);
     }
 
@@ -627,24 +627,24 @@ public class KRunningMenu : KMenuBase
         KMissionMgr.Instance.NotifyMissionEvent(MissionDefine.MissionEventDefine.UseSingleUseItem, 1, GameDefine.SingleUseItemType.UseItem_ProtectItem);
     }
 
-    public void UpdateProctedItemBar(KMenuModel_ItemUserBar bar ,float progress)
+    public void UpdateProtectedItemBar(KMenuModel_ItemUserBar bar ,float progress)
     {
         switch (this.protectedItemState)
         {
             case 1:
                 if (progress >= 1)
                 {
-                    this.proctedItemTime = 0f;
+                    this.protectedItemTime = 0f;
                     this.protectedItemState = 2;
                     bar.StartFlicker();
                 }
                 break;
             case 2:
-                this.proctedItemTime += Time.deltaTime;
+                this.protectedItemTime += Time.deltaTime;
 
-                float proctedItemCooldownProgress = 1 - this.proctedItemTime/10f;
-                this.proctedItemCooldownSpr.fillAmount = proctedItemCooldownProgress;
-                if (this.proctedItemTime >= 10)
+                float protectedItemCooldownProgress = 1 - this.protectedItemTime/10f;
+                this.proctedItemCooldownSpr.fillAmount = protectedItemCooldownProgress;
+                if (this.protectedItemTime >= 10)
                 {
                     bar.Close();
                     ResetProtectedItemCooldown();
@@ -1005,7 +1005,7 @@ public class KRunningMenu : KMenuBase
         }
     }
 
-    private void BtnCallback_DeathRunn(GameObject go)
+    private void BtnCallback_DeathRun(GameObject go)
     {
         int ownSkillNum = GameAttrDataMgr.Instance.GetItemNumByShopItemType(GameDefine.ShopItemType.UseItem_DeathRun);
         if (ownSkillNum > 0)

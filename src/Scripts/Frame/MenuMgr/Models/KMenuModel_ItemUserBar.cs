@@ -50,7 +50,7 @@ public class KMenuModel_ItemUserBar : MonoBehaviour
 
             if(useItemData.shopItemType == GameDefine.ShopItemType.UseItem_ProtectItem)
             {
-                runningMenu.UpdateProctedItemBar(this, progress);
+                runningMenu.UpdateProtectedItemBar(this, progress);
             }else
             {
                 if(progress >= 1f)
