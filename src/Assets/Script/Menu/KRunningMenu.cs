@@ -285,14 +285,12 @@ public class KRunningMenu : KMenuBase
 
     public float DebugUsedItemProgress()
     {
-        float ret = (debugUseItemProgressTime / debugUseItemMaxDuration);
-        return ret;
+        return debugUseItemProgressTime / debugUseItemMaxDuration;
     }
 
     public float DebugGetEnchantItemProgress()
     {
-        float ret = (debugEnchantItemProgressTime / debugEnchantItemMaxDuration);
-        return ret;
+        return debugEnchantItemProgressTime / debugEnchantItemMaxDuration;
     }
     #endregion
 
@@ -801,8 +799,7 @@ public class KRunningMenu : KMenuBase
 
             int baseWidth = 84;
             int widthOffset = 18;
-            int frameWidth = baseWidth;
-            frameWidth = baseWidth + (coinString.Length - 1) * widthOffset;
+            int frameWidth = baseWidth + (coinString.Length - 1) * widthOffset;
             this.coinFrameSpr.width = frameWidth;
 
             this.scoreLabel.text = GameAttrDataMgr.Instance.GetRunningGetScoreString();
