@@ -136,9 +136,9 @@ public class KRunningMenu : KMenuBase
         return false;
     }
 
-    public void Treatement(int treatePoint)
+    public void Treatment(int treatPoint)
     {
-        lifePoint += treatePoint;
+        lifePoint += treatPoint;
         if (lifePoint >= 100)
         {
             lifePoint = 100;

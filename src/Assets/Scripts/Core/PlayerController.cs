@@ -448,12 +448,12 @@ public class PlayerController : MonoBehaviour
     {
         if( reLife )
         {
-            GameCore.Instance.Treatement(100);
+            GameCore.Instance.Treatment(100);
         }
         else
         {
             isHitAmbulance = true;
-            GameCore.Instance.Treatement(25);
+            GameCore.Instance.Treatment(25);
         }
     }
 

@@ -182,10 +182,10 @@ public class GameCore {
         return runningMenu.ReduceLife(reduceValue);
 	}
 
-	public void Treatement(int treatePoint)
+	public void Treatment(int treatPoint)
 	{
 		var runningMenu = (KRunningMenu)KMenuMgr.Instance.GetMenu(GameMenu.Running);	
-	    runningMenu.Treatement(treatePoint);
+	    runningMenu.Treatment(treatPoint);
 	}
 
 	public void SetLifePoint(int lifePoint)
