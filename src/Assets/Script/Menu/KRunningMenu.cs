@@ -996,7 +996,7 @@ public class KRunningMenu : KMenuBase
             }
             else
             {
-                GameCore.Instance.Spend__Gold(needGoldNum, true);
+                GameCore.Instance.SpendGold(needGoldNum, true);
                 GameCore.Instance.ReviveRunning();
             }
         }

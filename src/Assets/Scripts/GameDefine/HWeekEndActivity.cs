@@ -91,7 +91,7 @@ public class HWeekEndActivity : KMenuBase
 			int prize = 3;
 			if (GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.OwnGold) >= prize)
 			{
-				GameCore.Instance.Spend__Gold(prize, true);
+				GameCore.Instance.SpendGold(prize, true);
 				KMenuModel_CurrencyBar.UpdateAllCurrencyBar();
 
 				NextChar();
@@ -549,7 +549,7 @@ public class HWeekEndActivity : KMenuBase
 		{
 			if(isGoldPrize)
 			{
-				GameCore.Instance.Spend__Gold(prize, false);
+				GameCore.Instance.SpendGold(prize, false);
 			}
 			else
 			{

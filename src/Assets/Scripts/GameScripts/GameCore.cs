@@ -972,7 +972,7 @@ public class GameCore {
         GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.OwnGold, newNum);
     }
 
-    public bool Spend__Gold(int costGold, bool saveData)
+    public bool SpendGold(int costGold, bool saveData)
     {
         int getOldNum = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.OwnGold);
         if (getOldNum >= costGold)

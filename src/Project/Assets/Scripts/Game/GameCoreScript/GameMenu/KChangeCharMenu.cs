@@ -599,7 +599,7 @@ public class KChangeCharMenu : KMenuBase
                     {
                         if (isPriceWithGold)
                         {
-                            GameCore.Instance.Spend__Gold(realPriceCoin, false);
+                            GameCore.Instance.SpendGold(realPriceCoin, false);
                         }
                         else
                         {
@@ -689,7 +689,7 @@ public class KChangeCharMenu : KMenuBase
 
                         if (ownSkinCurrency >= skinPrice)
                         {
-                            GameCore.Instance.Spend__Gold(skinPrice, false);
+                            GameCore.Instance.SpendGold(skinPrice, false);
 
                             GameCore.Instance.purchaseCharacterSkin(nowSelectChar, GameAttrDataMgr.RecordType.Char_Skin_2_Flag_Data);
 
