@@ -366,7 +366,7 @@ public class KRunningMenu : KMenuBase
     {
         weekItemLabel.text = WeekMissionMgr.Instance.GetWeekItemLabelString();
 
-        int protectItemNum = GameCore.Instance.GetSingUseItemNum(GameDefine.SingleUseItemType.UseItem_ProtectItem);
+        int protectItemNum = GameCore.Instance.GetSingleUseItemNum(GameDefine.SingleUseItemType.UseItem_ProtectItem);
 
         if (protectItemNum == 0)
         {
@@ -1023,7 +1023,7 @@ public class KRunningMenu : KMenuBase
             {
                 deathChoiceInChargeMenu = false;
 
-                int ownBoomNum = GameCore.Instance.GetSingUseItemNum(GameDefine.SingleUseItemType.UseItem_DeathRun);
+                int ownBoomNum = GameCore.Instance.GetSingleUseItemNum(GameDefine.SingleUseItemType.UseItem_DeathRun);
                 this.ownBoomLabel.text = string.Empty + ownBoomNum;
 
                 deadChoiceTime = 0;

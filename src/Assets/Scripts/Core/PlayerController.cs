@@ -1001,7 +1001,7 @@ public class PlayerController : MonoBehaviour
             return;
         }
 
-        int itemUseStateCount = GameCore.Instance.GetSingUseItemNum(GameDefine.SingleUseItemType.UseItem_ProtectItem);
+        int itemUseStateCount = GameCore.Instance.GetSingleUseItemNum(GameDefine.SingleUseItemType.UseItem_ProtectItem);
         if (itemUseStateCount > 0)
         {
             // 判断当前能否使用护盾

@@ -746,7 +746,7 @@ public class GameCore {
 
     public bool ConsumeSingleUseItem(SingleUseItemType itemType)
     {
-        int ownNum = GetSingUseItemNum(itemType);
+        int ownNum = GetSingleUseItemNum(itemType);
         if (ownNum > 0)
         {
             int newNum = ownNum - 1;
@@ -812,7 +812,7 @@ public class GameCore {
 
 
     #endregion
-    public int GetSingUseItemNum(SingleUseItemType item)
+    public int GetSingleUseItemNum(SingleUseItemType item)
     {
         return GameAttrDataMgr.Instance.GetItemNumBySingleUseType(item);
     }

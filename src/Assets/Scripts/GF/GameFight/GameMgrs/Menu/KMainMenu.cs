@@ -130,7 +130,7 @@ public class KMainMenu : KMenuBase {
     public void UpdateComps()
     {
 		weekMssionLeftTimeLabel.text = WeekMissionMgr.Instance.GetWeekItemLabelString();
-		proctedItemNumLabel.text = "" + GameCore.Instance.GetSingUseItemNum(GameDefine.SingleUseItemType.UseItem_ProtectItem);
+		proctedItemNumLabel.text = "" + GameCore.Instance.GetSingleUseItemNum(GameDefine.SingleUseItemType.UseItem_ProtectItem);
     }
 	
 	public void UpdataMeBtn(){
