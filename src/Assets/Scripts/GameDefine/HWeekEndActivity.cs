@@ -314,11 +314,11 @@ public class HWeekEndActivity : KMenuBase
 		lab_finishword.text = string.Empty;
 		for(int i = 0; i < word.Length; i ++)
 		{
-			lab_allword.text += GameCore.Instance.GetFormatedTodayWord(word[i]);
+			lab_allword.text += GameCore.Instance.GetFormattedTodayWord(word[i]);
 		}
 		for(int i = 0; i < finishnum; i ++)
 		{
-			lab_finishword.text += GameCore.Instance.GetFormatedTodayWord(word[i]);
+			lab_finishword.text += GameCore.Instance.GetFormattedTodayWord(word[i]);
 		}
 
 		int pos = - (int)lab_allword.localSize.x / 2;

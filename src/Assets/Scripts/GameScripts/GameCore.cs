@@ -1022,7 +1022,7 @@ public class GameCore {
 		return inRunning;
 	}
 
-    public string GetFormatedTodayWord(string orgWord)
+    public string GetFormattedTodayWord(string orgWord)
     {
         StringBuilder nameStrBuilder = new StringBuilder();
         orgWord = orgWord.ToUpper();

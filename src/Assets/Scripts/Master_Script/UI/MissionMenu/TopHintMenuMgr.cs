@@ -135,7 +135,7 @@ public class TopHintMenuMgr
 			word = HWeekEndActivity.GetWord();
 			count = HWeekEndActivity.GetFinishNum();
 		}
-		word = GameCore.Instance.GetFormatedTodayWord(word);
+		word = GameCore.Instance.GetFormattedTodayWord(word);
 		string title = wordSource == 0 ? "每日挑战" : "周末活动";
 		return title + " 获得字母 " + word[count - 1] + "\n" + word.Substring(0, count) + "  " + count + "/" + word.Length;
 	}

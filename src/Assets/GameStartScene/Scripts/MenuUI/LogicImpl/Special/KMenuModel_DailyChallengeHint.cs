@@ -89,7 +89,7 @@ public class KMenuModel_DailyChallengeHint : MonoBehaviour {
 
             //从属性获取
             string todayString = GameAttrDataMgr.Instance.GetRecordAttrString(GameAttrDataMgr.RecordType.DailyQuest_TodayWord);
-            string todayStringWithColor = GameCore.Instance.GetFormatedTodayWord(todayString);
+            string todayStringWithColor = GameCore.Instance.GetFormattedTodayWord(todayString);
             
             todayGetWordLabel.text = todayStringWithColor;
       
