@@ -13,7 +13,7 @@ public class GameCore {
 
 	static GameCore _this;
 
-	GameObject 	uIRoot;
+	GameObject 	uiRoot;
 	public GameMainUpdate gameMainUpdate;
 	public KConnectingModel connectingModel;
 
@@ -73,13 +73,13 @@ public class GameCore {
 
     public GameObject GetUIRoot()
 	{
-		return uIRoot;
+		return uiRoot;
 	}
 
 	public void SetGameUIRoot(GameObject go)
 	{
-		uIRoot = go;
-		connectingModel = uIRoot.transform.FindChild ("Camera/ConnectingModel").GetComponent<KConnectingModel>();
+		uiRoot = go;
+		connectingModel = uiRoot.transform.FindChild ("Camera/ConnectingModel").GetComponent<KConnectingModel>();
 		connectingModel.Close ();
 	}
 
@@ -319,7 +319,7 @@ public class GameCore {
 
     public void refreshMainMenu()
     {
-		if (((KMainMenu)KMenuMgr.Instance.GetMenu(GameMenu.MainMenu)) != null)
+		if (KMenuMgr.Instance.GetMenu(GameMenu.MainMenu) != null)
 		{
 			KMainMenu menu = (KMainMenu)KMenuMgr.Instance.GetMenu(GameMenu.MainMenu);
 			if (menu.gameObject.activeSelf)
@@ -712,17 +712,17 @@ public class GameCore {
         {
             case SingleUseItemType.UseItem_RocketStart:
             case SingleUseItemType.UseItem_ScoreBooster:
-                bool useItemSucess = false;
+                bool useItemSuccess = false;
                 if (consumeItem)
                 {
-                    useItemSucess = ConsumeSingleUseItem(itemType);
+                    useItemSuccess = ConsumeSingleUseItem(itemType);
                 }
                 else
                 {
-                    useItemSucess = true;
+                    useItemSuccess = true;
                 }
 
-                if (useItemSucess)
+                if (useItemSuccess)
                 {
                     switch (itemType)
                     {
@@ -806,8 +806,7 @@ public class GameCore {
             GameDataMgr.Instance.GetRunningItemDataFromEnchantItemType(enchantItemType);
 
         KRunningMenu menu = (KRunningMenu)(KMenuMgr.Instance.GetMenu(GameMenu.Running));
-        CommCallbackReturnFloat callback = callBack;
-        menu.NotifyItemUseBar(targetItemData, callback);
+        menu.NotifyItemUseBar(targetItemData, callBack);
     }
 
 
