@@ -26,20 +26,20 @@ public class KAchievementMenu : KMenuBase
 		List<KAchievementMgr.AchievementData>	achList = KAchievementMgr.Instance.allAchievementList;
 		
 		//先从Resources中加载Prefab，避免重复加载
-		string prebFilePath = "Prefab/MenuModel/MenuModel_Achievement";
-		Object modelPreab = Resources.Load(prebFilePath);
+		string prefabFilePath = "Prefab/MenuModel/MenuModel_Achievement";
+		Object modelPrefab = Resources.Load(prefabFilePath);
 
 		for(int i = 0; i < achList.Count; i ++)
 		{
-			var modelObj = Instantiate(modelPreab) as GameObject;
-			var KAchivementModel = modelObj.GetComponent<KMenuModel_Achievement>();
+			var modelObj = Instantiate(modelPrefab) as GameObject;
+			var achievementModel = modelObj.GetComponent<KMenuModel_Achievement>();
 
 			CommTools.SetToChild(modelObj.transform, this.scrollViewTable.transform);
-			menuModelList.Add(KAchivementModel);
+			menuModelList.Add(achievementModel);
 		}
 
 		//更新数据
-		UpdateComponenet();
+		UpdateComponent();
 		scrollViewTable.Reposition();
 		scrollView.ResetPosition();
 	}
@@ -48,12 +48,12 @@ public class KAchievementMenu : KMenuBase
 	{
 		base.Open(blackmask, sysObj);
 
-		UpdateComponenet();
+		UpdateComponent();
 
 		AsInnerMenu();
 	}
 
-	public void UpdateComponenet()
+	public void UpdateComponent()
 	{
 		List<KAchievementMgr.AchievementData>	achList = KAchievementMgr.Instance.allAchievementList;
 		for(int i = 1; i < achList.Count; i ++)

@@ -204,7 +204,7 @@ public class KAchievementMgr
         data.SaveProgress();
         GameAttrDataMgr.Instance.LazyForceSaveData();
         KAchievementMenu menu = (KAchievementMenu)KMenuMgr.Instance.GetMenu(GameMenu.AchievementMenu);
-        menu.UpdateComponenet();
+        menu.UpdateComponent();
 
         SPHintMenuMgr.SPMenuData spData = new SPHintMenuMgr.SPMenuData();
         spData.menuType = GameMenu.SPHintMenu_AwardChest;
