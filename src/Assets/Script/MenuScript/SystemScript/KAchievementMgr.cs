@@ -90,15 +90,15 @@ public class KAchievementMgr
             GameAttrDataMgr.Instance.SetRecordAttrInt(finishCountRecordType, finishCount);
         }
     }
-    private void NotifyMissionEvent(AchievementData achievementData, KMissionMgr.MissionData nowMisson, MissionDefine.MissionEventDefine missionEvent,
+    private void NotifyMissionEvent(AchievementData achievementData, KMissionMgr.MissionData nowMission, MissionDefine.MissionEventDefine missionEvent,
        int num = 1, System.Object sysObj = null)
     {
-        bool oldIsFinished = nowMisson.IsFinished();
-        nowMisson.NotifyEvent(missionEvent, num, sysObj);
-        nowMisson.SaveProgress();
+        bool oldIsFinished = nowMission.IsFinished();
+        nowMission.NotifyEvent(missionEvent, num, sysObj);
+        nowMission.SaveProgress();
         if (oldIsFinished == false)
         {
-            if (nowMisson.IsFinished())
+            if (nowMission.IsFinished())
             {
                 TopHintMenuDefine.ItemIconMenuData data = new TopHintMenuDefine.ItemIconMenuData();
                 data.type = TopHintMenuDefine.ItemIconMenuType.AchievementFinish;
@@ -118,12 +118,12 @@ public class KAchievementMgr
                         break;
                 }
 
-                if(nowMisson.missionType == MissionDefine.MissionType.A_FinishMission || nowMisson.missionType == MissionDefine.MissionType.A_HaveMoreCharacter)
+                if(nowMission.missionType == MissionDefine.MissionType.A_FinishMission || nowMission.missionType == MissionDefine.MissionType.A_HaveMoreCharacter)
                 {
                     int tempFinishCount = 0;
                     for (int i = 0; i < achievementData.missionDataList.Count;i++ )
                     {
-                        if(nowMisson == achievementData.missionDataList[i])
+                        if(nowMission == achievementData.missionDataList[i])
                         {
                             tempFinishCount = i;
                             break;
@@ -142,10 +142,10 @@ public class KAchievementMgr
                             break;
                     }
                 }
-                object[] sysObjArray = { nowMisson.GetMissionDescription(), iconSpName };
+                object[] sysObjArray = { nowMission.GetMissionDescription(), iconSpName };
                 data.sysObj = sysObjArray;
                 TopHintMenuMgr.Instance.AddToQueue(TopHintMenuDefine.HintTopMenuType.ItemIconLabelWithText, data);
-                nowMisson.SaveProgress();
+                nowMission.SaveProgress();
                 achievementData.SaveProgress();
                 GameAttrDataMgr.Instance.LazyForceSaveData();
             }
@@ -217,10 +217,10 @@ public class KAchievementMgr
         //准备解锁黑猫
         if (isLast)
         {
-            int nowCatLeaderUnclockCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.CharUnlock_Count_CatWoman);
-            nowCatLeaderUnclockCount++;
-            GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.CharUnlock_Count_CatWoman, nowCatLeaderUnclockCount);
-            if (nowCatLeaderUnclockCount >= 3)
+            int nowCatLeaderUnlockCount = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.CharUnlock_Count_CatWoman);
+            nowCatLeaderUnlockCount++;
+            GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.CharUnlock_Count_CatWoman, nowCatLeaderUnlockCount);
+            if (nowCatLeaderUnlockCount >= 3)
             {
                 KPlayerCharMgr.Instance.UnlockSkin1(5);
             }
