@@ -134,7 +134,7 @@ public class GameCore {
 	{
 		KMenuMgr.Instance.OpenMenu (GameMenu.MainMenu, false, 0.5f);
 		KMainMenu mainMenu = (KMainMenu)KMenuMgr.Instance.GetMenu(GameMenu.MainMenu);
-		mainMenu.UpdataMeBtn();
+		mainMenu.UpdateMeBtn();
 		GameManager.instance.Restart();
 	}
 

@@ -88,9 +88,9 @@ public class KMainMenu : KMenuBase {
 
         UpdateComps();
 
-        bool hadPlayTutorial =GameCore.Instance.GetTutorialFlag() ;
+        bool inTutorial =GameCore.Instance.GetTutorialFlag() ;
         
-        if (hadPlayTutorial )
+        if (inTutorial )
         {
             hotWeekMatch.transform.parent.gameObject.SetActive(false);
             settingBtn.transform.parent.gameObject.SetActive(false);
@@ -102,15 +102,15 @@ public class KMainMenu : KMenuBase {
             settingBtn.transform.parent.gameObject.SetActive(true);
             quickyBuyProtectBtn.transform.parent.gameObject.SetActive(true);
 			
-			UpdataMeBtn();
+			UpdateMeBtn();
             if(HDailyActivity.isNextDay())
             {
-                int cc = GameAttrDataMgr.Instance.GetRecordAttrInt( GameAttrDataMgr.RecordType.CharUnlock_Count_Girl);
-                cc++;
+                int girlUnlockCount = GameAttrDataMgr.Instance.GetRecordAttrInt( GameAttrDataMgr.RecordType.CharUnlock_Count_Girl);
+                girlUnlockCount++;
 
-                GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.CharUnlock_Count_Girl, cc);
+                GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.CharUnlock_Count_Girl, girlUnlockCount);
 
-                if(cc>=7)
+                if(girlUnlockCount>=7)
                     KPlayerCharMgr.Instance.UnlockSkin1(4);
 
             }
@@ -133,15 +133,15 @@ public class KMainMenu : KMenuBase {
 		proctedItemNumLabel.text = "" + GameCore.Instance.GetSingleUseItemNum(GameDefine.SingleUseItemType.UseItem_ProtectItem);
     }
 	
-	public void UpdataMeBtn(){
+	public void UpdateMeBtn(){
 		meBtn_tb.SetActive(false);
-		bool[] array = KPlayerCharMgr.Instance.GetCharShowNewFlag();
-		bool bo =  false;
-		for(int i=0;i<array.Length;i++){
-			if(array[i])
-				bo = true;
+		bool[] showNewFlags = KPlayerCharMgr.Instance.GetCharShowNewFlag();
+		bool hasNewChar =  false;
+		for(int i=0;i<showNewFlags.Length;i++){
+			if(showNewFlags[i])
+				hasNewChar = true;
 		}
-		if(bo)
+		if(hasNewChar)
 		{
 			meBtn_tb.SetActive(true);
 			meBtn_sp.spriteName = "new";
@@ -163,12 +163,12 @@ public class KMainMenu : KMenuBase {
 			meBtn_sp.MakePixelPerfect();
 		}
 
-		bool mission = false;
+		bool hasAchievementToTake = false;
 		for(int i=0;i<KAchievementMgr.Instance.allAchievementList.Count;i++){
 			if(KAchievementMgr.Instance.allAchievementList[i].GetNowMission().IsFinished() &&KAchievementMgr.Instance.allAchievementList[i].finishCount < 4)
-				mission = true;
+				hasAchievementToTake = true;
 		}
-		if(mission)
+		if(hasAchievementToTake)
 		{
 			meBtn_tb.SetActive(true);
 			meBtn_sp.spriteName = "icon_xr02";
