@@ -24,7 +24,7 @@ public class KMeMenu : KMenuBase {
 			
 			Close();
 			GameCore.Instance.EnterMainMenu();
-			KMenuBase challengeMenu = KMenuDefine.OpenQuickBuyCharacterPackage();
+			KMenuDefine.OpenQuickBuyCharacterPackage();
 		};
 		
 		UIEventListener.Get(changeCharacterButton.gameObject).onClick = (GameObject go) => {
@@ -70,12 +70,12 @@ public class KMeMenu : KMenuBase {
 		}
 
 		hint_char.SetActive(false);
-		bool mission = false;
+		bool hasAchievementToTake = false;
 		for(int i=0;i<KAchievementMgr.Instance.allAchievementList.Count;i++){
 			if(KAchievementMgr.Instance.allAchievementList[i].GetNowMission().IsFinished() &&KAchievementMgr.Instance.allAchievementList[i].finishCount < 4)
-				mission = true;
+				hasAchievementToTake = true;
 		}
-		if(mission)
+		if(hasAchievementToTake)
 			hint_ach.SetActive(true);
 	}
 	
@@ -92,13 +92,13 @@ public class KMeMenu : KMenuBase {
 		}
 		hint_ach.SetActive(false);
 		
-		bool[] array = KPlayerCharMgr.Instance.GetCharShowNewFlag();
-		bool bo =  false;
-		for(int i=0;i<array.Length;i++){
-			if(array[i])
-				bo = true;
+		bool[] showNewFlags = KPlayerCharMgr.Instance.GetCharShowNewFlag();
+		bool hasNewChar =  false;
+		for(int i=0;i<showNewFlags.Length;i++){
+			if(showNewFlags[i])
+				hasNewChar = true;
 		}
-		if(bo)
+		if(hasNewChar)
 		{
 			hint_char.SetActive(true);
 			hint_charsp.spriteName = "new";
