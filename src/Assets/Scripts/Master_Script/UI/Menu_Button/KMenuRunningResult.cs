@@ -82,11 +82,11 @@ public class KMenuRunningResult : KMenuBase
 
 	public void ResetNumberGrow()
 	{
-		growScoreInterval = (float)growScoreMax / GROW_MAX_TIME;
-		growCoinInterval = (float)growCoinMax / GROW_MAX_TIME;
-		growShotInterval = (float)growShotMax / GROW_MAX_TIME;
-		growDunkInterval = (float)growDunkMax / GROW_MAX_TIME;
-		growBasketScoreInterval = (float)growBasketScoreMax / GROW_MAX_TIME;
+		growScoreInterval = growScoreMax / GROW_MAX_TIME;
+		growCoinInterval = growCoinMax / GROW_MAX_TIME;
+		growShotInterval = growShotMax / GROW_MAX_TIME;
+		growDunkInterval = growDunkMax / GROW_MAX_TIME;
+		growBasketScoreInterval = growBasketScoreMax / GROW_MAX_TIME;
 		growScoreTempValue = 0f;
 		growCoinTempValue = 0f;
 		growShotTempValue = 0f;
@@ -113,7 +113,7 @@ public class KMenuRunningResult : KMenuBase
 			growShotTempValue += Time.deltaTime * growShotInterval;
 			growDunkTempValue += Time.deltaTime * growDunkInterval;
 			growBasketScoreTempValue += Time.deltaTime * growBasketScoreInterval;
-			if (growScoreTempValue >= (float)growScoreMax)
+			if (growScoreTempValue >= growScoreMax)
 			{
 				growScoreTempValue = growScoreMax;
 				growCoinTempValue = growCoinMax;
@@ -122,7 +122,7 @@ public class KMenuRunningResult : KMenuBase
 				growBasketScoreTempValue = growBasketScoreMax;
 				growState = 2;
 			}
-			if (growCoinTempValue >= (float)growCoinMax)
+			if (growCoinTempValue >= growCoinMax)
 			{
 				growCoinTempValue = growCoinMax;
 			}
@@ -159,10 +159,10 @@ public class KMenuRunningResult : KMenuBase
 	{
 		base.Init();
 		string path = "Prefab/MenuModel/MenuModel-CurrencyBar";
-		GameObject gameObject = CommTools.CreatePrefabFromResources(path);
-		CommTools.SetToChild(gameObject.transform, currencyModelTrans);
-		CommTools.ResetTransformZ(gameObject.transform, -50f);
-		currencyBar = gameObject.GetComponent<KMenuModel_CurrencyBar>();
+		GameObject currencyBarObj = CommTools.CreatePrefabFromResources(path);
+		CommTools.SetToChild(currencyBarObj.transform, currencyModelTrans);
+		CommTools.ResetTransformZ(currencyBarObj.transform, -50f);
+		currencyBar = currencyBarObj.GetComponent<KMenuModel_CurrencyBar>();
 		UIEventListener.Get(homeButton.gameObject).onClick = delegate
 		{
 			Close();
@@ -257,8 +257,8 @@ public class KMenuRunningResult : KMenuBase
 			KMenuBase kMenuBase = KMenuMgr.Instance.OpenMenu(GameMenu.RegisterMenu, true, 0.5f);
 			CommCallbackWithSysObj callFunc = delegate(object tmpObj)
 			{
-				bool flag = SPHintMenuMgr.Instance.Show();
-				if (!flag)
+				bool hintShown = SPHintMenuMgr.Instance.Show();
+				if (!hintShown)
 				{
 					RealEnterResult();
 				}
@@ -275,8 +275,8 @@ public class KMenuRunningResult : KMenuBase
 		}
 		else
 		{
-			bool flag = SPHintMenuMgr.Instance.Show();
-			if (flag)
+			bool hintShown = SPHintMenuMgr.Instance.Show();
+			if (hintShown)
 			{
 				KPlayerCharMgr.Instance.SetPlayerModelActive(false);
 				CommCallback allMenuClosedCallback = delegate
@@ -290,7 +290,7 @@ public class KMenuRunningResult : KMenuBase
 				StartGrowNumber();
 				SoundManager.instance.PlaySE("balance");
 				ShowActivity();
-				UpdataMatchNum();
+				UpdateMatchNum();
 				openDoubleCoinMenu();
 			}
 		}
@@ -306,7 +306,7 @@ public class KMenuRunningResult : KMenuBase
 		StartGrowNumber();
 		SoundManager.instance.PlaySE("balance");
 		ShowActivity();
-		UpdataMatchNum();
+		UpdateMatchNum();
 	}
 
 	private void ShowActivity()
@@ -326,7 +326,7 @@ public class KMenuRunningResult : KMenuBase
 		}
 	}
 
-	private void UpdataMatchNum()
+	private void UpdateMatchNum()
 	{
 		if (GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.MissionPart) > 14)
 		{
@@ -373,8 +373,8 @@ public class KMenuRunningResult : KMenuBase
 
 	private void openQuickBuyMenu()
 	{
-		int @int = PlayerPrefs.GetInt(kShowMenuKey, 0);
-		if (@int == 0)
+		int lastOpenedMenu = PlayerPrefs.GetInt(kShowMenuKey, 0);
+		if (lastOpenedMenu == 0)
 		{
 			if (KMenuDefine.OpenNewbieAwardMenu() != null || KMenuDefine.OpenJiangliPackageMenu() != null)
 			{
@@ -385,7 +385,7 @@ public class KMenuRunningResult : KMenuBase
 				PlayerPrefs.SetInt(kShowMenuKey, 2);
 			}
 		}
-		else if (@int == 1)
+		else if (lastOpenedMenu == 1)
 		{
 			if (KMenuDefine.OpenJiangliPackageMenu() != null || KMenuDefine.OpenNewbieAwardMenu() != null)
 			{
@@ -396,7 +396,7 @@ public class KMenuRunningResult : KMenuBase
 				PlayerPrefs.SetInt(kShowMenuKey, 2);
 			}
 		}
-		if (@int != 2)
+		if (lastOpenedMenu != 2)
 		{
 			PlayerPrefs.Save();
 		}
