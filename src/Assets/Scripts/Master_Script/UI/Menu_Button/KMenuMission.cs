@@ -26,10 +26,10 @@ public class KMenuMission : KMenuBase
 		base.Init();
 		InitCloseButton();
 		string path = "Prefab/MenuModel/MenuModel_NowMissionList";
-		GameObject gameObject = CommTools.CreatePrefabFromResources(path);
-		CommTools.SetToChild(gameObject.transform, nowMissionTrans);
-		CommTools.ResetTransformZ(gameObject.transform, -50f);
-		missionList = gameObject.GetComponent<KMenuModel_NowMissionList>();
+		GameObject missionListObj = CommTools.CreatePrefabFromResources(path);
+		CommTools.SetToChild(missionListObj.transform, nowMissionTrans);
+		CommTools.ResetTransformZ(missionListObj.transform, -50f);
+		missionList = missionListObj.GetComponent<KMenuModel_NowMissionList>();
 		UIEventListener.Get(startGame.gameObject).onClick = delegate
 		{
 			Close();
@@ -43,36 +43,35 @@ public class KMenuMission : KMenuBase
 		nowMissionTrans.gameObject.SetActive(false);
 		Invoke("ShowMission", 0.3f);
 		missionList.InitByData();
-		int recordAttrInt = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.MissionPart);
-		int count = GameDataMgr.Instance.missionJsonData["mission_data"].Count;
-		bool flag = false;
-		if (recordAttrInt >= count)
+		int missionPart = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.MissionPart);
+		int missionPartCount = GameDataMgr.Instance.missionJsonData["mission_data"].Count;
+		bool allFinished = false;
+		if (missionPart >= missionPartCount)
 		{
-			flag = true;
+			allFinished = true;
 		}
-		if (!flag)
+		if (!allFinished)
 		{
 			allFinishCompsParent.gameObject.SetActive(false);
 			missionStateCompsParent.gameObject.SetActive(true);
-			int num = 1 + recordAttrInt;
-			labelMissionLevel.text = "任务等级 " + (recordAttrInt + 1);
-			labelMissionRate.text = "x" + (num + 1);
+			int missionLevel = 1 + missionPart;
+			labelMissionLevel.text = "任务等级 " + (missionPart + 1);
+			labelMissionRate.text = "x" + (missionLevel + 1);
 			List<KMissionMgr.MissionData> nowMissionList = KMissionMgr.Instance.nowMissionList;
-			int num2 = 0;
+			int finishedCount = 0;
 			for (int i = 0; i < nowMissionList.Count; i++)
 			{
 				if (nowMissionList[i].IsFinished())
 				{
-					num2++;
+					finishedCount++;
 				}
 			}
-			float num3 = 100f * (float)num2 / 3f;
-			labelMissionProgress.text = (int)num3 + "%已完成";
-			if (num2 > 0)
+			float finishedPercent = 100f * finishedCount / 3f;
+			labelMissionProgress.text = (int)finishedPercent + "%已完成";
+			if (finishedCount > 0)
 			{
 				progressBarFillSpr.gameObject.SetActive(true);
-				float fillAmount = num3 / 100f;
-				progressBarFillSpr.fillAmount = fillAmount;
+				progressBarFillSpr.fillAmount = finishedPercent / 100f;
 			}
 			else
 			{

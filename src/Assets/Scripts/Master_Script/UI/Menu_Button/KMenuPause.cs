@@ -26,16 +26,16 @@ public class KMenuPause : KMenuBase
 	{
 		base.Init();
 		string path = "Prefab/MenuModel/MenuModel_DailyChallengeHint";
-		GameObject gameObject = CommTools.CreatePrefabFromResources(path);
-		CommTools.SetToChild(gameObject.transform, dailyChallengeHintModelPos);
-		CommTools.ResetTransformZ(gameObject.transform, -50f);
-		dailyChallengeHint = gameObject.GetComponent<KMenuModel_DailyChallengeHint>();
+		GameObject modelObj = CommTools.CreatePrefabFromResources(path);
+		CommTools.SetToChild(modelObj.transform, dailyChallengeHintModelPos);
+		CommTools.ResetTransformZ(modelObj.transform, -50f);
+		dailyChallengeHint = modelObj.GetComponent<KMenuModel_DailyChallengeHint>();
 		path = "Prefab/MenuModel/MenuModel_NowMissionList";
-		gameObject = CommTools.CreatePrefabFromResources(path);
-		CommTools.SetToChild(gameObject.transform, nowMissionTrans);
-		CommTools.ResetTransformZ(gameObject.transform, -50f);
-		CommTools.ResetTransformY(gameObject.transform, -55f);
-		missionList = gameObject.GetComponent<KMenuModel_NowMissionList>();
+		modelObj = CommTools.CreatePrefabFromResources(path);
+		CommTools.SetToChild(modelObj.transform, nowMissionTrans);
+		CommTools.ResetTransformZ(modelObj.transform, -50f);
+		CommTools.ResetTransformY(modelObj.transform, -55f);
+		missionList = modelObj.GetComponent<KMenuModel_NowMissionList>();
 		UIEventListener.Get(homeButton.gameObject).onClick = delegate
 		{
 			GameCore.Instance.EnterRunningResult();
@@ -56,14 +56,14 @@ public class KMenuPause : KMenuBase
 		base.Open(blackMask, sysObj);
 		missionList.InitByData();
 		dailyChallengeHint.Init();
-		int recordAttrInt = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.MissionPart);
-		int count = GameDataMgr.Instance.missionJsonData["mission_data"].Count;
-		bool flag = false;
-		if (recordAttrInt >= count)
+		int missionPart = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.MissionPart);
+		int missionPartCount = GameDataMgr.Instance.missionJsonData["mission_data"].Count;
+		bool allFinished = false;
+		if (missionPart >= missionPartCount)
 		{
-			flag = true;
+			allFinished = true;
 		}
-		if (!flag)
+		if (!allFinished)
 		{
 			allFinishCompsParent.gameObject.SetActive(false);
 			missionStateCompsParent.gameObject.SetActive(true);
@@ -73,6 +73,6 @@ public class KMenuPause : KMenuBase
 			allFinishCompsParent.gameObject.SetActive(true);
 			missionStateCompsParent.gameObject.SetActive(false);
 		}
-		scoreRateLabel.text = "x" + (recordAttrInt + 1);
+		scoreRateLabel.text = "x" + (missionPart + 1);
 	}
 }
