@@ -12,15 +12,14 @@ public class KMenuMissionFinish : KMenuBase
 	{
 		base.Open(blackMask, sysObj);
 		SetBlackMaskAlpha(0f);
-		string text = (string)sysObj;
-		detailLabel.text = text + "\n完成";
+		detailLabel.text = (string)sysObj + "\n完成";
 		showTime = 0f;
 	}
 
 	private void Update()
 	{
 		showTime += Time.deltaTime;
-		if (showTime >= 3f)
+		if (showTime >= SHOW_MAX_TIME)
 		{
 			Close();
 		}
