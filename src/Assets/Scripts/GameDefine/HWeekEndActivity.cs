@@ -77,7 +77,7 @@ public class HWeekEndActivity : KMenuBase
 			{
 				if(have)
 				{
-					SeleCharSuss();
+					SelectCharSuccess();
 				}
 				else
 				{
@@ -120,11 +120,11 @@ public class HWeekEndActivity : KMenuBase
 		alltws.Add(tws_3);
 		//--------------------------------
 		{
-			var kitModelPreb =	CommTools.CreatePrefabFromResources ("Prefab/MenuModel/MenuModel-CurrencyBar");
-			CommTools.SetToChild(kitModelPreb.transform, currencyModelTrans);
-			CommTools.ResetTransformZ(kitModelPreb.transform, -550);
+			var currencyBarObj =	CommTools.CreatePrefabFromResources ("Prefab/MenuModel/MenuModel-CurrencyBar");
+			CommTools.SetToChild(currencyBarObj.transform, currencyModelTrans);
+			CommTools.ResetTransformZ(currencyBarObj.transform, -550);
 
-			currencyBar = kitModelPreb.GetComponent<KMenuModel_CurrencyBar>();
+			currencyBar = currencyBarObj.GetComponent<KMenuModel_CurrencyBar>();
 		}
 	}
 
@@ -147,7 +147,7 @@ public class HWeekEndActivity : KMenuBase
 	{
 		if(isNextWeek())
 		{//新的一周
-			charid = RamdonCharid();
+			charid = RandomCharid();
 			SaveCharid();
 			charlistID = 0;
 			finishnum = 0;
@@ -234,7 +234,7 @@ public class HWeekEndActivity : KMenuBase
 		return dtSWeek.Equals(dtEWeek);    
 	}
 
-	static List<int> RamdonCharid()
+	static List<int> RandomCharid()
 	{
 		string test = string.Empty;
 		List<int> allid = new List<int> ();
@@ -269,7 +269,7 @@ public class HWeekEndActivity : KMenuBase
 		List<int> num = new List<int> ();
 		if(str.Length != charnum)
 		{
-			num = RamdonCharid();
+			num = RandomCharid();
 			charid = num;
 			SaveCharid ();
 		}
@@ -557,7 +557,7 @@ public class HWeekEndActivity : KMenuBase
 			}
 			
 			KMissionMgr.Instance.NotifyMissionEvent(MissionDefine.MissionEventDefine.A_GotNewCharacter,  1, null );
-			SeleCharSuss();
+			SelectCharSuccess();
 
 			int usingData = GameAttrDataMgr.Instance.GetRecordAttrInt(GameAttrDataMgr.RecordType.Char_Available_Flag_Data);
 			usingData = KDataUtil.sEncodingIntData(usingData, charid[charlistID], true);
@@ -592,7 +592,7 @@ public class HWeekEndActivity : KMenuBase
 		}
 	}
 
-	void SeleCharSuss()
+	void SelectCharSuccess()
 	{
 		lab_seletxt.text = "已选";
 		sele_get.SetActive (true);
@@ -656,8 +656,8 @@ public class HWeekEndActivity : KMenuBase
 		GameAttrDataMgr.Instance.SetRecordAttrInt (GameAttrDataMgr.RecordType.WeekEndFinishNum, finishnum);
 		GameAttrDataMgr.Instance.LazyForceSaveData ();
 		
-		int i = 1;
-		TopHintMenuMgr.Instance.AddToQueue(TopHintMenuDefine.HintTopMenuType.DailyMissionWordGet, i);
+		int wordSource = 1;
+		TopHintMenuMgr.Instance.AddToQueue(TopHintMenuDefine.HintTopMenuType.DailyMissionWordGet, wordSource);
 		
 		if(isFinish ())
 		{
