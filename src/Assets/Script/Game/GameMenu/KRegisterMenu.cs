@@ -61,12 +61,12 @@ public class KRegisterMenu : KMenuBase
 			CommCallbackWithSysObj successCommcallback = new CommCallbackWithSysObj(delegate(System.Object sysObj)
             {
                 
-                LitJson.JsonData regiseterRestultJsonData = (LitJson.JsonData)sysObj;
-                int uid = regiseterRestultJsonData["create_uid"].toInt();
+                LitJson.JsonData registerResultJsonData = (LitJson.JsonData)sysObj;
+                int uid = registerResultJsonData["create_uid"].toInt();
                 if (uid > 0)
                 {
 
-                    string nameStr = regiseterRestultJsonData["name"].GetString();
+                    string nameStr = registerResultJsonData["name"].GetString();
 
                     int usernumber = 0;
                     KNetMgr.Instance.InitUserInfo(uid, nameStr, usernumber);
@@ -74,9 +74,9 @@ public class KRegisterMenu : KMenuBase
                     GameAttrDataMgr.Instance.SetRecordAttrString(GameAttrDataMgr.RecordType.RegisterName, nameStr);
                     GameAttrDataMgr.Instance.LazyForceSaveData();
                     Close();
-                    if (regiseterRestultJsonData.Contains("temp_self_rank_player_list"))
+                    if (registerResultJsonData.Contains("temp_self_rank_player_list"))
                     {
-                        KNetMgr.Instance.LoadTempRankData(regiseterRestultJsonData);
+                        KNetMgr.Instance.LoadTempRankData(registerResultJsonData);
                     }
                     KMenuRunningResult resultMenu = (KMenuRunningResult)KMenuMgr.Instance.GetMenu(GameMenu.RunningResult);
                     if (resultMenu != null && resultMenu.gameObject.activeSelf)
@@ -122,7 +122,7 @@ public class KRegisterMenu : KMenuBase
         }
     }
 
-    public void OnSubmicCallback(object sysObj)
+    public void OnSubmitCallback(object sysObj)
     {
         //不同种类的字符不同个数，超过总数需要截取
         string values = input.value;
