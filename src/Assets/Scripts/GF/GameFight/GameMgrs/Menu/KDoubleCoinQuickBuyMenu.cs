@@ -11,10 +11,10 @@ public class KDoubleCoinQuickBuyMenu : KMenuBase {
 		
 		#region 初始化ShopItemEntry
 		string shopPrefabPath = "Prefab/MenuModel/MenuModel_ShopItem";
-		Object shopPrafab = Resources.Load(shopPrefabPath);
+		Object shopPrefab = Resources.Load(shopPrefabPath);
 		CommCallbackWithTwoSysObj callback = new CommCallbackWithTwoSysObj(GameCore.Instance.BuyItemCallback);
 		
-		GameObject instance_shop = Instantiate(shopPrafab) as GameObject;
+		GameObject instance_shop = Instantiate(shopPrefab) as GameObject;
 		shopItemScript = instance_shop.GetComponent<KMenuModel_ShopItem>();
 		
 		GameDefine.ShopItemData data = GameDataMgr.Instance.shopItemData_DoubleCoin;

@@ -27,8 +27,8 @@ public class KHighScoreMenu : KMenuBase {
 		base.Init();
 		InitCloseButton();	
 		
-		string shopPrefabPath = "Prefab/MenuModel/MenuModel_HighScoreRank";
-		Object prefabObj = Resources.Load(shopPrefabPath);
+		string rankPrefabPath = "Prefab/MenuModel/MenuModel_HighScoreRank";
+		Object prefabObj = Resources.Load(rankPrefabPath);
 		
 		if(innerChangeListButton)
 		{

@@ -4,9 +4,9 @@ public class KItemLevelUpShop : KUseItemShop {
 	
 	public override void LoadOtherModel(){
 		string levelPrefabPath = "Prefab/MenuModel/MenuModel_ShopItem_ItemLevelUp";
-		Object levelPrafab = Resources.Load(levelPrefabPath);
+		Object levelPrefab = Resources.Load(levelPrefabPath);
 		
-		if (levelPrafab != null) {
+		if (levelPrefab != null) {
 			GameDefine.ShopItemData[] dataList = new GameDefine.ShopItemData[]{
 				GameDataMgr.Instance.shopItemData_ItemLevel_DoubleJump,
 				GameDataMgr.Instance.shopItemData_ItemLevel_DoubleScore,
@@ -14,7 +14,7 @@ public class KItemLevelUpShop : KUseItemShop {
 				GameDataMgr.Instance.shopItemData_ItemLevel_Magnet
 			};
 			for (int i = 0 ; i < dataList.Length; i++) {
-				KMenuModel_ShopItem shopItem = CreateShopItemButton(dataList[i], (GameObject)levelPrafab);
+				KMenuModel_ShopItem shopItem = CreateShopItemButton(dataList[i], (GameObject)levelPrefab);
 				shopItemCoinBuyList.Add(shopItem);
 				
 				CommTools.SetToChild(shopItem.transform, scrollViewTable.transform);
