@@ -17,7 +17,7 @@ public class KMenuMgr {
 
 
     Dictionary<String, KMenuBase> menuMap = new Dictionary<string, KMenuBase>();
-    Dictionary<KMenuBase, bool> overrideMap = new Dictionary<KMenuBase, bool>();
+    Dictionary<KMenuBase, bool> overlayMap = new Dictionary<KMenuBase, bool>();
 
 
     GameMenu topMenu;
@@ -109,7 +109,7 @@ public class KMenuMgr {
         Debug.Log("Open menu :"+menuName);
         if (menuMap.ContainsKey(menuName)) {
             temp = menuMap[menuName];
-            if (!temp.gameObject.activeSelf) overrideMap[temp] = overlay;
+            if (!temp.gameObject.activeSelf) overlayMap[temp] = overlay;
 
         } else {
             UnityEngine.Object obj = Resources.Load("Prefab/Menu/" + menuName);
@@ -122,7 +122,7 @@ public class KMenuMgr {
                 CommTools.SetToChild(temp.transform, menuRoot.transform);
                 temp.Init();
                 menuMap.Add(menuName, temp);
-                overrideMap.Add(temp, overlay);
+                overlayMap.Add(temp, overlay);
             }
         }
         if (temp == null) {
@@ -137,10 +137,10 @@ public class KMenuMgr {
             }
             else {
                 try {
-                    List<String> temp0 = new List<string>(menuMap.Keys);
+                    List<String> menuNames = new List<string>(menuMap.Keys);
                     for (int i = 0; i < menuMap.Count; i++)
                     {
-                        menuMap[temp0[i]].Close();
+                        menuMap[menuNames[i]].Close();
                     }
                 } catch (Exception e) {
                     Debug.LogError("Out of sync??");
@@ -163,7 +163,7 @@ public class KMenuMgr {
     }
 
     public void NotifyClose(KMenuBase menuObj) {
-        if (overrideMap.ContainsKey(menuObj) && overrideMap[menuObj])
+        if (overlayMap.ContainsKey(menuObj) && overlayMap[menuObj])
             panelDepthCount -= 1;
     }
 
