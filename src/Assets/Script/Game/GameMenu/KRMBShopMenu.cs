@@ -48,28 +48,28 @@ public class KRMBShopMenu : KUseItemShop
         if (resultMenu != null && resultMenu.gameObject.activeSelf)
         {
             KMenuBase usemenu = KMenuMgr.Instance.GetMenu(GameMenu.UseItemShop);
-            KMenuBase leveluppmenu = KMenuMgr.Instance.GetMenu(GameMenu.ItemLevelUpShop);
+            KMenuBase levelUpMenu = KMenuMgr.Instance.GetMenu(GameMenu.ItemLevelUpShop);
             KMenuBase weekEndActivity = KMenuMgr.Instance.GetMenu(GameMenu.HWeekEndActivity);
-            if (usemenu == null && leveluppmenu == null && weekEndActivity == null)
+            if (usemenu == null && levelUpMenu == null && weekEndActivity == null)
             {
                 KPlayerCharMgr.Instance.SetPlayerModelActive(true);
             }
             else
             {
-                bool flag = true;
+                bool noOtherMenuOpen = true;
                 if (usemenu != null && usemenu.gameObject.activeSelf)
                 {
-                    flag = false;
+                    noOtherMenuOpen = false;
                 }
-                if (leveluppmenu != null && leveluppmenu.gameObject.activeSelf)
+                if (levelUpMenu != null && levelUpMenu.gameObject.activeSelf)
                 {
-                    flag = false;
+                    noOtherMenuOpen = false;
                 }
                 if (weekEndActivity != null && weekEndActivity.gameObject.activeSelf)
                 {
-                    flag = false;
+                    noOtherMenuOpen = false;
                 }
-                if (flag)
+                if (noOtherMenuOpen)
                 {
                     KPlayerCharMgr.Instance.SetPlayerModelActive(true);
                 }
