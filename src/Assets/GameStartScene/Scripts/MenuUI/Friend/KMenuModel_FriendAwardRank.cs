@@ -75,7 +75,7 @@ public class KMenuModel_FriendAwardRank : MonoBehaviour {
             awardlevel = 2;
         else awardlevel = 3;
 
-        float probarvalue = Showpro(awardlevel);
+        float probarvalue = ShowProgress(awardlevel);
         probar.value = probarvalue;
         if (probarvalue >= 1f)
         {
@@ -112,24 +112,24 @@ public class KMenuModel_FriendAwardRank : MonoBehaviour {
                         ownGoldnew = ownGold + 3;
                         GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.OwnGold, ownGoldnew);
                         awardlevel++;
-                        progress = Showpro(awardlevel);
+                        progress = ShowProgress(awardlevel);
                         break;
                     case 1:
                         ownGoldnew = ownGold + 5;
                         GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.OwnGold, ownGoldnew);
                         awardlevel++;
-                        progress = Showpro(awardlevel);
+                        progress = ShowProgress(awardlevel);
                         break;
                     case 2:
                         ownGoldnew = ownGold + 8;
                         GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.OwnGold, ownGoldnew);
                         awardlevel++;
-                        progress = Showpro(awardlevel);
+                        progress = ShowProgress(awardlevel);
                         break;
                     case 3:
                         ownCoinnew = ownCoin + 500;
                         GameAttrDataMgr.Instance.SetRecordAttrInt(GameAttrDataMgr.RecordType.OwnCoin, ownCoinnew);
-                        progress = Showpro(awardlevel,1);
+                        progress = ShowProgress(awardlevel,1);
                         break;
                 }
 
@@ -152,7 +152,7 @@ public class KMenuModel_FriendAwardRank : MonoBehaviour {
     }
 
 
-    float Showpro(int awardlevel,int state=0)
+    float ShowProgress(int awardlevel,int state=0)
     {
 
         switch (awardlevel)
@@ -171,17 +171,17 @@ public class KMenuModel_FriendAwardRank : MonoBehaviour {
                 return (level+1) / 15f;
             case 3:
                 ShowAward(3);
-                int mnum = match - last_match;
-                if (mnum > 50)
+                int matchCount = match - last_match;
+                if (matchCount > 50)
                 {
-                    mnum = 50;
+                    matchCount = 50;
                 }
                 if (state > 0)
                 {
-                    mnum = 0;
+                    matchCount = 0;
                 }
-                lab_pro.text = mnum + "/50局";
-                return mnum / 50f;
+                lab_pro.text = matchCount + "/50局";
+                return matchCount / 50f;
             default:
                 return 0.5f;
         }
